@@ -1,0 +1,13 @@
+using System;
+using VALNEVIK.Huxley.Report.API.Entities;
+
+namespace VALNEVIK.Huxley.Report.Services.Entities
+{
+    /// <summary>
+    /// Supplier ledger row; all data and the Source code come from RptLedgerFacet.
+    /// </summary>
+    [Serializable]
+    public class RptSupplierLedger : RptLedgerFacet, IRptSupplierLedger
+    {
+    }
+}

@@ -1,0 +1,169 @@
+namespace VALNEVIK.Huxley.Report.Services.Repositories
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    using VALNEVIK.Huxley.API.ValueObjects;
+    using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
+    using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
+    using VALNEVIK.Huxley.Domain.LLBLGen.DaoClasses;
+    using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
+    using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
+    using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
+    using VALNEVIK.Huxley.Report.API.Entities;
+    using VALNEVIK.Huxley.Report.API.FilterProperties.Sales;
+    using VALNEVIK.Huxley.Report.Services.Collections;
+    using VALNEVIK.Huxley.Report.Services.Entities;
+    using VALNEVIK.Huxley.Report.Services.Extensions;
+    using VALNEVIK.Huxley.Report.Services.Repositories.Helpers;
+    using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
+    using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
+    using VALNEVIK.Huxley.PresentationDomain.Reporting.Common;
+    using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Sales;
+    using VALNEVIK.Huxley.PresentationDomain.Sales;
+
+    /// <summary>
+    /// Repository to generate data for Customer Sale Detail Reports.
+    /// </summary>
+    static partial class CustomerSaleDetailRepository
+    {
+        static Dictionary<int, SaleReportType> _saleEventTypes;
+        static Dictionary<int, SaleReportType> _saleOrderTypes;
+        static Dictionary<int, SaleReportType> _saleQuoteTypes;
+
+        /// <summary>
+        /// Rebuilt on every report call. Keys are document type ids for each source. The order and
+        /// quote tables hold the same entries, and events add one more type.
+        /// </summary>
+        static void SetupSaleTypeAcceptable()
+        {
+            _saleEventTypes = new Dictionary<int, SaleReportType> { 
+                {66, SaleReportType.InvoiceItems},
+                {19, SaleReportType.InvoicePostedHours},
+                {39, SaleReportType.InvoiceHours},
+                {41, SaleReportType.CreditItems},
+                {18, SaleReportType.CreditServices},
+                {17, SaleReportType.InvoiceServices}
+            };
+
+            _saleOrderTypes = new Dictionary<int, SaleReportType> { 
+                {8, SaleReportType.InvoicePostedHours},
+                {11, SaleReportType.InvoiceHours},
+                {12, SaleReportType.CreditItems},
+                {7, SaleReportType.CreditServices},
+                {5, SaleReportType.InvoiceServices}
+            };
+
+            _saleQuoteTypes = new Dictionary<int, SaleReportType> { 
+                {8, SaleReportType.InvoicePostedHours},
+                {11, SaleReportType.InvoiceHours},
+                {12, SaleReportType.CreditItems},
+                {7, SaleReportType.CreditServices},
+                {5, SaleReportType.InvoiceServices}
+            };
+        }
+
+        /// <summary>
+        /// Returns event rows first, then quote rows, then order rows. Every row in the list uses
+        /// local currency and the card and item summaries loaded once here.
+        /// </summary>
+        public static IEnumerable<IRptCustomerSaleDetail> GetCustomerSaleDetail(IAdapterContext context, DateTime fromDate,
+            DateTime toDate, SaleReportStatus status, IList<int> salePersonList, IList<int> customerList)
+        {
+            SetupSaleTypeAcceptable();
+
+            // it is more efficient to query cards and items separately
+            //  rather than LEFT JOIN to them from the main event
+            //  -- because of the different types of items possible
+            using (var adapter = new HuxleyAdapter(context.DbConnection))
+            {
+                // One query factory and one adapter are shared by all three queries, so all rows
+                // are read on the same connection.
+                var queryFactory = new QueryFactory();
+                var localCurrency = CompanySettingHelper.GetLocalCurrency(adapter, queryFactory);
+                var cardSummaries = CardHelper.GetCardSummary(adapter, queryFactory, null, new CardHelper.CardSummaryOptions
+                {
+                    IncludeCardTag = true,
+                    IncludeCustomListValue = true,
+                    IncludeCustomFieldValue = true,
+                    IncludeAddress = true
+                });
+                var itemSummaries = ItemHelper.GetItemSummary(adapter, queryFactory, null, new ItemHelper.ItemSummaryOptions
+                {
+                    IncludeCustomListValue = true,
+                    IncludeCustomFieldValue = true
+                });
+
+                var results = new List<IRptCustomerSaleDetail>();
+                // Event, quote and order rows are appended, not merged, so rows for one customer
+                // can appear in all three groups.
+                results.AddRange(SaleEvent(adapter, queryFactory, fromDate, toDate, status, salePersonList, customerList, cardSummaries, itemSummaries, localCurrency));
+                results.AddRange(SaleQuote(adapter, queryFactory, fromDate, toDate, status, salePersonList, customerList, cardSummaries, itemSummaries, localCurrency));
+                results.AddRange(SaleOrder(adapter, queryFactory, fromDate, toDate, status, salePersonList, customerList, cardSummaries, itemSummaries, localCurrency));
+                
+                return results.ToList();
+            }
+        }
+
+        /// <summary>
+        /// Foreign-currency documents are judged only on the foreign amounts, and others only on
+        /// local amounts. The total is amount plus tax, and it is compared with applied minus
+        /// allocated.
+        /// </summary>
+        private static SaleReportStatus GetSaleEventReportStatus(int? foreignCurrencyId, decimal cachedAmount, decimal cachedTaxAmount, decimal appliedAmount, decimal allocatedAmount,
+            decimal cachedAmountForeign, decimal cachedTaxAmountForeign, decimal appliedAmountForeign, decimal allocatedAmountForeign)
+        {
+            if (foreignCurrencyId != null)
+            {
+                // Example: 100 + 10 = 110 against 80 − 0 = 80, so the result is Open.
+                if ((cachedAmountForeign + cachedTaxAmountForeign) > (appliedAmountForeign - allocatedAmountForeign))
+                    return SaleReportStatus.Open;
+
+                // This is reached only when the total is not above applied minus allocated. So it
+                // matches only when they are equal, for example 110 against 110, which gives
+                // Closed.
+                if ((cachedAmountForeign + cachedTaxAmountForeign) >= (appliedAmountForeign - allocatedAmountForeign))
+                    return SaleReportStatus.Closed;
+
+                // Total below applied minus allocated, for example 110 against 120.
+                return SaleReportStatus.PartCompleted;
+            }
+
+            if ((cachedAmount + cachedTaxAmount) > (appliedAmount - allocatedAmount))
+                return SaleReportStatus.Open;
+
+            if ((cachedAmount + cachedTaxAmount) >= (appliedAmount - allocatedAmount))
+                return SaleReportStatus.Closed;
+
+            return SaleReportStatus.PartCompleted;
+        }
+
+        /// <summary>
+        /// A due date is given only while some amount is still unpaid. Otherwise the result is
+        /// null. The currency rule is the same as for the status.
+        /// </summary>
+        private static DateTime? GetSaleEventDueDate(int? foreignCurrencyId, decimal cachedAmount, decimal cachedTaxAmount, decimal appliedAmount,
+            decimal cachedAmountForeign, decimal cachedTaxAmountForeign, decimal appliedAmountForeign, int paymentType, int numberOfDaysForBalanceDue, DateTime dateOccurred)
+        {
+            if (foreignCurrencyId != null)
+            {
+                // When a foreign-currency document is fully applied, the result is null. The local
+                // amounts are not checked for it.
+                if ((cachedAmountForeign + cachedTaxAmountForeign) > appliedAmountForeign)
+                {
+                    // The stored payment type is cast to the terms enum. GetDueDate works out the
+                    // date from the terms, the day count and the date the document occurred.
+                    return BusinessEventHelper.GetDueDate(((TermsPaymentType?)paymentType), numberOfDaysForBalanceDue, dateOccurred);
+                }
+            }
+            else
+                if ((cachedAmount + cachedTaxAmount) > appliedAmount)
+                {
+                    return BusinessEventHelper.GetDueDate(((TermsPaymentType?)paymentType), numberOfDaysForBalanceDue, dateOccurred);
+                }
+
+            return null;
+        }
+    }
+}
