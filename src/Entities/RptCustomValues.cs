@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VALNEVIK.Huxley.API.Entities.ImportExport;
-using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Common;
 using VALNEVIK.Huxley.Report.API.Entities;
 
 namespace VALNEVIK.Huxley.Report.Services.Entities

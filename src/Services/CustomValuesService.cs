@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using System.ServiceModel.Activation;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
-using Composites = VALNEVIK.Huxley.Services.EntityHelpers.EntityComposites;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Services.Core;

@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.API.Configuration
+{
+    public enum ProductCode
+    {
+        Unknown,
+        None,
+        Brisbane,
+        Payroll
+    }
+}

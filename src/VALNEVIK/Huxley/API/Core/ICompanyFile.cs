@@ -1,0 +1,13 @@
+namespace VALNEVIK.Huxley.API.Core
+{
+    /// <summary>
+    /// The open company file that the host hands to every service.
+    /// </summary>
+    public interface ICompanyFile
+    {
+        /// <summary>
+        /// Connection string of the company file's database.
+        /// </summary>
+        string Connection { get; }
+    }
+}

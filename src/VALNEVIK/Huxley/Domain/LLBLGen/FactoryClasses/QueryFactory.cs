@@ -1,0 +1,16 @@
+using SD.LLBLGen.Pro.QuerySpec;
+using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
+
+namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
+{
+    public class QueryFactory
+    {
+        public DynamicQuery Create()
+        {
+            return new DynamicQuery();
+        }
+
+        public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
+        public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
+    }
+}

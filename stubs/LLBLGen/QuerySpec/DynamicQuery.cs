@@ -1,0 +1,77 @@
+// Replacement of the ORM runtime, written for this project from its calls (see README): a SELECT of
+// fields and expressions; without From it reads the one entity that its fields belong to.
+using System;
+using System.Linq;
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace SD.LLBLGen.Pro.QuerySpec
+{
+    public class DynamicQuery : ISqlFragment
+    {
+        private IJoinOperand _from;
+        private IPredicate _where;
+        private object[] _select = new object[0];
+
+        public DynamicQuery From(IJoinOperand operand)
+        {
+            _from = operand;
+            return this;
+        }
+
+        /// <summary>
+        /// A null predicate leaves the query unfiltered; a second one is added with AND.
+        /// </summary>
+        public DynamicQuery Where(IPredicate predicate)
+        {
+            _where = _where == null || predicate == null ? _where ?? predicate : new PredicateExpression(_where).AddWithAnd(predicate);
+            return this;
+        }
+
+        public DynamicQuery Select(params object[] fields)
+        {
+            _select = fields;
+            return this;
+        }
+
+        public DynamicQuery<T> WithProjector<T>(Func<ProjectionRow, T> projector)
+        {
+            return new DynamicQuery<T>(this, projector);
+        }
+
+        internal void CopyTo(DynamicQuery target)
+        {
+            target._from = _from;
+            target._where = _where;
+            target._select = _select;
+        }
+
+        string ISqlFragment.ToSql(QueryWriter writer)
+        {
+            var sql = "SELECT " + string.Join(", ", _select.Select(writer.Write)) + " FROM " + FromSql(writer);
+            if (_where != null)
+            {
+                sql += " WHERE " + writer.Write(_where);
+            }
+            return sql;
+        }
+
+        private string FromSql(QueryWriter writer)
+        {
+            if (_from != null)
+            {
+                return writer.Write(_from);
+            }
+            var sources = _select.OfType<EntityField2>()
+                .Select(f => f.ObjectAlias == null
+                    ? QueryWriter.Quote(f.ContainingObjectName)
+                    : QueryWriter.Quote(f.ContainingObjectName) + " AS " + QueryWriter.Quote(f.ObjectAlias))
+                .Distinct()
+                .ToList();
+            if (sources.Count != 1)
+            {
+                throw new InvalidOperationException("A query over several entities needs From.");
+            }
+            return sources[0];
+        }
+    }
+}

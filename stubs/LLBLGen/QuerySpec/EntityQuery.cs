@@ -1,0 +1,33 @@
+// Replacement of the ORM runtime, written for this project from its calls (see README): the rows of
+// one entity's table, named like the entity class without "Entity".
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace SD.LLBLGen.Pro.QuerySpec
+{
+    public class EntityQuery<TEntity> : IJoinOperand, ISqlFragment
+        where TEntity : EntityBase2
+    {
+        private string _alias;
+
+        internal static string TableName
+        {
+            get
+            {
+                var name = typeof(TEntity).Name;
+                return name.EndsWith("Entity") ? name.Substring(0, name.Length - "Entity".Length) : name;
+            }
+        }
+
+        public EntityQuery<TEntity> As(string alias)
+        {
+            var copy = (EntityQuery<TEntity>)MemberwiseClone();
+            copy._alias = alias;
+            return copy;
+        }
+
+        string ISqlFragment.ToSql(QueryWriter writer)
+        {
+            return QueryWriter.Quote(TableName) + (_alias == null ? string.Empty : " AS " + QueryWriter.Quote(_alias));
+        }
+    }
+}

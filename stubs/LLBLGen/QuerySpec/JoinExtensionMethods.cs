@@ -1,0 +1,12 @@
+// Replacement of the ORM runtime, written for this project from its calls (see README): starts a join
+// of two operands; On completes it.
+namespace SD.LLBLGen.Pro.QuerySpec
+{
+    public static class JoinExtensionMethods
+    {
+        public static JoinOperand InnerJoin(this IJoinOperand left, IJoinOperand right)
+        {
+            return new JoinOperand(left, "INNER", right);
+        }
+    }
+}
