@@ -13,9 +13,9 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 .Insert("CustomList", new { RecordId = 1, ListType = 1, ListIndex = 0, Label = "Region" })
                 .Insert("CustomList", new { RecordId = 2, ListType = 1, ListIndex = 1, Label = "Rating" })
                 .Insert("CustomList", new { RecordId = 3, ListType = 2, ListIndex = 0, Label = "Colour" })
-                .Insert("CustomListValue", new { CustomListRecordId = 1, Value = "North" })
-                .Insert("CustomListValue", new { CustomListRecordId = 2, Value = "Gold" })
-                .Insert("CustomListValue", new { CustomListRecordId = 3, Value = "Red" })
+                .Insert("CustomListValue", new { RecordId = 1, CustomListRecordId = 1, Value = "North" })
+                .Insert("CustomListValue", new { RecordId = 2, CustomListRecordId = 2, Value = "Gold" })
+                .Insert("CustomListValue", new { RecordId = 3, CustomListRecordId = 3, Value = "Red" })
                 .Insert("CustomField", new { FieldType = 1, FieldIndex = 0, Label = "Birthday" })
                 .Insert("CustomField", new { FieldType = 2, FieldIndex = 2, Label = "Warranty" });
         }
@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         {
             using (var file = new TestCompanyFile()
                 .Insert("CustomList", new { RecordId = 1, ListType = 1, ListIndex = 0, Label = "Region" })
-                .Insert("CustomListValue", new { CustomListRecordId = 1, Value = "North" }))
+                .Insert("CustomListValue", new { RecordId = 1, CustomListRecordId = 1, Value = "North" }))
             {
                 var result = new CustomValuesService(file.CompanyFile).GetCustomValues(new[] { CustomListType.Item });
 

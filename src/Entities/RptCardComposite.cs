@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VALNEVIK.Huxley.API.Entities.ImportExport;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Cards;
 using SD.LLBLGen.Pro.ORMSupportClasses;

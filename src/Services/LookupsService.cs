@@ -1,29 +1,17 @@
-using System.ServiceModel.Activation;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Exceptions;
-using VALNEVIK.Huxley.API.Security;
 using VALNEVIK.Huxley.BusinessLayer;
 using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
-using VALNEVIK.Huxley.BusinessLayer.Primitives;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Services.Core;
-using VALNEVIK.Huxley.Services.EntityHelpers;
-using VALNEVIK.Huxley.Report.Services.Extensions;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using VALNEVIK.Huxley.Report.API.Entities;
-using Composites = VALNEVIK.Huxley.Services.EntityHelpers.EntityComposites;
-using VALNEVIK.Huxley.Report.API.FilterProperties;
-using Filters = VALNEVIK.Huxley.Report.Services.FilterProperties;
-using Helpers = VALNEVIK.Huxley.Report.Services.Helpers;
 using Repositories = VALNEVIK.Huxley.Report.Services.Repositories;
 using System.Linq.Expressions;
-using VALNEVIK.Huxley.Report.API.Utils;
 using VALNEVIK.Huxley.Report.Services.Repositories;
 using VALNEVIK.Huxley.Report.API.Services;
-using VALNEVIK.Huxley.Report.API.Entities.Reconciliation;
 using VALNEVIK.Huxley.ServiceModel;
 
 namespace VALNEVIK.Huxley.Report.Services.Services

@@ -33,12 +33,12 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
             return QueryWriter.Quote(ObjectAlias ?? ContainingObjectName) + "." + QueryWriter.Quote(Name);
         }
 
-        public static IPredicate operator ==(EntityField2 field, object value)
+        public static Predicate operator ==(EntityField2 field, object value)
         {
             return new FieldCompareValuePredicate(field, ComparisonOperator.Equal, value);
         }
 
-        public static IPredicate operator !=(EntityField2 field, object value)
+        public static Predicate operator !=(EntityField2 field, object value)
         {
             return new FieldCompareValuePredicate(field, ComparisonOperator.NotEqual, value);
         }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
-    public class FieldCompareSetPredicate : IPredicate, ISqlFragment
+    public class FieldCompareSetPredicate : Predicate, ISqlFragment
     {
         private readonly IExpression _field;
         private readonly object _set;

@@ -4,7 +4,7 @@ using System;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
-    public class FieldCompareValuePredicate : IPredicate, ISqlFragment
+    public class FieldCompareValuePredicate : Predicate, ISqlFragment
     {
         private readonly IExpression _left;
         private readonly ComparisonOperator _operator;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
-    public class PredicateExpression : IPredicateExpression, IEnumerable<IPredicate>, ISqlFragment
+    public class PredicateExpression : Predicate, IPredicateExpression, IEnumerable<IPredicate>, ISqlFragment
     {
         private readonly List<KeyValuePair<string, IPredicate>> _predicates = new List<KeyValuePair<string, IPredicate>>();
 

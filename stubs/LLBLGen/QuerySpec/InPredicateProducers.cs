@@ -7,12 +7,12 @@ namespace SD.LLBLGen.Pro.QuerySpec
 {
     public static class InPredicateProducers
     {
-        public static IPredicate In<T>(this IEntityFieldCore field, IEnumerable<T> values)
+        public static Predicate In<T>(this IEntityFieldCore field, IEnumerable<T> values)
         {
             return new FieldCompareSetPredicate(field, values);
         }
 
-        public static IPredicate In(this IEntityFieldCore field, DynamicQuery query)
+        public static Predicate In(this IEntityFieldCore field, DynamicQuery query)
         {
             return new FieldCompareSetPredicate(field, query);
         }

@@ -9,6 +9,7 @@ CREATE TABLE CustomList (
 );
 
 CREATE TABLE CustomListValue (
+    RecordId INTEGER PRIMARY KEY,
     CustomListRecordId INTEGER NOT NULL REFERENCES CustomList (RecordId),
     Value TEXT
 );
@@ -17,4 +18,54 @@ CREATE TABLE CustomField (
     FieldType INTEGER NOT NULL,
     FieldIndex INTEGER NOT NULL,
     Label TEXT
+);
+
+CREATE TABLE Card (
+    RecordId INTEGER PRIMARY KEY,
+    CardType INTEGER NOT NULL,
+    CardIdentifier TEXT,
+    Name TEXT,
+    Name2 TEXT,
+    CompanyName TEXT,
+    IsIndividual INTEGER NOT NULL,
+    Notes TEXT
+);
+
+CREATE TABLE CardTag (
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    Tag TEXT
+);
+
+CREATE TABLE CardCustomListValue (
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    CustomListValueId INTEGER NOT NULL REFERENCES CustomListValue (RecordId)
+);
+
+CREATE TABLE CardCustomField (
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    FieldIndex INTEGER NOT NULL,
+    Value TEXT
+);
+
+CREATE TABLE CardAddress (
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    Location INTEGER NOT NULL,
+    Street TEXT,
+    City TEXT,
+    State TEXT,
+    PostalCode TEXT,
+    Country TEXT,
+    Phone1 TEXT,
+    Phone2 TEXT,
+    Phone3 TEXT,
+    Fax TEXT,
+    Email TEXT,
+    WebAddress TEXT,
+    ContactName TEXT,
+    Salutation TEXT
+);
+
+CREATE TABLE UserPreference (
+    UserId INTEGER PRIMARY KEY,
+    SearchCustomersById INTEGER NOT NULL
 );

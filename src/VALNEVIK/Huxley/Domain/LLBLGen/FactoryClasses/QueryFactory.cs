@@ -10,6 +10,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
             return new DynamicQuery();
         }
 
+        public EntityQuery<CardCustomListValueEntity> CardCustomListValue => new EntityQuery<CardCustomListValueEntity>();
         public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
         public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
     }

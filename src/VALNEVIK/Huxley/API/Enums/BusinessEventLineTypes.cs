@@ -1,0 +1,10 @@
+namespace VALNEVIK.Huxley.API.Enums
+{
+    public enum BusinessEventLineTypes
+    {
+        CustomerInvoiceCardAccount,
+        CustomerCreditNoteCardAccount,
+        SupplierInvoiceCardAccount,
+        SupplierDebitNoteCardAccount
+    }
+}

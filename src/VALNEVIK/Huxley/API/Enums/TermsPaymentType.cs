@@ -1,0 +1,12 @@
+namespace VALNEVIK.Huxley.API.Enums
+{
+    public enum TermsPaymentType
+    {
+        Prepaid,
+        Discount,
+        DiscountEom,
+        NumberOfDays,
+        NumberOfDaysEom,
+        Cod
+    }
+}
