@@ -2,7 +2,6 @@ using System;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Cards;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Payroll;
 
 namespace VALNEVIK.Huxley.Report.Services.Entities
 {

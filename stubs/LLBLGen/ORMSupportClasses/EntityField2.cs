@@ -42,5 +42,25 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
         {
             return new FieldCompareValuePredicate(field, ComparisonOperator.NotEqual, value);
         }
+
+        public static Predicate operator >(EntityField2 field, object value)
+        {
+            return new FieldCompareValuePredicate(field, ComparisonOperator.GreaterThan, value);
+        }
+
+        public static Predicate operator <(EntityField2 field, object value)
+        {
+            return new FieldCompareValuePredicate(field, ComparisonOperator.LesserThan, value);
+        }
+
+        public static Predicate operator >=(EntityField2 field, object value)
+        {
+            return new FieldCompareValuePredicate(field, ComparisonOperator.GreaterEqual, value);
+        }
+
+        public static Predicate operator <=(EntityField2 field, object value)
+        {
+            return new FieldCompareValuePredicate(field, ComparisonOperator.LessEqual, value);
+        }
     }
 }

@@ -69,3 +69,18 @@ CREATE TABLE UserPreference (
     UserId INTEGER PRIMARY KEY,
     SearchCustomersById INTEGER NOT NULL
 );
+
+CREATE TABLE PayrollCategory (
+    RecordId INTEGER PRIMARY KEY,
+    PayrollCategoryType INTEGER NOT NULL
+);
+
+CREATE TABLE EmployeePayrollRegister (
+    RecordId INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES Card (RecordId),
+    PayrollCategoryId INTEGER NOT NULL REFERENCES PayrollCategory (RecordId),
+    Year INTEGER NOT NULL,
+    Month INTEGER NOT NULL,
+    Activity NUMERIC NOT NULL,
+    Adjustment NUMERIC NOT NULL
+);
