@@ -1,5 +1,5 @@
 // Replacement of the ORM runtime, written for this project from its calls (see README): a field of an
-// entity (or of an aliased set), written as "alias"."Name".
+// entity, written as "Entity"."Name".
 using System;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
@@ -16,21 +16,10 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
         public string Name { get; }
         public string ContainingObjectName { get; }
         public Type DataType { get; }
-        public string ObjectAlias { get; private set; }
-
-        /// <summary>
-        /// Returns a copy of the field that is read from the entity or set known by this alias.
-        /// </summary>
-        public EntityField2 SetObjectAlias(string objectAlias)
-        {
-            var copy = (EntityField2)MemberwiseClone();
-            copy.ObjectAlias = objectAlias;
-            return copy;
-        }
 
         string ISqlFragment.ToSql(QueryWriter writer)
         {
-            return QueryWriter.Quote(ObjectAlias ?? ContainingObjectName) + "." + QueryWriter.Quote(Name);
+            return QueryWriter.Quote(ContainingObjectName) + "." + QueryWriter.Quote(Name);
         }
 
         public static Predicate operator ==(EntityField2 field, object value)

@@ -19,11 +19,11 @@ namespace SD.LLBLGen.Pro.QuerySpec
         }
 
         /// <summary>
-        /// A null predicate leaves the query unfiltered; a second one is added with AND.
+        /// A null predicate leaves the query unfiltered.
         /// </summary>
         public DynamicQuery Where(IPredicate predicate)
         {
-            _where = _where == null || predicate == null ? _where ?? predicate : new PredicateExpression(_where).AddWithAnd(predicate);
+            _where = predicate;
             return this;
         }
 
@@ -62,9 +62,7 @@ namespace SD.LLBLGen.Pro.QuerySpec
                 return writer.Write(_from);
             }
             var sources = _select.OfType<EntityField2>()
-                .Select(f => f.ObjectAlias == null
-                    ? QueryWriter.Quote(f.ContainingObjectName)
-                    : QueryWriter.Quote(f.ContainingObjectName) + " AS " + QueryWriter.Quote(f.ObjectAlias))
+                .Select(f => QueryWriter.Quote(f.ContainingObjectName))
                 .Distinct()
                 .ToList();
             if (sources.Count != 1)

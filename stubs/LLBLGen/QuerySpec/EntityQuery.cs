@@ -7,8 +7,6 @@ namespace SD.LLBLGen.Pro.QuerySpec
     public class EntityQuery<TEntity> : IJoinOperand, ISqlFragment
         where TEntity : EntityBase2
     {
-        private string _alias;
-
         internal static string TableName
         {
             get
@@ -18,16 +16,9 @@ namespace SD.LLBLGen.Pro.QuerySpec
             }
         }
 
-        public EntityQuery<TEntity> As(string alias)
-        {
-            var copy = (EntityQuery<TEntity>)MemberwiseClone();
-            copy._alias = alias;
-            return copy;
-        }
-
         string ISqlFragment.ToSql(QueryWriter writer)
         {
-            return QueryWriter.Quote(TableName) + (_alias == null ? string.Empty : " AS " + QueryWriter.Quote(_alias));
+            return QueryWriter.Quote(TableName);
         }
     }
 }
