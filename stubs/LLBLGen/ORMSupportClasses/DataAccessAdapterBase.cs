@@ -21,7 +21,10 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
             }
         }
 
-        internal List<object[]> FetchRows(ISqlFragment query)
+        /// <summary>
+        /// The names of the result's columns go into columns when it is given.
+        /// </summary>
+        internal List<object[]> FetchRows(ISqlFragment query, List<string> columns = null)
         {
             var writer = new QueryWriter();
             var rows = new List<object[]>();
@@ -37,6 +40,10 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
                 }
                 using (var reader = command.ExecuteReader())
                 {
+                    for (var i = 0; columns != null && i < reader.FieldCount; i++)
+                    {
+                        columns.Add(reader.GetName(i));
+                    }
                     while (reader.Read())
                     {
                         var row = new object[reader.FieldCount];

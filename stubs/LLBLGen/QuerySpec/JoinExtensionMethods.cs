@@ -8,5 +8,13 @@ namespace SD.LLBLGen.Pro.QuerySpec
         {
             return new JoinOperand(left, "INNER", right);
         }
+
+        /// <summary>
+        /// Keeps every row of the left operand; the right operand's fields read null where nothing matches.
+        /// </summary>
+        public static JoinOperand LeftJoin(this IJoinOperand left, IJoinOperand right)
+        {
+            return new JoinOperand(left, "LEFT", right);
+        }
     }
 }

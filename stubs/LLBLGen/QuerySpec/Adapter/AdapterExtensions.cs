@@ -14,5 +14,25 @@ namespace SD.LLBLGen.Pro.QuerySpec.Adapter
                 .Select(row => query.Projector(new ProjectionRow(row)))
                 .ToList();
         }
+
+        /// <summary>
+        /// Every row of the entity's table, each column set on the entity property of the same name.
+        /// </summary>
+        public static List<TEntity> FetchQuery<TEntity>(this IDataAccessAdapter adapter, EntityQuery<TEntity> query)
+            where TEntity : EntityBase2, new()
+        {
+            var columns = new List<string>();
+            var rows = ((DataAccessAdapterBase)adapter).FetchRows(new EntityRowsQuery<TEntity>(query), columns);
+            var properties = columns.Select(c => typeof(TEntity).GetProperty(c)).ToList();
+            return rows.Select(row =>
+            {
+                var entity = new TEntity();
+                for (var i = 0; i < row.Length; i++)
+                {
+                    properties[i]?.SetValue(entity, ValueReader.Read(row[i], properties[i].PropertyType));
+                }
+                return entity;
+            }).ToList();
+        }
     }
 }

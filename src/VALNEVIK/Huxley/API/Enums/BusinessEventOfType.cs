@@ -9,6 +9,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SupplierInvoice,
         SupplierDebitNote,
         SupplierPayment,
-        SupplierGeneralPayment
+        SupplierGeneralPayment,
+        AccrualJournal
     }
 }

@@ -84,3 +84,69 @@ CREATE TABLE EmployeePayrollRegister (
     Activity NUMERIC NOT NULL,
     Adjustment NUMERIC NOT NULL
 );
+
+CREATE TABLE AccountingProperty (
+    CurrentFiscalYear INTEGER NOT NULL,
+    LastFiscalMonth INTEGER NOT NULL
+);
+
+CREATE TABLE Account (
+    RecordId INTEGER PRIMARY KEY,
+    AccountIdentifier TEXT,
+    AccountName TEXT,
+    AcctType INTEGER NOT NULL
+);
+
+CREATE TABLE Job (
+    RecordId INTEGER PRIMARY KEY,
+    Identifier TEXT,
+    Name TEXT,
+    Description TEXT,
+    Contact TEXT,
+    Manager TEXT,
+    PercentCompleted REAL NOT NULL DEFAULT 0,
+    StartDate TEXT,
+    FinishDate TEXT,
+    IsTrackingReimbursements INTEGER NOT NULL DEFAULT 0,
+    IsHeader INTEGER NOT NULL DEFAULT 0,
+    IsVisible INTEGER NOT NULL DEFAULT 1,
+    ParentJobId INTEGER REFERENCES Job (RecordId),
+    LinkedCustomerId INTEGER REFERENCES Card (RecordId)
+);
+
+CREATE TABLE BusinessEvent (
+    RecordId INTEGER PRIMARY KEY,
+    Type INTEGER NOT NULL,
+    Identifier TEXT,
+    CardId INTEGER REFERENCES Card (RecordId)
+);
+
+CREATE TABLE JournalTransaction (
+    RecordId INTEGER PRIMARY KEY,
+    BusinessEventId INTEGER REFERENCES BusinessEvent (RecordId),
+    DateOccurred TEXT NOT NULL,
+    DatePosted TEXT,
+    JournalType INTEGER NOT NULL,
+    UserId INTEGER,
+    Is13Period INTEGER NOT NULL DEFAULT 0,
+    Memo TEXT
+);
+
+CREATE TABLE JournalLine (
+    RecordId INTEGER PRIMARY KEY,
+    JournalTransactionId INTEGER NOT NULL REFERENCES JournalTransaction (RecordId),
+    AccountRecordId INTEGER NOT NULL REFERENCES Account (RecordId),
+    JobId INTEGER REFERENCES Job (RecordId),
+    IsCredit INTEGER NOT NULL,
+    Amount NUMERIC NOT NULL,
+    Memo TEXT
+);
+
+CREATE TABLE JobAccountHistory (
+    JobId INTEGER NOT NULL REFERENCES Job (RecordId),
+    AccountId INTEGER NOT NULL REFERENCES Account (RecordId),
+    Year INTEGER NOT NULL,
+    Month INTEGER NOT NULL,
+    Balance NUMERIC NOT NULL,
+    Balance13Period NUMERIC NOT NULL DEFAULT 0
+);

@@ -10,11 +10,18 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
             return new DynamicQuery();
         }
 
+        public EntityQuery<AccountEntity> Account => new EntityQuery<AccountEntity>();
+        public EntityQuery<AccountingPropertyEntity> AccountingProperty => new EntityQuery<AccountingPropertyEntity>();
+        public EntityQuery<BusinessEventEntity> BusinessEvent => new EntityQuery<BusinessEventEntity>();
         public EntityQuery<CardEntity> Card => new EntityQuery<CardEntity>();
         public EntityQuery<CardCustomListValueEntity> CardCustomListValue => new EntityQuery<CardCustomListValueEntity>();
         public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
         public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
         public EntityQuery<EmployeePayrollRegisterEntity> EmployeePayrollRegister => new EntityQuery<EmployeePayrollRegisterEntity>();
+        public EntityQuery<JobEntity> Job => new EntityQuery<JobEntity>();
+        public EntityQuery<JobAccountHistoryEntity> JobAccountHistory => new EntityQuery<JobAccountHistoryEntity>();
+        public EntityQuery<JournalLineEntity> JournalLine => new EntityQuery<JournalLineEntity>();
+        public EntityQuery<JournalTransactionEntity> JournalTransaction => new EntityQuery<JournalTransactionEntity>();
         public EntityQuery<PayrollCategoryEntity> PayrollCategory => new EntityQuery<PayrollCategoryEntity>();
     }
 }
