@@ -31,8 +31,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 .Insert("Account", new { RecordId = 1, AccountIdentifier = "4-1000", AccountName = "Sales", AcctType = 4 })
                 .Insert("Account", new { RecordId = 2, AccountIdentifier = "6-1000", AccountName = "Wages", AcctType = 6 })
                 .Insert("Account", new { RecordId = 3, AccountIdentifier = "1-1000", AccountName = "Bank", AcctType = 1 })
-                .Insert("BusinessEvent", new { RecordId = 1, Type = (int)BusinessEventOfType.CustomerInvoice, Identifier = "INV001", CardId = 1 })
-                .Insert("BusinessEvent", new { RecordId = 2, Type = (int)BusinessEventOfType.SupplierInvoice, Identifier = "BILL01" });
+                .Insert("BusinessEvent", new { RecordId = 1, Type = (int)BusinessEventOfType.CustomerInvoice, Description = "INV001", CardId = 1 })
+                .Insert("BusinessEvent", new { RecordId = 2, Type = (int)BusinessEventOfType.SupplierInvoice, Description = "BILL01" });
             InsertTransaction(file, 1, 1, "2026-06-05", false, (1, 2, true, 200m));
             InsertTransaction(file, 2, 2, "2026-06-30", true, (2, 3, false, 40m));
             InsertTransaction(file, 3, 1, "2026-07-05", false, (1, 2, true, 1000m), (3, 2, false, 1000m));

@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.Report.Services.Entities
 
         public IRptCardSummary Card { get; protected internal set; }
 
-        public IRptCurrency Currency { get; protected set; }
+        public IRptCurrency Currency { get; protected internal set; }
 
         public DateTime DateOccurred { get; protected internal set; }
 

@@ -127,14 +127,43 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 .ToDictionary(g => g.Key, g => g.ToDictionary(a => a.Location, a => (IRptAddresses)a.Address));
         }
 
+        /// <summary>
+        /// Per card, the totals with tax of its events of the given types that the date predicate
+        /// keeps (a null predicate keeps all); credit notes and debit notes carry negative totals.
+        /// </summary>
         private static IEnumerable<CardTotal> GetEventTotals(IDataAccessAdapter adapter, QueryFactory factory, IPredicate datePredicate, params BusinessEventOfType[] eventTypes)
         {
-            throw new NotImplementedException();
+            var query = factory.Create()
+                .Where(new PredicateExpression(datePredicate)
+                    .AddWithAnd(BusinessEventFields.Type.In(eventTypes))
+                    .AddWithAnd(BusinessEventFields.CardId != null))
+                .Select(BusinessEventFields.CardId, BusinessEventFields.CachedAmount, BusinessEventFields.CachedTaxAmount)
+                .WithProjector(f => new CardTotal { Id = f.Get<int>(0), Total = f.Get<decimal>(1) + f.Get<decimal>(2) });
+            return SumByCard(adapter.FetchQuery(query));
         }
 
+        /// <summary>
+        /// Per card, the amounts of the lines that lineFilter keeps of its events of the given type
+        /// that the date predicate keeps. A cash event (a receipt or payment) takes the amounts it
+        /// applies off the card's balance; a non-cash event's lines move amounts between the card's
+        /// own documents and count with the sign they are stored with.
+        /// </summary>
         private static IEnumerable<CardTotal> GetEventLineTotals(IDataAccessAdapter adapter, QueryFactory factory, IPredicate datePredicate, IPredicate lineFilter, BusinessEventOfType eventType, bool isCash)
         {
-            throw new NotImplementedException();
+            var query = factory.Create()
+                .From(factory.BusinessEventLine.InnerJoin(factory.BusinessEvent).On(BusinessEventLineFields.BusinessEventId == BusinessEventFields.RecordId))
+                .Where(new PredicateExpression(datePredicate)
+                    .AddWithAnd(lineFilter)
+                    .AddWithAnd(BusinessEventFields.Type == eventType)
+                    .AddWithAnd(BusinessEventFields.CardId != null))
+                .Select(BusinessEventFields.CardId, BusinessEventLineFields.Amount)
+                .WithProjector(f => new CardTotal { Id = f.Get<int>(0), Total = isCash ? -f.Get<decimal>(1) : f.Get<decimal>(1) });
+            return SumByCard(adapter.FetchQuery(query));
+        }
+
+        private static IEnumerable<CardTotal> SumByCard(IEnumerable<CardTotal> totals)
+        {
+            return totals.GroupBy(t => t.Id).Select(g => new CardTotal { Id = g.Key, Total = g.Sum(t => t.Total) }).ToList();
         }
 
         private static IPredicate CreateCardIdPredicate(EntityField2 cardIdField, DynamicQuery<int> cardIdQuery)

@@ -97,7 +97,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
                         .AddWithAnd(JournalTransactionFields.DateOccurred >= fromDate.Date)
                         .AddWithAnd(JournalTransactionFields.DateOccurred < toDate.Date.AddDays(1)))
                     .Select(JournalLineFields.RecordId, JournalLineFields.JobId, JournalTransactionFields.BusinessEventId, BusinessEventFields.Type,
-                        BusinessEventFields.CardId, BusinessEventFields.Identifier, JournalTransactionFields.UserId, JournalTransactionFields.DateOccurred,
+                        BusinessEventFields.CardId, BusinessEventFields.Description, JournalTransactionFields.UserId, JournalTransactionFields.DateOccurred,
                         JournalTransactionFields.Memo, JournalTransactionFields.DatePosted, JournalTransactionFields.JournalType, AccountFields.RecordId,
                         AccountFields.AccountIdentifier, AccountFields.AccountName, AccountFields.AcctType, JournalLineFields.Memo,
                         JournalLineFields.IsCredit, JournalLineFields.Amount,

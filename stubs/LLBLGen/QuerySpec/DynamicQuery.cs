@@ -61,7 +61,7 @@ namespace SD.LLBLGen.Pro.QuerySpec
             {
                 return writer.Write(_from);
             }
-            var sources = _select.OfType<EntityField2>()
+            var sources = _select.Select(s => s is AggregateFunction aggregate ? aggregate.Field : s).OfType<EntityField2>()
                 .Select(f => QueryWriter.Quote(f.ContainingObjectName))
                 .Distinct()
                 .ToList();

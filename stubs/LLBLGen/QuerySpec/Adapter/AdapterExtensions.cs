@@ -16,6 +16,14 @@ namespace SD.LLBLGen.Pro.QuerySpec.Adapter
         }
 
         /// <summary>
+        /// The first column of the first row.
+        /// </summary>
+        public static T FetchScalar<T>(this IDataAccessAdapter adapter, DynamicQuery query)
+        {
+            return (T)ValueReader.Read(((DataAccessAdapterBase)adapter).FetchRows(query).First()[0], typeof(T));
+        }
+
+        /// <summary>
         /// Every row of the entity's table, each column set on the entity property of the same name.
         /// </summary>
         public static List<TEntity> FetchQuery<TEntity>(this IDataAccessAdapter adapter, EntityQuery<TEntity> query)

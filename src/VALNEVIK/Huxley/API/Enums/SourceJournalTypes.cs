@@ -1,15 +1,16 @@
 namespace VALNEVIK.Huxley.API.Enums
 {
     /// <summary>
-    /// The journal a transaction was recorded in.
+    /// The journal a transaction was recorded in, in the order of the ledgers' source codes GJ, SJ,
+    /// PJ, CD, CR and IJ.
     /// </summary>
     public enum SourceJournalTypes
     {
-        General = 1,
-        Disbursements = 2,
-        Receipts = 3,
-        Sales = 4,
-        Purchases = 5,
-        Inventory = 6
+        General,
+        Sales,
+        Purchases,
+        Disbursements,
+        Receipts,
+        Inventory
     }
 }

@@ -114,16 +114,38 @@ CREATE TABLE Job (
     LinkedCustomerId INTEGER REFERENCES Card (RecordId)
 );
 
+CREATE TABLE Currency (
+    RecordId INTEGER PRIMARY KEY,
+    Code TEXT NOT NULL,
+    IsLocal INTEGER NOT NULL DEFAULT 0
+);
+
 CREATE TABLE BusinessEvent (
     RecordId INTEGER PRIMARY KEY,
     Type INTEGER NOT NULL,
-    Identifier TEXT,
-    CardId INTEGER REFERENCES Card (RecordId)
+    CardId INTEGER REFERENCES Card (RecordId),
+    AccountId INTEGER REFERENCES Account (RecordId),
+    DateOccurred TEXT,
+    Description TEXT,
+    Memo TEXT,
+    ReferenceForCard TEXT,
+    CachedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
+    IsHistorical INTEGER NOT NULL DEFAULT 0,
+    Address TEXT,
+    DisplayPayee INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE BusinessEventLine (
+    RecordId INTEGER PRIMARY KEY,
+    BusinessEventId INTEGER NOT NULL REFERENCES BusinessEvent (RecordId),
+    Type INTEGER NOT NULL,
+    Amount NUMERIC NOT NULL
 );
 
 CREATE TABLE JournalTransaction (
     RecordId INTEGER PRIMARY KEY,
-    BusinessEventId INTEGER REFERENCES BusinessEvent (RecordId),
+    BusinessEventId INTEGER NOT NULL REFERENCES BusinessEvent (RecordId),
     DateOccurred TEXT NOT NULL,
     DatePosted TEXT,
     JournalType INTEGER NOT NULL,

@@ -13,8 +13,10 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<AccountEntity> Account => new EntityQuery<AccountEntity>();
         public EntityQuery<AccountingPropertyEntity> AccountingProperty => new EntityQuery<AccountingPropertyEntity>();
         public EntityQuery<BusinessEventEntity> BusinessEvent => new EntityQuery<BusinessEventEntity>();
+        public EntityQuery<BusinessEventLineEntity> BusinessEventLine => new EntityQuery<BusinessEventLineEntity>();
         public EntityQuery<CardEntity> Card => new EntityQuery<CardEntity>();
         public EntityQuery<CardCustomListValueEntity> CardCustomListValue => new EntityQuery<CardCustomListValueEntity>();
+        public EntityQuery<CurrencyEntity> Currency => new EntityQuery<CurrencyEntity>();
         public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
         public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
         public EntityQuery<EmployeePayrollRegisterEntity> EmployeePayrollRegister => new EntityQuery<EmployeePayrollRegisterEntity>();

@@ -1,3 +1,4 @@
+using System;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.API.Enums;
 
@@ -7,7 +8,16 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
     {
         public static EntityField2 RecordId => new EntityField2("RecordId", "BusinessEvent", typeof(int));
         public static EntityField2 Type => new EntityField2("Type", "BusinessEvent", typeof(BusinessEventOfType));
-        public static EntityField2 Identifier => new EntityField2("Identifier", "BusinessEvent", typeof(string));
         public static EntityField2 CardId => new EntityField2("CardId", "BusinessEvent", typeof(int));
+        public static EntityField2 AccountId => new EntityField2("AccountId", "BusinessEvent", typeof(int));
+        public static EntityField2 DateOccurred => new EntityField2("DateOccurred", "BusinessEvent", typeof(DateTime));
+        public static EntityField2 Description => new EntityField2("Description", "BusinessEvent", typeof(string));
+        public static EntityField2 Memo => new EntityField2("Memo", "BusinessEvent", typeof(string));
+        public static EntityField2 ReferenceForCard => new EntityField2("ReferenceForCard", "BusinessEvent", typeof(string));
+        public static EntityField2 CachedAmount => new EntityField2("CachedAmount", "BusinessEvent", typeof(decimal));
+        public static EntityField2 CachedTaxAmount => new EntityField2("CachedTaxAmount", "BusinessEvent", typeof(decimal));
+        public static EntityField2 IsHistorical => new EntityField2("IsHistorical", "BusinessEvent", typeof(bool));
+        public static EntityField2 Address => new EntityField2("Address", "BusinessEvent", typeof(string));
+        public static EntityField2 DisplayPayee => new EntityField2("DisplayPayee", "BusinessEvent", typeof(bool));
     }
 }

@@ -5,6 +5,9 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
 {
     public static class BusinessEventLineFields
     {
+        public static EntityField2 RecordId => new EntityField2("RecordId", "BusinessEventLine", typeof(int));
+        public static EntityField2 BusinessEventId => new EntityField2("BusinessEventId", "BusinessEventLine", typeof(int));
         public static EntityField2 Type => new EntityField2("Type", "BusinessEventLine", typeof(BusinessEventLineTypes));
+        public static EntityField2 Amount => new EntityField2("Amount", "BusinessEventLine", typeof(decimal));
     }
 }

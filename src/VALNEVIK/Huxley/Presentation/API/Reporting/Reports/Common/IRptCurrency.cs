@@ -2,5 +2,6 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common
 {
     public interface IRptCurrency
     {
+        string Code { get; }
     }
 }

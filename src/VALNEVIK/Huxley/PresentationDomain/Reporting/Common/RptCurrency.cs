@@ -1,0 +1,12 @@
+using System;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
+
+namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Common
+{
+    [Serializable]
+    public class RptCurrency : IRptCurrency
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+    }
+}

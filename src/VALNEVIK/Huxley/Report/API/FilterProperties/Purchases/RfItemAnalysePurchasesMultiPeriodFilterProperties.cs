@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Report.API.FilterProperties.Purchases
+{
+    public class RfItemAnalysePurchasesMultiPeriodFilterProperties
+    {
+    }
+}
