@@ -4,12 +4,9 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.Data.DataUtility;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
-using SD.LLBLGen.Pro.DQE.SqlServer;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace VALNEVIK.Huxley.Report.Services.Repositories

@@ -79,8 +79,9 @@ namespace VALNEVIK.Huxley.Report.Services.Services
         {
             using (var context = AdapterContextFactory.CreateAdapterContext(CompanyFile.Connection))
             {
-                // Only the date, terms and zero-balance options are passed to the repository.
-                return ReceivablesAgeingDetailRepository.GetReceivableReconciliationSummary(context, asOfDate, useInvoiceTerms, show0Balances);
+                // A non-empty card list keeps only the summaries of those cards.
+                var summaries = ReceivablesAgeingDetailRepository.GetReceivableReconciliationSummary(context, asOfDate, useInvoiceTerms, show0Balances);
+                return cardIdsToFilter == null || !cardIdsToFilter.Any() ? summaries : summaries.Where(s => cardIdsToFilter.Contains(s.CardSummary.Id)).ToList();
             }
         }
 

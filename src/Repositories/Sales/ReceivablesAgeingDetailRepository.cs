@@ -3,22 +3,87 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Core.Transactions;
-using VALNEVIK.Huxley.API.Sales.Reports;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.Domain.Core.Enums;
-using VALNEVIK.Huxley.Domain.Core.Sales.Customers;
-using VALNEVIK.Huxley.Domain.Core.Sales.Invoices;
-using VALNEVIK.Huxley.Domain.Core.Sales.SalesSettlements;
+using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
+using VALNEVIK.Huxley.PresentationDomain.Reporting.Common;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Sales;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.ServiceModel.Enums;
 
 namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
 {
     internal static partial class ReceivablesAgeingDetailRepository
     {
+        /// <summary>
+        /// Days back from the as-of date at which the second, third and fourth ageing periods start.
+        /// </summary>
+        private const int PeriodDays = 30;
+
+        /// <summary>
+        /// The customers' invoices and credit notes dated up to asOfDate with a balance at that date
+        /// (also those without, with include0Balances), each in the 30-day ageing period back from
+        /// asOfDate that holds its due date (useInvoiceTerms) or its date, under one summary per
+        /// customer and currency with the customer's last sale and payment up to that date.
+        /// </summary>
+        public static IEnumerable<Report.API.Entities.IRptReceivablesReconciliationDetail> GetAgeingDetail(IAdapterContext context, DateTime asOfDate,
+            bool useInvoiceTerms, bool reconciliationReport, bool include0Balances)
+        {
+            using (var adapter = new HuxleyAdapter(context.DbConnection))
+            {
+                var factory = new QueryFactory();
+                var documents = SalesPurchasesHelper.GetDocumentsAsOfDate(adapter, factory, asOfDate,
+                        SalesPurchasesHelper.GetFutureReceivePaymentAsOfDate(adapter, factory, asOfDate),
+                        SalesPurchasesHelper.GetFutureSettleSalesAsOfDate(adapter, factory, asOfDate),
+                        BusinessEventOfType.CustomerInvoice, BusinessEventOfType.CustomerCreditNote)
+                    .Where(d => include0Balances || d.BalanceDue != decimal.Zero || d.BalanceDueForeign != decimal.Zero)
+                    .ToList();
+                var cards = CardHelper.GetCardSummary(adapter, factory, null, new CardHelper.CardSummaryOptions());
+                var summaries = documents.GroupBy(d => new { d.CardId, d.ForeignCurrencyId }).ToDictionary(g => g.Key,
+                    g => (Report.API.Entities.IRptReceivableReconciliationSummary)new RptReceivableReconciliationSummary
+                    {
+                        Id = g.Key.CardId,
+                        CardSummary = cards[g.Key.CardId],
+                        ForeignCurrency = g.Key.ForeignCurrencyId == null ? null : new RptForeignCurrency
+                        {
+                            ForeignCurrencyId = g.Key.ForeignCurrencyId.Value,
+                            ForeignCurrencyCode = g.First().ForeignCurrencyCode
+                        }
+                    });
+                summaries.Values.ToList().FixupLastTransactionInfo(SalesPurchasesHelper.GetLastTransactionInfo(adapter, factory, asOfDate,
+                    new Dictionary<int, BusinessEventOfType[]>
+                    {
+                        [(int)TransactionTypes.Sale] = new[] { BusinessEventOfType.CustomerInvoice },
+                        [(int)TransactionTypes.Payment] = new[] { BusinessEventOfType.ReceivePayment }
+                    }));
+
+                var period1StartDate = asOfDate.Date.AddDays(-PeriodDays);
+                return documents.Select(d =>
+                    {
+                        var line = new RptReceivablesReconciliationDetailInvoiceLines
+                        {
+                            InvoiceNumber = d.Identifier,
+                            Date = d.Date,
+                            DueDate = d.DueDate,
+                            BalanceDue = d.BalanceDue,
+                            BalanceDueForeign = d.BalanceDueForeign
+                        };
+                        SetAllPeriods(useInvoiceTerms, line, period1StartDate, period1StartDate.AddDays(-PeriodDays), period1StartDate.AddDays(-2 * PeriodDays));
+                        return (Report.API.Entities.IRptReceivablesReconciliationDetail)new RptReceivablesReconciliationDetail
+                        {
+                            Id = d.Id,
+                            Summary = summaries[new { d.CardId, d.ForeignCurrencyId }],
+                            TotalAmountDue = d.BalanceDue,
+                            TotalAmountDueForeign = d.BalanceDueForeign,
+                            DetailInvoiceLines = line
+                        };
+                    })
+                    .Distinct(new ReceivablesDetailComparer())
+                    .ToList();
+            }
+        }
+
         public static IEnumerable<Report.API.Entities.IRptReceivableReconciliationSummary>
             GetReceivableReconciliationSummary(IAdapterContext context, DateTime asOfDate, bool useInvoiceTerms, bool show0balances)
         {

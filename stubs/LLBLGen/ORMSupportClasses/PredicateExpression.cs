@@ -1,11 +1,12 @@
 // Replacement of the ORM runtime, written for this project from its calls (see README): conditions
 // joined with AND or OR, in brackets; an empty one is always true.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
-    public class PredicateExpression : Predicate, IPredicateExpression, ISqlFragment
+    public class PredicateExpression : Predicate, IPredicateExpression, IEnumerable<IPredicate>, ISqlFragment
     {
         private readonly List<KeyValuePair<string, IPredicate>> _predicates = new List<KeyValuePair<string, IPredicate>>();
 
@@ -53,6 +54,16 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
             }
             var parts = _predicates.Select((p, i) => (i == 0 ? string.Empty : " " + p.Key + " ") + writer.Write(p.Value));
             return "(" + string.Concat(parts) + ")";
+        }
+
+        public IEnumerator<IPredicate> GetEnumerator()
+        {
+            return _predicates.Select(p => p.Value).GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

@@ -38,5 +38,13 @@ namespace VALNEVIK.Huxley.Utilities
                 financialYear++;
             }
         }
+
+        /// <summary>
+        /// The last second of the date's day.
+        /// </summary>
+        public static DateTime GetEndOfDay(DateTime date)
+        {
+            return date.Date.AddDays(1).AddSeconds(-1);
+        }
     }
 }

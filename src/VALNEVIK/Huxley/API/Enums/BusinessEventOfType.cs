@@ -10,6 +10,12 @@ namespace VALNEVIK.Huxley.API.Enums
         SupplierDebitNote,
         SupplierPayment,
         SupplierGeneralPayment,
-        AccrualJournal
+        AccrualJournal,
+        SettleSaleReturn,
+        SettleSaleInvoice,
+        SettlePurchaseReturn,
+        SettlePurchaseInvoice,
+        ReceivePayment = CustomerReceipt,
+        MakePayment = SupplierPayment
     }
 }

@@ -133,14 +133,25 @@ CREATE TABLE BusinessEvent (
     CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
     IsHistorical INTEGER NOT NULL DEFAULT 0,
     Address TEXT,
-    DisplayPayee INTEGER NOT NULL DEFAULT 0
+    DisplayPayee INTEGER NOT NULL DEFAULT 0,
+    AppliedAmount NUMERIC NOT NULL DEFAULT 0,
+    AllocatedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedAmountForeign NUMERIC,
+    CachedTaxAmountForeign NUMERIC,
+    AppliedAmountForeign NUMERIC,
+    AllocatedAmountForeign NUMERIC,
+    ForeignCurrencyId INTEGER REFERENCES Currency (RecordId),
+    TermsPaymentType INTEGER,
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0
 );
 
 CREATE TABLE BusinessEventLine (
     RecordId INTEGER PRIMARY KEY,
     BusinessEventId INTEGER NOT NULL REFERENCES BusinessEvent (RecordId),
     Type INTEGER NOT NULL,
-    Amount NUMERIC NOT NULL
+    Amount NUMERIC NOT NULL,
+    AmountForeign NUMERIC,
+    AppliedEventId INTEGER REFERENCES BusinessEvent (RecordId)
 );
 
 CREATE TABLE JournalTransaction (

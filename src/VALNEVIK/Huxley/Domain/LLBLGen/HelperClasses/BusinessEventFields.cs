@@ -19,5 +19,14 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 IsHistorical => new EntityField2("IsHistorical", "BusinessEvent", typeof(bool));
         public static EntityField2 Address => new EntityField2("Address", "BusinessEvent", typeof(string));
         public static EntityField2 DisplayPayee => new EntityField2("DisplayPayee", "BusinessEvent", typeof(bool));
+        public static EntityField2 AppliedAmount => new EntityField2("AppliedAmount", "BusinessEvent", typeof(decimal));
+        public static EntityField2 AllocatedAmount => new EntityField2("AllocatedAmount", "BusinessEvent", typeof(decimal));
+        public static EntityField2 CachedAmountForeign => new EntityField2("CachedAmountForeign", "BusinessEvent", typeof(decimal));
+        public static EntityField2 CachedTaxAmountForeign => new EntityField2("CachedTaxAmountForeign", "BusinessEvent", typeof(decimal));
+        public static EntityField2 AppliedAmountForeign => new EntityField2("AppliedAmountForeign", "BusinessEvent", typeof(decimal));
+        public static EntityField2 AllocatedAmountForeign => new EntityField2("AllocatedAmountForeign", "BusinessEvent", typeof(decimal));
+        public static EntityField2 ForeignCurrencyId => new EntityField2("ForeignCurrencyId", "BusinessEvent", typeof(int));
+        public static EntityField2 TermsPaymentType => new EntityField2("TermsPaymentType", "BusinessEvent", typeof(TermsPaymentType));
+        public static EntityField2 NumberOfDaysForBalanceDue => new EntityField2("NumberOfDaysForBalanceDue", "BusinessEvent", typeof(int));
     }
 }

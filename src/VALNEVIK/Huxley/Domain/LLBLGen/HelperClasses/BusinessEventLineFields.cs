@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 BusinessEventId => new EntityField2("BusinessEventId", "BusinessEventLine", typeof(int));
         public static EntityField2 Type => new EntityField2("Type", "BusinessEventLine", typeof(BusinessEventLineTypes));
         public static EntityField2 Amount => new EntityField2("Amount", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 AmountForeign => new EntityField2("AmountForeign", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 AppliedEventId => new EntityField2("AppliedEventId", "BusinessEventLine", typeof(int));
     }
 }
