@@ -19,6 +19,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
     internal static partial class SalesPurchasesHelper
     {
         /// <summary>
+        /// The days of each ageing period: the first starts this many days before the as-of date,
+        /// and each next one as many days earlier; the fourth holds everything older.
+        /// </summary>
+        internal const int AgeingPeriodDays = 30;
+
+        /// <summary>
         /// A sale or purchase document with its balance at a date.
         /// </summary>
         internal class Document

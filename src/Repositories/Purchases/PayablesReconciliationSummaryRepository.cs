@@ -28,7 +28,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
 
             //group all the returned data by supplier no. and then by currency
             return (from l in rptData
-                    group l by new { CardId = l.CardSummary.Id, l.Summary.ForeignCurrency }
+                    group l by new { CardId = l.CardSummary.Id, l.Summary.ForeignCurrencyId }
                         into r
                         select new { r, card = r.First().Summary }
                                     into a

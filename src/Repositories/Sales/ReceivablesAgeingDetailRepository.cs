@@ -17,11 +17,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
     internal static partial class ReceivablesAgeingDetailRepository
     {
         /// <summary>
-        /// Days back from the as-of date at which the second, third and fourth ageing periods start.
-        /// </summary>
-        private const int PeriodDays = 30;
-
-        /// <summary>
         /// The customers' invoices and credit notes dated up to asOfDate with a balance at that date
         /// (also those without, with include0Balances), each in the 30-day ageing period back from
         /// asOfDate that holds its due date (useInvoiceTerms) or its date, under one summary per
@@ -58,7 +53,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
                         [(int)TransactionTypes.Payment] = new[] { BusinessEventOfType.ReceivePayment }
                     }));
 
-                var period1StartDate = asOfDate.Date.AddDays(-PeriodDays);
+                var period1StartDate = asOfDate.Date.AddDays(-SalesPurchasesHelper.AgeingPeriodDays);
                 return documents.Select(d =>
                     {
                         var line = new RptReceivablesReconciliationDetailInvoiceLines
@@ -69,7 +64,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
                             BalanceDue = d.BalanceDue,
                             BalanceDueForeign = d.BalanceDueForeign
                         };
-                        SetAllPeriods(useInvoiceTerms, line, period1StartDate, period1StartDate.AddDays(-PeriodDays), period1StartDate.AddDays(-2 * PeriodDays));
+                        SetAllPeriods(useInvoiceTerms, line, period1StartDate, period1StartDate.AddDays(-SalesPurchasesHelper.AgeingPeriodDays),
+                            period1StartDate.AddDays(-2 * SalesPurchasesHelper.AgeingPeriodDays));
                         return (Report.API.Entities.IRptReceivablesReconciliationDetail)new RptReceivablesReconciliationDetail
                         {
                             Id = d.Id,

@@ -28,7 +28,17 @@ CREATE TABLE Card (
     Name2 TEXT,
     CompanyName TEXT,
     IsIndividual INTEGER NOT NULL,
-    Notes TEXT
+    Notes TEXT,
+    TermsPaymentType INTEGER,
+    DiscountForEarlyPayment REAL NOT NULL DEFAULT 0,
+    NumberOfDaysForDiscount INTEGER NOT NULL DEFAULT 0,
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0,
+    VolumeDiscount REAL NOT NULL DEFAULT 0,
+    TaxIdNumber TEXT,
+    SupplierSince TEXT,
+    AverageDaysToPay INTEGER NOT NULL DEFAULT 0,
+    HighestBillAmount NUMERIC NOT NULL DEFAULT 0,
+    HighestPayablesBalance NUMERIC NOT NULL DEFAULT 0
 );
 
 CREATE TABLE CardTag (

@@ -12,6 +12,7 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards
         bool IsIndividual { get; }
         string Notes { get; }
         string CardName { get; }
+        string Identifier { get; }
         string CustomList1 { get; set; }
         string CustomList2 { get; set; }
         string CustomList3 { get; set; }

@@ -1,0 +1,9 @@
+using System;
+
+namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Purchases
+{
+    [Serializable]
+    public class RptAgeingDetailBillLines
+    {
+    }
+}
