@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VALNEVIK.Huxley.Services.ParameterFilters.Services.API;
 
 namespace VALNEVIK.Huxley.Report.Services.FilterProperties
 {

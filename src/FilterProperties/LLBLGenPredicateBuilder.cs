@@ -2,21 +2,14 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using Huxley.Core.Specification.Payroll;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Enums;
-using VALNEVIK.Huxley.Core.Infrastructure.Utilities.Extensions;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Utilities;
 using VALNEVIK.Huxley.Domain;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Services.API.BadRequest;
-using VALNEVIK.Huxley.Services.FilterProperties;
-using VALNEVIK.Huxley.Services.ParameterFilters.Services.API;
 using VALNEVIK.Huxley.Utilities;
 using System.Collections.Generic;
 using System.Collections;
-using VALNEVIK.ARLive.BusinessLayer.Utilities.Extensions;
 using SD.LLBLGen.Pro.QuerySpec;
 
 namespace VALNEVIK.Huxley.Report.Services.FilterProperties

@@ -4,6 +4,8 @@ using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using SD.LLBLGen.Pro.QuerySpec;

@@ -4,24 +4,23 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
     using System.Collections.Generic;
     using System.Linq;
 
-    using VALNEVIK.Huxley.API.ValueObjects;
+    using SD.LLBLGen.Pro.ORMSupportClasses;
+    using SD.LLBLGen.Pro.QuerySpec;
+    using VALNEVIK.Huxley.API.Enums;
     using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-    using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
-    using VALNEVIK.Huxley.Domain.LLBLGen.DaoClasses;
     using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
     using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-    using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
     using VALNEVIK.Huxley.Report.API.Entities;
     using VALNEVIK.Huxley.Report.API.FilterProperties.Sales;
-    using VALNEVIK.Huxley.Report.Services.Collections;
     using VALNEVIK.Huxley.Report.Services.Entities;
-    using VALNEVIK.Huxley.Report.Services.Extensions;
+    using VALNEVIK.Huxley.Report.Services.FilterProperties;
     using VALNEVIK.Huxley.Report.Services.Repositories.Helpers;
     using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
+    using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
     using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
+    using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales;
     using VALNEVIK.Huxley.PresentationDomain.Reporting.Common;
     using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Sales;
-    using VALNEVIK.Huxley.PresentationDomain.Sales;
 
     /// <summary>
     /// Repository to generate data for Customer Sale Detail Reports.
@@ -104,6 +103,71 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 
                 return results.ToList();
             }
+        }
+
+        private static IEnumerable<IRptCustomerSaleDetail> SaleEvent(IDataAccessAdapter adapter, QueryFactory queryFactory, DateTime fromDate, DateTime toDate,
+            SaleReportStatus status, IList<int> salePersonList, IList<int> customerList, IDictionary<int, IRptCardSummary> cardSummaries,
+            IDictionary<int, IRptItemSummary> itemSummaries, IRptCurrency localCurrency)
+        {
+            return GetSaleDetail(adapter, queryFactory, SaleLines.Invoices(queryFactory), _saleEventTypes, fromDate, toDate, status, salePersonList, customerList,
+                cardSummaries, itemSummaries, localCurrency);
+        }
+
+        private static IEnumerable<IRptCustomerSaleDetail> SaleQuote(IDataAccessAdapter adapter, QueryFactory queryFactory, DateTime fromDate, DateTime toDate,
+            SaleReportStatus status, IList<int> salePersonList, IList<int> customerList, IDictionary<int, IRptCardSummary> cardSummaries,
+            IDictionary<int, IRptItemSummary> itemSummaries, IRptCurrency localCurrency)
+        {
+            return GetSaleDetail(adapter, queryFactory, SaleLines.Quotes(queryFactory), _saleQuoteTypes, fromDate, toDate, status, salePersonList, customerList,
+                cardSummaries, itemSummaries, localCurrency);
+        }
+
+        private static IEnumerable<IRptCustomerSaleDetail> SaleOrder(IDataAccessAdapter adapter, QueryFactory queryFactory, DateTime fromDate, DateTime toDate,
+            SaleReportStatus status, IList<int> salePersonList, IList<int> customerList, IDictionary<int, IRptCardSummary> cardSummaries,
+            IDictionary<int, IRptItemSummary> itemSummaries, IRptCurrency localCurrency)
+        {
+            return GetSaleDetail(adapter, queryFactory, SaleLines.Orders(queryFactory), _saleOrderTypes, fromDate, toDate, status, salePersonList, customerList,
+                cardSummaries, itemSummaries, localCurrency);
+        }
+
+        /// <summary>
+        /// The lines of the source's documents in the range whose type is a key of types, of the
+        /// salespeople and customers listed (all when a list is empty), whose state is the asked
+        /// status (any with All).
+        /// </summary>
+        private static IEnumerable<IRptCustomerSaleDetail> GetSaleDetail(IDataAccessAdapter adapter, QueryFactory queryFactory, SaleLines.SaleSource source,
+            Dictionary<int, SaleReportType> types, DateTime fromDate, DateTime toDate, SaleReportStatus status, IList<int> salePersonList, IList<int> customerList,
+            IDictionary<int, IRptCardSummary> cardSummaries, IDictionary<int, IRptItemSummary> itemSummaries, IRptCurrency localCurrency)
+        {
+            var filter = new PredicateExpression(source.DocumentType.In(types.Keys))
+                .AddWithAnd(source.SalesPersonId.BuildInPredicate(salePersonList))
+                .AddWithAnd(source.CardId.BuildInPredicate(customerList));
+            return SaleLines.Read(adapter, queryFactory, source, fromDate, toDate, false, filter)
+                .Select(l => new RptCustomerSaleDetail
+                {
+                    Id = l.DocumentId,
+                    LineId = l.LineId,
+                    EventType = l.EventType,
+                    Type = types[l.DocumentType],
+                    Status = GetSaleEventReportStatus(l.ForeignCurrencyId, l.CachedAmount, l.CachedTaxAmount, l.AppliedAmount, l.AllocatedAmount,
+                        l.CachedAmountForeign, l.CachedTaxAmountForeign, l.AppliedAmountForeign, l.AllocatedAmountForeign),
+                    DueDate = GetSaleEventDueDate(l.ForeignCurrencyId, l.CachedAmount, l.CachedTaxAmount, l.AppliedAmount, l.CachedAmountForeign,
+                        l.CachedTaxAmountForeign, l.AppliedAmountForeign, l.TermsPaymentType.GetValueOrDefault(), l.NumberOfDaysForBalanceDue, l.DateOccurred),
+                    DocumentNumber = l.Number,
+                    DateOccurred = l.DateOccurred,
+                    CustomerId = l.CardId,
+                    Customer = cardSummaries[l.CardId],
+                    SalesPersonId = l.SalesPersonId,
+                    ItemId = l.ItemId,
+                    Item = l.ItemId.HasValue ? itemSummaries[l.ItemId.Value] : null,
+                    Description = l.Description,
+                    Quantity = l.UnitCount,
+                    Amount = l.Amount,
+                    TotalAmount = l.CachedAmount + l.CachedTaxAmount,
+                    AppliedAmount = l.AppliedAmount,
+                    Currency = localCurrency
+                })
+                .Where(d => status == SaleReportStatus.All || d.Status == status)
+                .ToList();
         }
 
         /// <summary>

@@ -1,56 +1,17 @@
-using Harmony.Data.BrightSword.DataAccess;
-using Harmony.Library.Framework.Content;
-using Huxley.Core.Metadata;
-using Huxley.DataAccessLayer.IODataSource;
-using VALNEVIK.Huxley.API.BankTransaction;
-using VALNEVIK.Huxley.API.BankTransaction.Entities;
-using VALNEVIK.Huxley.API.Contacts;
-using VALNEVIK.Huxley.API.Contacts.Entities;
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Core.Entities;
-using VALNEVIK.Huxley.API.Inventory;
-using VALNEVIK.Huxley.API.Inventory.Entities;
-using VALNEVIK.Huxley.API.Print;
-using VALNEVIK.Huxley.API.Reporting.Entities;
-using VALNEVIK.Huxley.API.Reporting.Sales.RecurringInvoices;
-using VALNEVIK.Huxley.API.Sale;
-using VALNEVIK.Huxley.API.Sale.Entities;
-using VALNEVIK.Huxley.Common.Utility.Logger;
-using VALNEVIK.Huxley.Companyfile.Services.Repositories;
-using VALNEVIK.Huxley.Domain.CommonLedger.Dtos;
-using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.Persistence.CustomRelationship;
-using VALNEVIK.Huxley.IAPI;
 using VALNEVIK.Huxley.Presentation.API.Reporting;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.CommandManager.Cards;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.CommandManager.Company;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Employee;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.ExpenseAccount;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.ExpenseCategory;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory.CommandManager.Reorder;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Project;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchase;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.CommandManager.Invoice;
-using VALNEVIK.Huxley.Presentation.DomainAlias.Company;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
-using VALNEVIK.Huxley.Report.API.Reports;
-using VALNEVIK.Huxley.Report.API.Reports.FilterProperties;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using VALNEVIK.Huxley.Report.Services.FilterProperties;
-using VALNEVIK.Huxley.Report.Services.Reports;
-using VALNEVIK.Huxley.Services.Reporting;
-using VALNEVIK.Huxley.Utility;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;
 using SD.LLBLGen.Pro.QuerySpec.Adapter;
-using SD.LLBLGen.Pro.QuerySpec.SelectExpressions;
-using SD.LLBLGen.Pro.QuerySpec.SelectExpressions.Aggregates;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -61,7 +22,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
     {
         /// <summary>
         /// Builds a summary for each item selected by itemIdQuery, keyed by item record id. When
-        /// itemIdQuery is null, no filter is applied and every row of factory.Card is read.
+        /// itemIdQuery is null, no filter is applied and every item is read.
         /// </summary>
         public static IDictionary<int, IRptItemSummary> GetItemSummary(IDataAccessAdapter adapter, QueryFactory factory, DynamicQuery<int> itemIdQuery, ItemSummaryOptions options)
         {
@@ -90,7 +51,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 predicate.Add(InPredicateProducers.In(ItemFields.RecordId, itemIdQuery));
             }
 
-            var card = factory.Card.Where(predicate)
+            var card = factory.Item.Where(predicate)
                 .Select(ItemFields.RecordId, ItemFields.ItemName, ItemFields.ItemDescription, ItemFields.ItemNumber)
                 .WithProjector(f =>
                 {
@@ -155,7 +116,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                     customFields = GetItemCustomFieldsByIds(adapter, factory, itemIdBatch);
                 }
 
-                var card = factory.Card.Where(InPredicateProducers.In(ItemFields.RecordId, itemIdBatch))
+                var card = factory.Item.Where(InPredicateProducers.In(ItemFields.RecordId, itemIdBatch))
                      .Select(ItemFields.RecordId, ItemFields.ItemName, ItemFields.ItemDescription, ItemFields.ItemNumber)
                      .WithProjector(f =>
                      {
@@ -177,7 +138,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                      });
 
                 // An empty itemIds gives no batches and so an empty dictionary. Ids with no
-                // matching Card row are simply missing from the result.
+                // matching item are simply missing from the result.
                 var results = adapter.FetchQuery(card);
 
                 foreach (var result in results)

@@ -1,23 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VALNEVIK.Huxley.API.Domain;
-using VALNEVIK.Huxley.API.ValueObjects;
 using VALNEVIK.Huxley.BusinessLayer.Utilities;
-using VALNEVIK.Huxley.BusinessLayer.ValueObjects;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Accounts;
-using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Common;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Jobs;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Sales;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 using VALNEVIK.Huxley.Report.API.Entities;
-using VALNEVIK.Huxley.Report.API.Queries;
+using VALNEVIK.Huxley.Utilities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;
@@ -60,7 +57,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 var overallAverageCost = ItemHelper.GetOverallAverageCost(adapter, queryFactory, null);
 
                 // Results are appended invoices first, then orders, then quotes. A status matching
-                // no branch returns an empty list.
+                // no branch returns an empty list. InvoicePaidOrQuote takes paid invoices and quotes.
                 var results = new List<IRptItemSaleDetail>();
 
                 // Invoice
@@ -84,7 +81,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 }
                 // Quote
                 if ((status == SaleReportStatus.All) ||
-                    (status == SaleReportStatus.QuoteOnly))
+                    (status == SaleReportStatus.QuoteOnly) ||
+                    (status == SaleReportStatus.InvoicePaidOrQuote))
                 {
                     var quotes = GetItemSaleDetailQuotes(adapter, queryFactory, fromDate, toDate, cards, items, overallAverageCost);
                     results.AddRange(quotes);
@@ -92,6 +90,57 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
 
                 return results.ToList();
             }
+        }
+
+        /// <summary>
+        /// The item lines of the sale invoices and credit notes of the range that the status keeps,
+        /// each with the cost of sale that it posted.
+        /// </summary>
+        private static IEnumerable<IRptItemSaleDetail> GetItemSaleDetailInvoices(IDataAccessAdapter adapter, QueryFactory queryFactory, DateTime fromDate, DateTime toDate,
+            SaleReportStatus status, IDictionary<int, IRptCardSummary> cards, IDictionary<int, IRptItemSummary> items, IDictionary<int, decimal> overallAverageCost)
+        {
+            var costsOfSale = SaleLines.GetUnitCostsOfSale(adapter, queryFactory);
+            return SaleLines.Read(adapter, queryFactory, SaleLines.Invoices(queryFactory), fromDate, toDate, true, GetSaleInvoiceStatusPredication(status))
+                .Select(l => ToItemSaleDetail(l, cards, items, GetCostOfSale(costsOfSale, l.DocumentId, l.ItemId.Value, l.UnitCount)))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The item lines of the sale orders of the range, costed at the items' average cost.
+        /// </summary>
+        private static IEnumerable<IRptItemSaleDetail> GetItemSaleDetailOrders(IDataAccessAdapter adapter, QueryFactory queryFactory, DateTime fromDate, DateTime toDate,
+            IDictionary<int, IRptCardSummary> cards, IDictionary<int, IRptItemSummary> items, IDictionary<int, decimal> overallAverageCost)
+        {
+            return SaleLines.Read(adapter, queryFactory, SaleLines.Orders(queryFactory), fromDate, toDate, true)
+                .Select(l => ToItemSaleDetail(l, cards, items, overallAverageCost.GetValueElseDefault(l.ItemId.Value) * l.UnitCount))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The item lines of the sale quotes of the range, costed at the items' average cost.
+        /// </summary>
+        private static IEnumerable<IRptItemSaleDetail> GetItemSaleDetailQuotes(IDataAccessAdapter adapter, QueryFactory queryFactory, DateTime fromDate, DateTime toDate,
+            IDictionary<int, IRptCardSummary> cards, IDictionary<int, IRptItemSummary> items, IDictionary<int, decimal> overallAverageCost)
+        {
+            return SaleLines.Read(adapter, queryFactory, SaleLines.Quotes(queryFactory), fromDate, toDate, true)
+                .Select(l => ToItemSaleDetail(l, cards, items, overallAverageCost.GetValueElseDefault(l.ItemId.Value) * l.UnitCount))
+                .ToList();
+        }
+
+        private static IRptItemSaleDetail ToItemSaleDetail(SaleLines.SaleLine line, IDictionary<int, IRptCardSummary> cards, IDictionary<int, IRptItemSummary> items, decimal costOfSale)
+        {
+            var detail = SaleLines.ToItemSale<RptItemSaleDetail>(line, cards, items, costOfSale);
+            detail.Line = new RptItemSaleLine
+            {
+                ItemId = line.ItemId,
+                Item = detail.Item,
+                UnitCount = line.UnitCount,
+                Amount = new AmountValue(line.Amount),
+                Description = line.Description
+            };
+            detail.Term = new RptTerm { PaymentType = (TermsPaymentType?)line.TermsPaymentType, NumberOfDaysForBalanceDue = line.NumberOfDaysForBalanceDue };
+            detail.ForeignCurrencyId = line.ForeignCurrencyId;
+            return detail;
         }
 
         /// <summary>
@@ -168,9 +217,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                     predFilter.AddWithAnd((BusinessEventFields.CachedAmount + BusinessEventFields.CachedTaxAmount).Round(2).Equal(BusinessEventFields.AppliedAmount - BusinessEventFields.AllocatedAmount));
                     break;
                 case SaleReportStatus.InvoicePaidOrQuote:
-                    // This case matches only invoices whose rounded total is below applied minus
-                    // allocated.
-                    predFilter.AddWithAnd((BusinessEventFields.CachedAmount + BusinessEventFields.CachedTaxAmount).Round(2).LesserThan(BusinessEventFields.AppliedAmount - BusinessEventFields.AllocatedAmount));
+                    // Paid invoices: the rounded total is not above applied minus allocated, so
+                    // over-applied invoices count as paid too. The quotes are added by the caller.
+                    predFilter.AddWithAnd((BusinessEventFields.CachedAmount + BusinessEventFields.CachedTaxAmount).Round(2).LesserEqual(BusinessEventFields.AppliedAmount - BusinessEventFields.AllocatedAmount));
                     break;
             }
             return predFilter;

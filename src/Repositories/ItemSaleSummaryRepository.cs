@@ -4,13 +4,12 @@ using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Domain.LLBLGen.DatabaseSpecific;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.LinqMetaData;
-using VALNEVIK.Huxley.Domain.LLBLGen.TypedViewClasses;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Utilities.Extensions;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;
@@ -28,18 +27,18 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 var factory = new QueryFactory();
                 // Location is left out of the grouping only when the grouping is explicitly
                 // CustomerOnly; a null filter or null properties leave it in.
-                var includeLocationInGrouping = (filterProperties?.Properties?.ItemGroupBy != RptItemSaleSummaryFilterProperties.ItemGroupBy.CustomerOnly);
+                var includeLocationInGrouping = (filterProperties?.Properties?.ItemGroupBy != FilterProperties.RptItemSaleSummaryFilterProperties.ItemGroupBy.CustomerOnly);
                 // Card, item and average-cost lookups are loaded once and shared by all three
                 // source queries, on the same adapter, so each query reuses them instead of
                 // loading its own.
-                var cards = CardHelper.GetCardSummary(adapter, factory, optionalParameters: new CardHelper.CardSummaryOptions
+                var cards = CardHelper.GetCardSummary(adapter, factory, null, new CardHelper.CardSummaryOptions
                 {
                     IncludeCardTag = true,
                     IncludeCustomListValue = true,
                     IncludeCustomFieldValue = true,
                     IncludeAddress = false
                 });
-                var items = ItemHelper.GetItemSummary(adapter, factory, optionalParameters: new ItemHelper.ItemSummaryOptions
+                var items = ItemHelper.GetItemSummary(adapter, factory, null, new ItemHelper.ItemSummaryOptions
                 {
                     IncludeCustomListValue = true,
                     IncludeCustomFieldValue = true
@@ -83,6 +82,45 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 // type.
                 return GroupDataBy(result, includeLocationInGrouping);
             }
+        }
+
+        /// <summary>
+        /// The item lines of the sale invoices and credit notes of the range in the invoice states
+        /// that the status keeps (all of them for All, Invoices and PendingPayment), each with the
+        /// cost of sale that it posted.
+        /// </summary>
+        private static IEnumerable<IRptItemSaleSummary> GetItemSaleSummaryInvoices(IDataAccessAdapter adapter, QueryFactory factory, DateTime fromDate, DateTime toDate,
+            SaleReportStatus status, FilterProperties.RptItemSaleSummaryFilterProperties filterProperties, IDictionary<int, IRptCardSummary> cards,
+            IDictionary<int, IRptItemSummary> items, IDictionary<int, decimal> overallAverageCost)
+        {
+            var costsOfSale = SaleLines.GetUnitCostsOfSale(adapter, factory);
+            return SaleLines.Read(adapter, factory, SaleLines.Invoices(factory), fromDate, toDate, true, ItemSaleDetailRepository.GetSaleInvoiceStatusPredication(status))
+                .Select(l => SaleLines.ToItemSale<RptItemSaleSummary>(l, cards, items, GetCostOfSale(costsOfSale, l.DocumentId, l.ItemId.Value, l.UnitCount)))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The item lines of the sale orders of the range, costed at the items' average cost.
+        /// </summary>
+        private static IEnumerable<IRptItemSaleSummary> GetItemSaleSummaryOrders(IDataAccessAdapter adapter, QueryFactory factory, DateTime fromDate, DateTime toDate,
+            FilterProperties.RptItemSaleSummaryFilterProperties filterProperties, IDictionary<int, IRptCardSummary> cards,
+            IDictionary<int, IRptItemSummary> items, IDictionary<int, decimal> overallAverageCost)
+        {
+            return SaleLines.Read(adapter, factory, SaleLines.Orders(factory), fromDate, toDate, true)
+                .Select(l => SaleLines.ToItemSale<RptItemSaleSummary>(l, cards, items, overallAverageCost.GetValueElseDefault(l.ItemId.Value) * l.UnitCount))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The item lines of the sale quotes of the range, costed at the items' average cost.
+        /// </summary>
+        private static IEnumerable<IRptItemSaleSummary> GetItemSaleSummaryQuotes(IDataAccessAdapter adapter, QueryFactory factory, DateTime fromDate, DateTime toDate,
+            FilterProperties.RptItemSaleSummaryFilterProperties filterProperties, IDictionary<int, IRptCardSummary> cards,
+            IDictionary<int, IRptItemSummary> items, IDictionary<int, decimal> overallAverageCost)
+        {
+            return SaleLines.Read(adapter, factory, SaleLines.Quotes(factory), fromDate, toDate, true)
+                .Select(l => SaleLines.ToItemSale<RptItemSaleSummary>(l, cards, items, overallAverageCost.GetValueElseDefault(l.ItemId.Value) * l.UnitCount))
+                .ToList();
         }
 
         /// <summary>

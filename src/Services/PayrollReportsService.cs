@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Report.Services.Entities;
+using VALNEVIK.Huxley.Report.Services.FilterProperties;
 using VALNEVIK.Huxley.Report.Services.Repositories;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
@@ -10,6 +11,7 @@ using VALNEVIK.Huxley.BusinessLayer.Framework.Core;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Services.Core;
 using VALNEVIK.Huxley.Report.API.Services;
+using VALNEVIK.Huxley.Report.API.FilterProperties;
 using VALNEVIK.Huxley.ServiceModel;
 
 namespace VALNEVIK.Huxley.Report.Services.Services

@@ -22,6 +22,16 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
             return QueryWriter.Quote(ContainingObjectName) + "." + QueryWriter.Quote(Name);
         }
 
+        public static Expression operator +(EntityField2 field, object value)
+        {
+            return new Expression(field, "+", value);
+        }
+
+        public static Expression operator -(EntityField2 field, object value)
+        {
+            return new Expression(field, "-", value);
+        }
+
         public static Predicate operator ==(EntityField2 field, object value)
         {
             return new FieldCompareValuePredicate(field, ComparisonOperator.Equal, value);

@@ -16,6 +16,21 @@ namespace SD.LLBLGen.Pro.QuerySpec
             }
         }
 
+        private IPredicate _where;
+
+        /// <summary>
+        /// A copy of the query that keeps only the rows that the predicate keeps; null keeps all.
+        /// </summary>
+        public EntityQuery<TEntity> Where(IPredicate predicate)
+        {
+            return new EntityQuery<TEntity> { _where = predicate };
+        }
+
+        public DynamicQuery Select(params object[] fields)
+        {
+            return new DynamicQuery().From(new EntityQuery<TEntity>()).Where(_where).Select(fields);
+        }
+
         string ISqlFragment.ToSql(QueryWriter writer)
         {
             return QueryWriter.Quote(TableName);

@@ -130,6 +130,26 @@ CREATE TABLE Currency (
     IsLocal INTEGER NOT NULL DEFAULT 0
 );
 
+CREATE TABLE Item (
+    RecordId INTEGER PRIMARY KEY,
+    ItemNumber TEXT,
+    ItemName TEXT,
+    ItemDescription TEXT,
+    QuantityOnHand NUMERIC NOT NULL DEFAULT 0,
+    ValueOnHand NUMERIC NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ItemCustomListValue (
+    ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    CustomListValueId INTEGER NOT NULL REFERENCES CustomListValue (RecordId)
+);
+
+CREATE TABLE ItemCustomField (
+    ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    FieldIndex INTEGER NOT NULL,
+    Value TEXT
+);
+
 CREATE TABLE BusinessEvent (
     RecordId INTEGER PRIMARY KEY,
     Type INTEGER NOT NULL,
@@ -152,16 +172,24 @@ CREATE TABLE BusinessEvent (
     AllocatedAmountForeign NUMERIC,
     ForeignCurrencyId INTEGER REFERENCES Currency (RecordId),
     TermsPaymentType INTEGER,
-    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0,
+    SalesPersonId INTEGER REFERENCES Card (RecordId),
+    DocumentType INTEGER,
+    PromisedDate TEXT
 );
 
 CREATE TABLE BusinessEventLine (
     RecordId INTEGER PRIMARY KEY,
     BusinessEventId INTEGER NOT NULL REFERENCES BusinessEvent (RecordId),
-    Type INTEGER NOT NULL,
+    Type INTEGER,
     Amount NUMERIC NOT NULL,
     AmountForeign NUMERIC,
-    AppliedEventId INTEGER REFERENCES BusinessEvent (RecordId)
+    AppliedEventId INTEGER REFERENCES BusinessEvent (RecordId),
+    ItemId INTEGER REFERENCES Item (RecordId),
+    UnitCount NUMERIC,
+    UnitCost NUMERIC,
+    Description TEXT,
+    LocationId INTEGER
 );
 
 CREATE TABLE JournalTransaction (
@@ -192,4 +220,68 @@ CREATE TABLE JobAccountHistory (
     Month INTEGER NOT NULL,
     Balance NUMERIC NOT NULL,
     Balance13Period NUMERIC NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SaleOrder (
+    RecordId INTEGER PRIMARY KEY,
+    DocumentType INTEGER NOT NULL,
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    SalesPersonId INTEGER REFERENCES Card (RecordId),
+    DateOccurred TEXT NOT NULL,
+    Description TEXT,
+    ReferenceForCard TEXT,
+    PromisedDate TEXT,
+    CachedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
+    AppliedAmount NUMERIC NOT NULL DEFAULT 0,
+    AllocatedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedAmountForeign NUMERIC,
+    CachedTaxAmountForeign NUMERIC,
+    AppliedAmountForeign NUMERIC,
+    AllocatedAmountForeign NUMERIC,
+    ForeignCurrencyId INTEGER REFERENCES Currency (RecordId),
+    TermsPaymentType INTEGER,
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SaleOrderLine (
+    RecordId INTEGER PRIMARY KEY,
+    SaleOrderId INTEGER NOT NULL REFERENCES SaleOrder (RecordId),
+    ItemId INTEGER REFERENCES Item (RecordId),
+    UnitCount NUMERIC,
+    Amount NUMERIC NOT NULL,
+    Description TEXT,
+    LocationId INTEGER
+);
+
+CREATE TABLE SaleQuote (
+    RecordId INTEGER PRIMARY KEY,
+    DocumentType INTEGER NOT NULL,
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    SalesPersonId INTEGER REFERENCES Card (RecordId),
+    DateOccurred TEXT NOT NULL,
+    Description TEXT,
+    ReferenceForCard TEXT,
+    PromisedDate TEXT,
+    CachedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
+    AppliedAmount NUMERIC NOT NULL DEFAULT 0,
+    AllocatedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedAmountForeign NUMERIC,
+    CachedTaxAmountForeign NUMERIC,
+    AppliedAmountForeign NUMERIC,
+    AllocatedAmountForeign NUMERIC,
+    ForeignCurrencyId INTEGER REFERENCES Currency (RecordId),
+    TermsPaymentType INTEGER,
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SaleQuoteLine (
+    RecordId INTEGER PRIMARY KEY,
+    SaleQuoteId INTEGER NOT NULL REFERENCES SaleQuote (RecordId),
+    ItemId INTEGER REFERENCES Item (RecordId),
+    UnitCount NUMERIC,
+    Amount NUMERIC NOT NULL,
+    Description TEXT,
+    LocationId INTEGER
 );

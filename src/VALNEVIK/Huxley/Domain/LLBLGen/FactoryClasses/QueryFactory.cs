@@ -20,10 +20,16 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
         public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
         public EntityQuery<EmployeePayrollRegisterEntity> EmployeePayrollRegister => new EntityQuery<EmployeePayrollRegisterEntity>();
+        public EntityQuery<ItemEntity> Item => new EntityQuery<ItemEntity>();
+        public EntityQuery<ItemCustomListValueEntity> ItemCustomListValue => new EntityQuery<ItemCustomListValueEntity>();
         public EntityQuery<JobEntity> Job => new EntityQuery<JobEntity>();
         public EntityQuery<JobAccountHistoryEntity> JobAccountHistory => new EntityQuery<JobAccountHistoryEntity>();
         public EntityQuery<JournalLineEntity> JournalLine => new EntityQuery<JournalLineEntity>();
         public EntityQuery<JournalTransactionEntity> JournalTransaction => new EntityQuery<JournalTransactionEntity>();
         public EntityQuery<PayrollCategoryEntity> PayrollCategory => new EntityQuery<PayrollCategoryEntity>();
+        public EntityQuery<SaleOrderEntity> SaleOrder => new EntityQuery<SaleOrderEntity>();
+        public EntityQuery<SaleOrderLineEntity> SaleOrderLine => new EntityQuery<SaleOrderLineEntity>();
+        public EntityQuery<SaleQuoteEntity> SaleQuote => new EntityQuery<SaleQuoteEntity>();
+        public EntityQuery<SaleQuoteLineEntity> SaleQuoteLine => new EntityQuery<SaleQuoteLineEntity>();
     }
 }

@@ -28,5 +28,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 ForeignCurrencyId => new EntityField2("ForeignCurrencyId", "BusinessEvent", typeof(int));
         public static EntityField2 TermsPaymentType => new EntityField2("TermsPaymentType", "BusinessEvent", typeof(TermsPaymentType));
         public static EntityField2 NumberOfDaysForBalanceDue => new EntityField2("NumberOfDaysForBalanceDue", "BusinessEvent", typeof(int));
+        public static EntityField2 SalesPersonId => new EntityField2("SalesPersonId", "BusinessEvent", typeof(int));
+        public static EntityField2 DocumentType => new EntityField2("DocumentType", "BusinessEvent", typeof(int));
+        public static EntityField2 PromisedDate => new EntityField2("PromisedDate", "BusinessEvent", typeof(DateTime));
     }
 }

@@ -11,5 +11,10 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 Amount => new EntityField2("Amount", "BusinessEventLine", typeof(decimal));
         public static EntityField2 AmountForeign => new EntityField2("AmountForeign", "BusinessEventLine", typeof(decimal));
         public static EntityField2 AppliedEventId => new EntityField2("AppliedEventId", "BusinessEventLine", typeof(int));
+        public static EntityField2 ItemId => new EntityField2("ItemId", "BusinessEventLine", typeof(int));
+        public static EntityField2 UnitCount => new EntityField2("UnitCount", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 UnitCost => new EntityField2("UnitCost", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 Description => new EntityField2("Description", "BusinessEventLine", typeof(string));
+        public static EntityField2 LocationId => new EntityField2("LocationId", "BusinessEventLine", typeof(int));
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace VALNEVIK.Huxley.Report.API.Entities
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace VALNEVIK.Huxley.Report.API.Entities
     /// </summary>
     public interface IRptComposite<T>
     {
+        IEnumerable<T> Records { get; }
     }
 }

@@ -1,6 +1,6 @@
 namespace VALNEVIK.Huxley.Report.API.Entities
 {
-    public interface IRptItemSaleDetail
+    public interface IRptItemSaleDetail : IRptItemSaleSummary
     {
     }
 }

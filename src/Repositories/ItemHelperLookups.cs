@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using SD.LLBLGen.Pro.ORMSupportClasses;
+using SD.LLBLGen.Pro.QuerySpec;
+using SD.LLBLGen.Pro.QuerySpec.Adapter;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
+using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
+
+namespace VALNEVIK.Huxley.Report.Services.Repositories
+{
+    /// <summary>
+    /// The lookups of an item summary and the items' average costs. Each reads the items that
+    /// itemIdQuery or the ids select, or every item when the query is null.
+    /// </summary>
+    static partial class ItemHelper
+    {
+        /// <summary>
+        /// Item id, then list index 0..2, to the value chosen in that item list.
+        /// </summary>
+        public static IDictionary<int, Dictionary<int, string>> GetItemCustomListValues(IDataAccessAdapter adapter, QueryFactory factory, DynamicQuery<int> itemIdQuery)
+        {
+            return GetItemCustomListValues(adapter, factory, itemIdQuery == null ? null : ItemCustomListValueFields.ItemId.In(itemIdQuery));
+        }
+
+        public static IDictionary<int, Dictionary<int, string>> GetItemCustomListValuesByIds(IDataAccessAdapter adapter, QueryFactory factory, IList<int> itemIds)
+        {
+            return GetItemCustomListValues(adapter, factory, ItemCustomListValueFields.ItemId.In(itemIds));
+        }
+
+        /// <summary>
+        /// Item id, then field index 0..2, to the item's value of that custom field.
+        /// </summary>
+        public static IDictionary<int, Dictionary<int, string>> GetItemCustomFields(IDataAccessAdapter adapter, QueryFactory factory, DynamicQuery<int> itemIdQuery)
+        {
+            return GetItemCustomFields(adapter, factory, itemIdQuery == null ? null : ItemCustomFieldFields.ItemId.In(itemIdQuery));
+        }
+
+        public static IDictionary<int, Dictionary<int, string>> GetItemCustomFieldsByIds(IDataAccessAdapter adapter, QueryFactory factory, IList<int> itemIds)
+        {
+            return GetItemCustomFields(adapter, factory, ItemCustomFieldFields.ItemId.In(itemIds));
+        }
+
+        /// <summary>
+        /// Each item's value on hand over its quantity on hand; an item with none on hand costs 0.
+        /// </summary>
+        public static IDictionary<int, decimal> GetOverallAverageCost(IDataAccessAdapter adapter, QueryFactory factory, DynamicQuery<int> itemIdQuery = null)
+        {
+            var query = factory.Item.Where(itemIdQuery == null ? null : ItemFields.RecordId.In(itemIdQuery))
+                .Select(ItemFields.RecordId, ItemFields.QuantityOnHand, ItemFields.ValueOnHand)
+                .WithProjector(f => new { Id = f.Get<int>(0), Quantity = f.Get<decimal>(1), Value = f.Get<decimal>(2) });
+            return adapter.FetchQuery(query).ToDictionary(i => i.Id, i => i.Quantity == decimal.Zero ? decimal.Zero : i.Value / i.Quantity);
+        }
+
+        private static IDictionary<int, Dictionary<int, string>> GetItemCustomListValues(IDataAccessAdapter adapter, QueryFactory factory, IPredicate itemFilter)
+        {
+            var query = factory.Create()
+                .From(factory.ItemCustomListValue
+                    .InnerJoin(factory.CustomListValue)
+                    .On(ItemCustomListValueFields.CustomListValueId == CustomListValueFields.RecordId)
+                    .InnerJoin(factory.CustomList)
+                    .On(CustomListValueFields.CustomListRecordId == CustomListFields.RecordId))
+                .Where(new PredicateExpression(CustomListFields.ListType == CustomListType.Item).AddWithAnd(itemFilter))
+                .Select(ItemCustomListValueFields.ItemId, CustomListFields.ListIndex, CustomListValueFields.Value)
+                .WithProjector(f => new { ItemId = f.Get<int>(0), Index = f.Get<int>(1), Value = f.Get<string>(2) });
+            return adapter.FetchQuery(query).GroupBy(v => v.ItemId).ToDictionary(g => g.Key, g => g.ToDictionary(v => v.Index, v => v.Value));
+        }
+
+        private static IDictionary<int, Dictionary<int, string>> GetItemCustomFields(IDataAccessAdapter adapter, QueryFactory factory, IPredicate itemFilter)
+        {
+            var query = factory.Create()
+                .Where(itemFilter)
+                .Select(ItemCustomFieldFields.ItemId, ItemCustomFieldFields.FieldIndex, ItemCustomFieldFields.Value)
+                .WithProjector(f => new { ItemId = f.Get<int>(0), Index = f.Get<int>(1), Value = f.Get<string>(2) });
+            return adapter.FetchQuery(query).GroupBy(v => v.ItemId).ToDictionary(g => g.Key, g => g.ToDictionary(v => v.Index, v => v.Value));
+        }
+    }
+}

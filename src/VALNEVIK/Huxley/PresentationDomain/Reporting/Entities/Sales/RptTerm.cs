@@ -1,0 +1,13 @@
+using System;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.Report.API.Entities;
+
+namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Sales
+{
+    [Serializable]
+    public class RptTerm : IRptTerm
+    {
+        public TermsPaymentType? PaymentType { get; set; }
+        public int NumberOfDaysForBalanceDue { get; set; }
+    }
+}
