@@ -20,12 +20,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// </summary>
         public static IDictionary<int, Dictionary<int, string>> GetItemCustomListValues(IDataAccessAdapter adapter, QueryFactory factory, DynamicQuery<int> itemIdQuery)
         {
-            return GetItemCustomListValues(adapter, factory, itemIdQuery == null ? null : ItemCustomListValueFields.ItemId.In(itemIdQuery));
+            return GetItemCustomListValues(adapter, factory, itemIdQuery == null ? null : InventoryCustomListValueFields.ItemId.In(itemIdQuery));
         }
 
         public static IDictionary<int, Dictionary<int, string>> GetItemCustomListValuesByIds(IDataAccessAdapter adapter, QueryFactory factory, IList<int> itemIds)
         {
-            return GetItemCustomListValues(adapter, factory, ItemCustomListValueFields.ItemId.In(itemIds));
+            return GetItemCustomListValues(adapter, factory, InventoryCustomListValueFields.ItemId.In(itemIds));
         }
 
         /// <summary>
@@ -55,13 +55,13 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         private static IDictionary<int, Dictionary<int, string>> GetItemCustomListValues(IDataAccessAdapter adapter, QueryFactory factory, IPredicate itemFilter)
         {
             var query = factory.Create()
-                .From(factory.ItemCustomListValue
+                .From(factory.InventoryCustomListValue
                     .InnerJoin(factory.CustomListValue)
-                    .On(ItemCustomListValueFields.CustomListValueId == CustomListValueFields.RecordId)
+                    .On(InventoryCustomListValueFields.CustomListValueId == CustomListValueFields.RecordId)
                     .InnerJoin(factory.CustomList)
                     .On(CustomListValueFields.CustomListRecordId == CustomListFields.RecordId))
                 .Where(new PredicateExpression(CustomListFields.ListType == CustomListType.Item).AddWithAnd(itemFilter))
-                .Select(ItemCustomListValueFields.ItemId, CustomListFields.ListIndex, CustomListValueFields.Value)
+                .Select(InventoryCustomListValueFields.ItemId, CustomListFields.ListIndex, CustomListValueFields.Value)
                 .WithProjector(f => new { ItemId = f.Get<int>(0), Index = f.Get<int>(1), Value = f.Get<string>(2) });
             return adapter.FetchQuery(query).GroupBy(v => v.ItemId).ToDictionary(g => g.Key, g => g.ToDictionary(v => v.Index, v => v.Value));
         }

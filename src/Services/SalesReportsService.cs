@@ -86,8 +86,8 @@ namespace VALNEVIK.Huxley.Report.Services.Services
         }
 
         /// <summary>
-        /// The records come back with the card maintenance custom lists, list values and fields, so
-        /// the report can show custom card data next to each row.
+        /// The records come back with the item custom lists, list values and fields, so the report
+        /// can label the item custom data of each row.
         /// </summary>
         public IRptItemAnalyseSalesComposite GetItemAnalyseSales(DateTime fromDate, DateTime toDate, RfItemAnalyseSalesFilterProperties filterProperties)
         {
@@ -97,9 +97,9 @@ namespace VALNEVIK.Huxley.Report.Services.Services
                 var composite = new RptItemAnalyseSalesComposite
                 {
                     Records = ItemAnalyseSalesRepository.GetItemAnalyseSales(context, fromDate, toDate, new RptItemAnalyseSalesFilterProperties(filterProperties)),
-                    CustomLists = CustomValuesRepository.GetCustomLists(context, CustomListType.CardMaintenance),
-                    CustomListValues = CustomValuesRepository.GetCustomListValues(context, CustomListType.CardMaintenance),
-                    CustomFields = CustomValuesRepository.GetCustomFields(context, CustomFieldType.CardMaintenance)
+                    CustomLists = CustomValuesRepository.GetCustomLists(context, CustomListType.Item),
+                    CustomListValues = CustomValuesRepository.GetCustomListValues(context, CustomListType.Item),
+                    CustomFields = CustomValuesRepository.GetCustomFields(context, CustomFieldType.Item)
                 };
                 return composite;
             }

@@ -1,10 +1,8 @@
 using System.Linq;
-using VALNEVIK.Huxley.API.DTO;
 using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Base;
-using VALNEVIK.Huxley.Report.Services.FilterProperties.Extensions;
 using VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;

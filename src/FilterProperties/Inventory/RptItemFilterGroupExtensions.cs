@@ -1,4 +1,3 @@
-using BrightSword.SwissKnife;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
@@ -46,7 +45,9 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
                        .On(predicate);
             };
 
-            // return the IJoinOperand with filters
+            // return the IJoinOperand with filters; no group joins nothing, as it filters nothing
+            if (itemFilterGroup == null) return currentJoin;
+
             if (!string.IsNullOrEmpty(itemFilterGroup.CustomListDesc1))
                 currentJoin = joinFilter(currentJoin, 0);
 

@@ -1,19 +1,16 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using BrightSword.SwissKnife;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using VALNEVIK.Huxley.API.Utilities;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Base;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Sales;
-using VALNEVIK.Huxley.Report.API.FilterProperties.Shared;
 using VALNEVIK.Huxley.Utilities.Linq;
+using IRptItemAnalyseSales = VALNEVIK.Huxley.Report.API.Entities.IRptItemAnalyseSales;
 
 namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Sales
 {

@@ -1,4 +1,11 @@
 using System;
+using System.Collections.Generic;
+using SD.LLBLGen.Pro.QuerySpec;
+using SD.LLBLGen.Pro.QuerySpec.Adapter;
+using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
+using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
+using VALNEVIK.Huxley.Report.Services.Entities.Purchases;
+using VALNEVIK.Huxley.Report.Services.FilterProperties.Base;
 using System.Linq;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
@@ -14,6 +21,32 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
     /// </summary>
     internal class ItemAnalysePurchasesMultiPeriodRepository
     {
+        /// <summary>
+        /// The items that the filter keeps, each with its summary and its values of the analyse mode
+        /// in each month of the fiscal year of the from date; rows of all zeros only with
+        /// IncludeZeroBalance.
+        /// </summary>
+        public static IEnumerable<IRptItemAnalysePurchasesMultiPeriod> GetItemAnalysePurchasesMultiPeriod(IAdapterContext context,
+            RfItemAnalysePurchasesMultiPeriodFilterProperties filterProperties)
+        {
+            using (var adapter = new HuxleyAdapter(context.DbConnection))
+            {
+                var factory = new QueryFactory();
+                var itemIdQuery = factory.Create()
+                    .From(factory.Item.JoinFilter(filterProperties, factory))
+                    .Where(filterProperties.GetQueryPredicate())
+                    .Select(ItemFields.RecordId)
+                    .WithProjector(f => f.Get<int>(0));
+                var summaries = ItemHelper.GetItemSummary(adapter, factory, itemIdQuery,
+                    new ItemHelper.ItemSummaryOptions { IncludeCustomListValue = true, IncludeCustomFieldValue = true });
+                return adapter.FetchQuery(itemIdQuery)
+                    .Select(id => (IRptItemAnalysePurchasesMultiPeriod)new RptItemAnalysePurchasesMultiPeriod(id) { ItemSummary = summaries[id] })
+                    .Select(MapMultiPeriods(adapter, filterProperties))
+                    .Where(r => filterProperties.IncludeZeroBalance || !IsZeroBalances(r, filterProperties.AnalyseMode))
+                    .ToList();
+            }
+        }
+
         /// <summary>
         /// True only when every period value for the chosen mode is zero, and for any other mode it
         /// never counts a record as zero.

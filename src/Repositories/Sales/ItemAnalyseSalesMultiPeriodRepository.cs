@@ -1,32 +1,53 @@
 namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
 {
     using System;
+    using System.Collections.Generic;
+    using SD.LLBLGen.Pro.QuerySpec;
+    using SD.LLBLGen.Pro.QuerySpec.Adapter;
+    using VALNEVIK.Huxley.Report.Services.Entities.Sales;
+    using VALNEVIK.Huxley.Report.Services.FilterProperties.Base;
     using System.Linq;
-    using VALNEVIK.Huxley.Data;
 
     using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-    using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
-    using VALNEVIK.Huxley.Domain.LLBLGen.DaoClasses;
     using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
     using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
     using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-    using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
     using VALNEVIK.Huxley.Report.API.Entities;
-    using VALNEVIK.Huxley.Report.API.Entities.Sales;
     using VALNEVIK.Huxley.Report.API.FilterProperties.Sales;
-    using VALNEVIK.Huxley.Report.Services.Collections;
-    using VALNEVIK.Huxley.Report.Services.Extensions;
     using VALNEVIK.Huxley.Report.Services.Repositories.Helpers;
     using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales;
     using VALNEVIK.Huxley.Presentation.API.Reporting.Reports;
     using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
-    using VALNEVIK.Huxley.Presentation.API.Shared;
     using VALNEVIK.Huxley.PresentationDomain.Reporting;
     using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Sales;
-    using VALNEVIK.Huxley.PresentationDomain.Sales;
 
     class ItemAnalyseSalesMultiPeriodRepository
     {
+        /// <summary>
+        /// The items that the filter keeps, each with its summary and its values of the analyse mode
+        /// in each month of the fiscal year of the from date; rows of all zeros only with
+        /// IncludeZeroBalance.
+        /// </summary>
+        public static IEnumerable<IRptItemAnalyseSalesMultiPeriod> GetItemAnalyseSalesMultiPeriod(IAdapterContext context, RfItemAnalyseSalesMultiPeriodFilterProperties filterProperties)
+        {
+            using (var adapter = new HuxleyAdapter(context.DbConnection))
+            {
+                var factory = new QueryFactory();
+                var itemIdQuery = factory.Create()
+                    .From(factory.Item.JoinFilter(filterProperties, factory))
+                    .Where(filterProperties.GetQueryPredicate())
+                    .Select(ItemFields.RecordId)
+                    .WithProjector(f => f.Get<int>(0));
+                var summaries = ItemHelper.GetItemSummary(adapter, factory, itemIdQuery,
+                    new ItemHelper.ItemSummaryOptions { IncludeCustomListValue = true, IncludeCustomFieldValue = true });
+                return adapter.FetchQuery(itemIdQuery)
+                    .Select(id => (IRptItemAnalyseSalesMultiPeriod)new RptItemAnalyseSalesMultiPeriod(id) { ItemSummary = summaries[id] })
+                    .Select(MapMultiPeriods(adapter, filterProperties))
+                    .Where(r => filterProperties.IncludeZeroBalance || !IsZeroBalances(r, filterProperties.AnalyseMode))
+                    .ToList();
+            }
+        }
+
         /// <summary>
         /// Only the period list for the chosen mode is checked. An empty list counts as all zero
         /// and returns true. An unknown mode returns false, so the record counts as having a

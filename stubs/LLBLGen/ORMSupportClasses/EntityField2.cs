@@ -1,5 +1,5 @@
 // Replacement of the ORM runtime, written for this project from its calls (see README): a field of an
-// entity, written as "Entity"."Name".
+// entity (or of an aliased set), written as "alias"."Name".
 using System;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
@@ -16,10 +16,21 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
         public string Name { get; }
         public string ContainingObjectName { get; }
         public Type DataType { get; }
+        public string ObjectAlias { get; private set; }
+
+        /// <summary>
+        /// Returns a copy of the field that is read from the entity or set known by this alias.
+        /// </summary>
+        public EntityField2 SetObjectAlias(string objectAlias)
+        {
+            var copy = (EntityField2)MemberwiseClone();
+            copy.ObjectAlias = objectAlias;
+            return copy;
+        }
 
         string ISqlFragment.ToSql(QueryWriter writer)
         {
-            return QueryWriter.Quote(ContainingObjectName) + "." + QueryWriter.Quote(Name);
+            return QueryWriter.Quote(ObjectAlias ?? ContainingObjectName) + "." + QueryWriter.Quote(Name);
         }
 
         public static Expression operator +(EntityField2 field, object value)

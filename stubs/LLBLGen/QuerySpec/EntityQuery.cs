@@ -17,23 +17,42 @@ namespace SD.LLBLGen.Pro.QuerySpec
         }
 
         private IPredicate _where;
+        private string _alias;
+
+        /// <summary>
+        /// The rows that the predicate keeps; null keeps all.
+        /// </summary>
+        internal IPredicate WherePredicate => _where;
 
         /// <summary>
         /// A copy of the query that keeps only the rows that the predicate keeps; null keeps all.
         /// </summary>
         public EntityQuery<TEntity> Where(IPredicate predicate)
         {
-            return new EntityQuery<TEntity> { _where = predicate };
+            return new EntityQuery<TEntity> { _where = predicate, _alias = _alias };
+        }
+
+        /// <summary>
+        /// A copy of the query that also keeps only the rows that the predicate keeps.
+        /// </summary>
+        public EntityQuery<TEntity> AndWhere(IPredicate predicate)
+        {
+            return Where(_where == null ? predicate : new PredicateExpression(_where).AddWithAnd(predicate));
+        }
+
+        public EntityQuery<TEntity> As(string alias)
+        {
+            return new EntityQuery<TEntity> { _where = _where, _alias = alias };
         }
 
         public DynamicQuery Select(params object[] fields)
         {
-            return new DynamicQuery().From(new EntityQuery<TEntity>()).Where(_where).Select(fields);
+            return new DynamicQuery().From(new EntityQuery<TEntity> { _alias = _alias }).Where(_where).Select(fields);
         }
 
         string ISqlFragment.ToSql(QueryWriter writer)
         {
-            return QueryWriter.Quote(TableName);
+            return QueryWriter.Quote(TableName) + (_alias == null ? string.Empty : " AS " + QueryWriter.Quote(_alias));
         }
     }
 }

@@ -16,7 +16,8 @@ namespace SD.LLBLGen.Pro.QuerySpec
 
         public string ToSql(QueryWriter writer)
         {
-            return "SELECT * FROM " + writer.Write(_query);
+            var sql = "SELECT * FROM " + writer.Write(_query);
+            return _query.WherePredicate == null ? sql : sql + " WHERE " + writer.Write(_query.WherePredicate);
         }
     }
 }

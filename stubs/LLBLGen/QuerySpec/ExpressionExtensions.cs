@@ -11,6 +11,11 @@ namespace SD.LLBLGen.Pro.QuerySpec
             return new FunctionCall("ROUND", expression, decimals);
         }
 
+        public static Predicate Between(this IExpression expression, object from, object to)
+        {
+            return expression.GreaterEqual(from) & expression.LesserEqual(to);
+        }
+
         public static Predicate Equal(this IExpression left, object right)
         {
             return new FieldCompareValuePredicate(left, ComparisonOperator.Equal, right);

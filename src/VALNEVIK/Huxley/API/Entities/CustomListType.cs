@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CustomListType
     {
         CardMaintenance = 1,
-        Item = 2
+        Item = 2,
+        Inventory = Item
     }
 }

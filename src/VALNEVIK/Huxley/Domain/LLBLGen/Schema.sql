@@ -136,10 +136,26 @@ CREATE TABLE Item (
     ItemName TEXT,
     ItemDescription TEXT,
     QuantityOnHand NUMERIC NOT NULL DEFAULT 0,
-    ValueOnHand NUMERIC NOT NULL DEFAULT 0
+    ValueOnHand NUMERIC NOT NULL DEFAULT 0,
+    IsActive INTEGER NOT NULL DEFAULT 1,
+    IncomeAccountId INTEGER REFERENCES Account (RecordId),
+    AssetAccountId INTEGER REFERENCES Account (RecordId),
+    CostOfSalesAccountId INTEGER REFERENCES Account (RecordId),
+    ExpenseAccountId INTEGER REFERENCES Account (RecordId)
 );
 
-CREATE TABLE ItemCustomListValue (
+CREATE TABLE ItemRegister (
+    ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    Year INTEGER NOT NULL,
+    Month INTEGER NOT NULL,
+    SoldAmount NUMERIC,
+    CostOfSales NUMERIC,
+    SoldUnits NUMERIC,
+    PurchaseAmount NUMERIC,
+    PurchaseUnits NUMERIC
+);
+
+CREATE TABLE InventoryCustomListValue (
     ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
     CustomListValueId INTEGER NOT NULL REFERENCES CustomListValue (RecordId)
 );

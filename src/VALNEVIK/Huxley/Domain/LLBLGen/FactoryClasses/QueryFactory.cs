@@ -20,8 +20,9 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
         public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
         public EntityQuery<EmployeePayrollRegisterEntity> EmployeePayrollRegister => new EntityQuery<EmployeePayrollRegisterEntity>();
+        public EntityQuery<InventoryCustomListValueEntity> InventoryCustomListValue => new EntityQuery<InventoryCustomListValueEntity>();
         public EntityQuery<ItemEntity> Item => new EntityQuery<ItemEntity>();
-        public EntityQuery<ItemCustomListValueEntity> ItemCustomListValue => new EntityQuery<ItemCustomListValueEntity>();
+        public EntityQuery<ItemRegisterEntity> ItemRegister => new EntityQuery<ItemRegisterEntity>();
         public EntityQuery<JobEntity> Job => new EntityQuery<JobEntity>();
         public EntityQuery<JobAccountHistoryEntity> JobAccountHistory => new EntityQuery<JobAccountHistoryEntity>();
         public EntityQuery<JournalLineEntity> JournalLine => new EntityQuery<JournalLineEntity>();

@@ -10,5 +10,10 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 ItemDescription => new EntityField2("ItemDescription", "Item", typeof(string));
         public static EntityField2 QuantityOnHand => new EntityField2("QuantityOnHand", "Item", typeof(decimal));
         public static EntityField2 ValueOnHand => new EntityField2("ValueOnHand", "Item", typeof(decimal));
+        public static EntityField2 IsActive => new EntityField2("IsActive", "Item", typeof(bool));
+        public static EntityField2 IncomeAccountId => new EntityField2("IncomeAccountId", "Item", typeof(int));
+        public static EntityField2 AssetAccountId => new EntityField2("AssetAccountId", "Item", typeof(int));
+        public static EntityField2 CostOfSalesAccountId => new EntityField2("CostOfSalesAccountId", "Item", typeof(int));
+        public static EntityField2 ExpenseAccountId => new EntityField2("ExpenseAccountId", "Item", typeof(int));
     }
 }

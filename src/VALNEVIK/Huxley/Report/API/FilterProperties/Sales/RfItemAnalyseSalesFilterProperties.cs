@@ -1,6 +1,8 @@
+using VALNEVIK.Huxley.Report.API.FilterProperties.Base;
+
 namespace VALNEVIK.Huxley.Report.API.FilterProperties.Sales
 {
-    public class RfItemAnalyseSalesFilterProperties
+    public class RfItemAnalyseSalesFilterProperties : RfItemAnalyseBaseFilterProperties
     {
     }
 }

@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses
 {
-    public class ItemCustomListValueEntity : EntityBase2
+    public class InventoryCustomListValueEntity : EntityBase2
     {
     }
 }

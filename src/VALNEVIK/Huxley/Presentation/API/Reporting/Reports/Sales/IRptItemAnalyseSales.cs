@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales
+{
+    public interface IRptItemAnalyseSales
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.Report.API.FilterProperties.Purchases
+{
+    public enum PurchaseAnalyseMode
+    {
+        Dollars,
+        Quantity
+    }
+}

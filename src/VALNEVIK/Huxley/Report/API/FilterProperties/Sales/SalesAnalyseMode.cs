@@ -1,0 +1,9 @@
+namespace VALNEVIK.Huxley.Report.API.FilterProperties.Sales
+{
+    public enum SalesAnalyseMode
+    {
+        SalesValue,
+        CostOfSales,
+        SoldUnits
+    }
+}
