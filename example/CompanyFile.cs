@@ -1,11 +1,13 @@
+using System;
 using Microsoft.Data.Sqlite;
 using VALNEVIK.Huxley.API.Core;
+using VALNEVIK.Huxley.API.Entities;
 
 namespace VALNEVIK.Huxley.Report.Services.Example
 {
     /// <summary>
     /// The host's company file: a SQLite file made from Schema.sql. It must exist; it is never
-    /// created here.
+    /// created here. The company details and the licence are read from its tables when asked for.
     /// </summary>
     public class CompanyFile : ICompanyFile
     {
@@ -15,5 +17,54 @@ namespace VALNEVIK.Huxley.Report.Services.Example
         }
 
         public string Connection { get; }
+
+        /// <summary>
+        /// The company row, or null when the file has none.
+        /// </summary>
+        public ICompany Company
+        {
+            get
+            {
+                return ReadFirstRow("SELECT CompanyName, Address, ABN, ACN, ABNBranch, Email, FaxNumber, PhoneNumber, PayeeNumber, SalesTaxNO FROM Company",
+                    r => new Company
+                    {
+                        CompanyName = Text(r, 0), Address = Text(r, 1), ABN = Text(r, 2), ACN = Text(r, 3), ABNBranch = Text(r, 4), Email = Text(r, 5),
+                        FaxNumber = Text(r, 6), PhoneNumber = Text(r, 7), PayeeNumber = Text(r, 8), SalesTaxNO = Text(r, 9)
+                    });
+            }
+        }
+
+        /// <summary>
+        /// The licence row; a file without one has a licence with no data file Guid.
+        /// </summary>
+        public ILicence Licence
+        {
+            get
+            {
+                return ReadFirstRow("SELECT DataFileGuid FROM Licence", r => new Licence { DataFileGuid = r.IsDBNull(0) ? (Guid?)null : Guid.Parse(r.GetString(0)) })
+                    ?? new Licence();
+            }
+        }
+
+        public IApplication Application { get; } = new Application();
+
+        private T ReadFirstRow<T>(string sql, Func<SqliteDataReader, T> read) where T : class
+        {
+            using (var connection = new SqliteConnection(Connection))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = sql;
+                using (var reader = command.ExecuteReader())
+                {
+                    return reader.Read() ? read(reader) : null;
+                }
+            }
+        }
+
+        private static string Text(SqliteDataReader reader, int ordinal)
+        {
+            return reader.IsDBNull(ordinal) ? null : reader.GetString(ordinal);
+        }
     }
 }

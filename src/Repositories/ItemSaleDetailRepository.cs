@@ -138,7 +138,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 Amount = new AmountValue(line.Amount),
                 Description = line.Description
             };
-            detail.Term = new RptTerm { PaymentType = (TermsPaymentType?)line.TermsPaymentType, NumberOfDaysForBalanceDue = line.NumberOfDaysForBalanceDue };
+            detail.Term = new RptTerm { PaymentType = (TermsPaymentType)line.TermsPaymentType.GetValueOrDefault(), NumberOfDaysForBalanceDue = line.NumberOfDaysForBalanceDue };
             detail.ForeignCurrencyId = line.ForeignCurrencyId;
             return detail;
         }

@@ -21,6 +21,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
     /// </summary>
     internal static class SaleLines
     {
+        internal const int DocumentFieldCount = 19;
+
         /// <summary>
         /// One line of a sale document, with the document's fields.
         /// </summary>
@@ -60,7 +62,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         internal class SaleSource
         {
             public SaleEventType EventType { get; set; }
+            public IJoinOperand Documents { get; set; }
             public IJoinOperand Lines { get; set; }
+            public EntityField2 Uid { get; set; }
             public IPredicate Filter { get; set; }
             public EntityField2 DocumentType { get; set; }
             public EntityField2 CardId { get; set; }
@@ -69,7 +73,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             public EntityField2 ItemId { get; set; }
 
             /// <summary>
-            /// The fields in the order of the members of SaleLine from DocumentId on.
+            /// The fields in the order of the members of SaleLine from DocumentId on: the document's
+            /// are the first DocumentFieldCount.
             /// </summary>
             public EntityField2[] Fields { get; set; }
         }
@@ -79,6 +84,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             return new SaleSource
             {
                 EventType = SaleEventType.Invoice,
+                Documents = factory.BusinessEvent,
+                Uid = BusinessEventFields.Uid,
                 Lines = factory.BusinessEvent.InnerJoin(factory.BusinessEventLine).On(BusinessEventLineFields.BusinessEventId == BusinessEventFields.RecordId),
                 Filter = BusinessEventFields.Type.In(new[] { BusinessEventOfType.CustomerInvoice, BusinessEventOfType.CustomerCreditNote }),
                 DocumentType = BusinessEventFields.DocumentType,
@@ -104,6 +111,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             return new SaleSource
             {
                 EventType = SaleEventType.Order,
+                Documents = factory.SaleOrder,
+                Uid = SaleOrderFields.Uid,
                 Lines = factory.SaleOrder.InnerJoin(factory.SaleOrderLine).On(SaleOrderLineFields.SaleOrderId == SaleOrderFields.RecordId),
                 DocumentType = SaleOrderFields.DocumentType,
                 CardId = SaleOrderFields.CardId,
@@ -128,6 +137,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             return new SaleSource
             {
                 EventType = SaleEventType.Quote,
+                Documents = factory.SaleQuote,
+                Uid = SaleQuoteFields.Uid,
                 Lines = factory.SaleQuote.InnerJoin(factory.SaleQuoteLine).On(SaleQuoteLineFields.SaleQuoteId == SaleQuoteFields.RecordId),
                 DocumentType = SaleQuoteFields.DocumentType,
                 CardId = SaleQuoteFields.CardId,

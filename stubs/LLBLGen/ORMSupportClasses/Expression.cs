@@ -1,5 +1,5 @@
 // Replacement of the ORM runtime, written for this project from its calls (see README): arithmetic on
-// fields and values, such as "a" + "b", in brackets.
+// fields, expressions and values, such as "a" + "b", in brackets. Division is done in floating point.
 namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
     public class Expression : IExpression, ISqlFragment
@@ -17,7 +17,13 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
 
         string ISqlFragment.ToSql(QueryWriter writer)
         {
-            return "(" + writer.Write(_left) + " " + _operator + " " + writer.Write(_right) + ")";
+            return ToSql(writer);
+        }
+
+        internal virtual string ToSql(QueryWriter writer)
+        {
+            var left = _operator == "/" ? "1.0 * " + writer.Write(_left) : writer.Write(_left);
+            return "(" + left + " " + _operator + " " + writer.Write(_right) + ")";
         }
 
         public static Expression operator +(Expression left, object right)
@@ -28,6 +34,16 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
         public static Expression operator -(Expression left, object right)
         {
             return new Expression(left, "-", right);
+        }
+
+        public static Expression operator *(Expression left, object right)
+        {
+            return new Expression(left, "*", right);
+        }
+
+        public static Expression operator /(Expression left, object right)
+        {
+            return new Expression(left, "/", right);
         }
     }
 }

@@ -31,6 +31,10 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
                 // Through the double, so that 0.1 + 0.2 reads 0.3.
                 return Convert.ToDecimal(Convert.ToDouble(value, CultureInfo.InvariantCulture));
             }
+            if (target == typeof(Guid))
+            {
+                return Guid.Parse(Convert.ToString(value, CultureInfo.InvariantCulture));
+            }
             if (target == typeof(DateTime))
             {
                 return DateTime.Parse(Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);

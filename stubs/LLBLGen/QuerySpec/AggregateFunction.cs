@@ -6,14 +6,14 @@ namespace SD.LLBLGen.Pro.QuerySpec
 {
     public sealed class AggregateFunction : IExpression, ISqlFragment
     {
-        internal AggregateFunction(string name, IEntityFieldCore field)
+        internal AggregateFunction(string name, IExpression field)
         {
             Name = name;
             Field = field;
         }
 
         internal string Name { get; }
-        internal IEntityFieldCore Field { get; }
+        internal IExpression Field { get; }
 
         string ISqlFragment.ToSql(QueryWriter writer)
         {

@@ -10,5 +10,10 @@ namespace SD.LLBLGen.Pro.QuerySpec
         {
             return new AggregateFunction("COUNT", field);
         }
+
+        public static AggregateFunction Sum(this IExpression expression)
+        {
+            return new AggregateFunction("SUM", expression);
+        }
     }
 }

@@ -11,6 +11,7 @@ namespace SD.LLBLGen.Pro.QuerySpec
         private IJoinOperand _from;
         private IPredicate _where;
         private object[] _select = new object[0];
+        private object[] _groupBy = new object[0];
 
         public DynamicQuery From(IJoinOperand operand)
         {
@@ -33,6 +34,12 @@ namespace SD.LLBLGen.Pro.QuerySpec
             return this;
         }
 
+        public DynamicQuery GroupBy(params object[] fields)
+        {
+            _groupBy = fields;
+            return this;
+        }
+
         public DynamicQuery<T> WithProjector<T>(Func<ProjectionRow, T> projector)
         {
             return new DynamicQuery<T>(this, projector);
@@ -43,6 +50,7 @@ namespace SD.LLBLGen.Pro.QuerySpec
             target._from = _from;
             target._where = _where;
             target._select = _select;
+            target._groupBy = _groupBy;
         }
 
         string ISqlFragment.ToSql(QueryWriter writer)
@@ -51,6 +59,10 @@ namespace SD.LLBLGen.Pro.QuerySpec
             if (_where != null)
             {
                 sql += " WHERE " + writer.Write(_where);
+            }
+            if (_groupBy.Length > 0)
+            {
+                sql += " GROUP BY " + string.Join(", ", _groupBy.Select(writer.Write));
             }
             return sql;
         }

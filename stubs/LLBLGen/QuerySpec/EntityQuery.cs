@@ -40,6 +40,14 @@ namespace SD.LLBLGen.Pro.QuerySpec
             return Where(_where == null ? predicate : new PredicateExpression(_where).AddWithAnd(predicate));
         }
 
+        /// <summary>
+        /// The fields to fill; every column is read here, so the query is returned as it is.
+        /// </summary>
+        public EntityQuery<TEntity> Include(params IEntityFieldCore[] fields)
+        {
+            return this;
+        }
+
         public EntityQuery<TEntity> As(string alias)
         {
             return new EntityQuery<TEntity> { _where = _where, _alias = alias };

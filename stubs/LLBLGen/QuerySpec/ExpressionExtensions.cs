@@ -6,9 +6,14 @@ namespace SD.LLBLGen.Pro.QuerySpec
 {
     public static class ExpressionExtensions
     {
-        public static FunctionCall Round(this IExpression expression, int decimals)
+        public static ExpressionDefinition As(this IExpression expression, string alias)
         {
-            return new FunctionCall("ROUND", expression, decimals);
+            return new ExpressionDefinition(expression, alias);
+        }
+
+        public static FunctionMappingExpression Round(this IExpression expression, int decimals)
+        {
+            return new FunctionMappingExpression("ROUND({0}, {1})", expression, decimals);
         }
 
         public static Predicate Between(this IExpression expression, object from, object to)

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VALNEVIK.Huxley.Core.Utility;
 using VALNEVIK.Huxley.Presentation.API;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Forms.Invoices.Base;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
-using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.SystemOption;
-using VALNEVIK.Huxley.Report.API.Entities.Forms.Card;
 using VALNEVIK.Huxley.Report.API.Entities.Forms.Invoices.Base;
 using VALNEVIK.Huxley.Report.Services.Entities.Forms.Invoices.Item;
 using VALNEVIK.Huxley.Report.Services.Repositories;

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Item;
+using SD.LLBLGen.Pro.ORMSupportClasses;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Forms.Invoices.Base;
 using VALNEVIK.Huxley.Report.API.Entities.Forms.Invoices.Base;
 using VALNEVIK.Huxley.Report.API.Entities.Forms.Invoices.Service;
@@ -63,6 +65,40 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Service
 
 				return new List<FrmServiceInvoiceHeader>();
 			}
+		}
+
+		private static IList<FrmServiceInvoiceLine> GetSaleEventServiceLines(IDataAccessAdapter adapter, QueryFactory qf, IEnumerable<int> ids)
+		{
+			return ItemInvoiceRepository.ReadSaleEventLines(adapter, qf, ids)
+				.Select(l => ToServiceLine(new FrmServiceInvoiceLine(l.Type.GetValueOrDefault()), l)).ToList();
+		}
+
+		private static IList<FrmServiceInvoiceLine> GetSaleOrderServiceLines(IDataAccessAdapter adapter, QueryFactory qf, IEnumerable<int> ids)
+		{
+			return ItemInvoiceRepository.ReadSaleOrderLines(adapter, qf, ids)
+				.Select(l => ToServiceLine(new FrmServiceInvoiceLine((SaleOrderLineTypes)l.Type.GetValueOrDefault()), l)).ToList();
+		}
+
+		private static IList<FrmServiceInvoiceLine> GetSaleQuoteServiceLines(IDataAccessAdapter adapter, QueryFactory qf, IEnumerable<int> ids)
+		{
+			return ItemInvoiceRepository.ReadSaleQuoteLines(adapter, qf, ids)
+				.Select(l => ToServiceLine(new FrmServiceInvoiceLine((SaleQuoteLineTypes)l.Type.GetValueOrDefault()), l)).ToList();
+		}
+
+		/// <summary>
+		/// The line's document, number, description, amount and tax.
+		/// </summary>
+		private static FrmServiceInvoiceLine ToServiceLine(FrmServiceInvoiceLine serviceLine, ItemInvoiceRepository.InvoiceLineRow line)
+		{
+			serviceLine.Id = line.DocumentId;
+			serviceLine.LineNumber = line.LineId;
+			serviceLine.Description = line.Description;
+			serviceLine.ExAmount = line.Amount;
+			serviceLine.ExAmountForeign = line.AmountForeign;
+			serviceLine.LineTax = line.IncAmount - line.Amount;
+			serviceLine.LineTaxForeign = line.IncAmountForeign - line.AmountForeign;
+			serviceLine.TaxCode = line.TaxCode;
+			return serviceLine;
 		}
 
 		/// <summary>

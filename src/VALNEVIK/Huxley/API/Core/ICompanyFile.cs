@@ -9,5 +9,14 @@ namespace VALNEVIK.Huxley.API.Core
         /// Connection string of the company file's database.
         /// </summary>
         string Connection { get; }
+
+        /// <summary>
+        /// The company's details.
+        /// </summary>
+        VALNEVIK.Huxley.API.Entities.ICompany Company { get; }
+
+        ILicence Licence { get; }
+
+        IApplication Application { get; }
     }
 }

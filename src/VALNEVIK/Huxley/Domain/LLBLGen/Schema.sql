@@ -191,7 +191,9 @@ CREATE TABLE BusinessEvent (
     NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0,
     SalesPersonId INTEGER REFERENCES Card (RecordId),
     DocumentType INTEGER,
-    PromisedDate TEXT
+    PromisedDate TEXT,
+    Uid TEXT,
+    Comment TEXT
 );
 
 CREATE TABLE BusinessEventLine (
@@ -205,7 +207,12 @@ CREATE TABLE BusinessEventLine (
     UnitCount NUMERIC,
     UnitCost NUMERIC,
     Description TEXT,
-    LocationId INTEGER
+    LocationId INTEGER,
+    UnitAmount NUMERIC,
+    UnitAmountInclusive NUMERIC,
+    UnitAmountInclusiveForeign NUMERIC,
+    PercentDiscount NUMERIC,
+    TaxCodeId INTEGER REFERENCES TaxCode (RecordId)
 );
 
 CREATE TABLE JournalTransaction (
@@ -257,7 +264,8 @@ CREATE TABLE SaleOrder (
     AllocatedAmountForeign NUMERIC,
     ForeignCurrencyId INTEGER REFERENCES Currency (RecordId),
     TermsPaymentType INTEGER,
-    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0,
+    Uid TEXT
 );
 
 CREATE TABLE SaleOrderLine (
@@ -267,7 +275,10 @@ CREATE TABLE SaleOrderLine (
     UnitCount NUMERIC,
     Amount NUMERIC NOT NULL,
     Description TEXT,
-    LocationId INTEGER
+    LocationId INTEGER,
+    Type INTEGER,
+    TaxCodeId INTEGER REFERENCES TaxCode (RecordId),
+    TaxAmount NUMERIC NOT NULL DEFAULT 0
 );
 
 CREATE TABLE SaleQuote (
@@ -289,7 +300,8 @@ CREATE TABLE SaleQuote (
     AllocatedAmountForeign NUMERIC,
     ForeignCurrencyId INTEGER REFERENCES Currency (RecordId),
     TermsPaymentType INTEGER,
-    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0
+    NumberOfDaysForBalanceDue INTEGER NOT NULL DEFAULT 0,
+    Uid TEXT
 );
 
 CREATE TABLE SaleQuoteLine (
@@ -299,5 +311,51 @@ CREATE TABLE SaleQuoteLine (
     UnitCount NUMERIC,
     Amount NUMERIC NOT NULL,
     Description TEXT,
-    LocationId INTEGER
+    LocationId INTEGER,
+    Type INTEGER,
+    TaxCodeId INTEGER REFERENCES TaxCode (RecordId),
+    TaxAmount NUMERIC NOT NULL DEFAULT 0
+);
+
+CREATE TABLE TaxCode (
+    RecordId INTEGER PRIMARY KEY,
+    Code TEXT NOT NULL,
+    Description TEXT,
+    Rate REAL NOT NULL DEFAULT 0,
+    TaxCodeType INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE TaxTransactionComponent (
+    RecordId INTEGER PRIMARY KEY,
+    BusinessEventLineId INTEGER NOT NULL REFERENCES BusinessEventLine (RecordId),
+    TaxCodeId INTEGER NOT NULL REFERENCES TaxCode (RecordId),
+    Type INTEGER NOT NULL,
+    Amount NUMERIC NOT NULL,
+    AmountForeign NUMERIC
+);
+
+CREATE TABLE Company (
+    CompanyName TEXT,
+    Address TEXT,
+    ABN TEXT,
+    ACN TEXT,
+    ABNBranch TEXT,
+    Email TEXT,
+    FaxNumber TEXT,
+    PhoneNumber TEXT,
+    PayeeNumber TEXT,
+    SalesTaxNO TEXT
+);
+
+CREATE TABLE Licence (
+    ComplianceRegion INTEGER NOT NULL,
+    DataFileGuid TEXT
+);
+
+CREATE TABLE BaslinkOption (
+    GstreportingFreq INTEGER NOT NULL
+);
+
+CREATE TABLE NzgstreturnOption (
+    ReportingFrequency INTEGER NOT NULL
 );

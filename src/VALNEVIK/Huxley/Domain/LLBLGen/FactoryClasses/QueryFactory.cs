@@ -12,6 +12,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
 
         public EntityQuery<AccountEntity> Account => new EntityQuery<AccountEntity>();
         public EntityQuery<AccountingPropertyEntity> AccountingProperty => new EntityQuery<AccountingPropertyEntity>();
+        public EntityQuery<BaslinkOptionEntity> BaslinkOption => new EntityQuery<BaslinkOptionEntity>();
         public EntityQuery<BusinessEventEntity> BusinessEvent => new EntityQuery<BusinessEventEntity>();
         public EntityQuery<BusinessEventLineEntity> BusinessEventLine => new EntityQuery<BusinessEventLineEntity>();
         public EntityQuery<CardEntity> Card => new EntityQuery<CardEntity>();
@@ -27,10 +28,14 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<JobAccountHistoryEntity> JobAccountHistory => new EntityQuery<JobAccountHistoryEntity>();
         public EntityQuery<JournalLineEntity> JournalLine => new EntityQuery<JournalLineEntity>();
         public EntityQuery<JournalTransactionEntity> JournalTransaction => new EntityQuery<JournalTransactionEntity>();
+        public EntityQuery<LicenceEntity> Licence => new EntityQuery<LicenceEntity>();
+        public EntityQuery<NzgstreturnOptionEntity> NzgstreturnOption => new EntityQuery<NzgstreturnOptionEntity>();
         public EntityQuery<PayrollCategoryEntity> PayrollCategory => new EntityQuery<PayrollCategoryEntity>();
         public EntityQuery<SaleOrderEntity> SaleOrder => new EntityQuery<SaleOrderEntity>();
         public EntityQuery<SaleOrderLineEntity> SaleOrderLine => new EntityQuery<SaleOrderLineEntity>();
         public EntityQuery<SaleQuoteEntity> SaleQuote => new EntityQuery<SaleQuoteEntity>();
         public EntityQuery<SaleQuoteLineEntity> SaleQuoteLine => new EntityQuery<SaleQuoteLineEntity>();
+        public EntityQuery<TaxCodeEntity> TaxCode => new EntityQuery<TaxCodeEntity>();
+        public EntityQuery<TaxTransactionComponentEntity> TaxTransactionComponent => new EntityQuery<TaxTransactionComponentEntity>();
     }
 }

@@ -31,5 +31,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 SalesPersonId => new EntityField2("SalesPersonId", "BusinessEvent", typeof(int));
         public static EntityField2 DocumentType => new EntityField2("DocumentType", "BusinessEvent", typeof(int));
         public static EntityField2 PromisedDate => new EntityField2("PromisedDate", "BusinessEvent", typeof(DateTime));
+        public static EntityField2 Uid => new EntityField2("Uid", "BusinessEvent", typeof(Guid));
+        public static EntityField2 Comment => new EntityField2("Comment", "BusinessEvent", typeof(string));
     }
 }

@@ -16,5 +16,10 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 UnitCost => new EntityField2("UnitCost", "BusinessEventLine", typeof(decimal));
         public static EntityField2 Description => new EntityField2("Description", "BusinessEventLine", typeof(string));
         public static EntityField2 LocationId => new EntityField2("LocationId", "BusinessEventLine", typeof(int));
+        public static EntityField2 UnitAmount => new EntityField2("UnitAmount", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 UnitAmountInclusive => new EntityField2("UnitAmountInclusive", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 UnitAmountInclusiveForeign => new EntityField2("UnitAmountInclusiveForeign", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 PercentDiscount => new EntityField2("PercentDiscount", "BusinessEventLine", typeof(decimal));
+        public static EntityField2 TaxCodeId => new EntityField2("TaxCodeId", "BusinessEventLine", typeof(int));
     }
 }

@@ -25,5 +25,6 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 ForeignCurrencyId => new EntityField2("ForeignCurrencyId", "SaleOrder", typeof(int));
         public static EntityField2 TermsPaymentType => new EntityField2("TermsPaymentType", "SaleOrder", typeof(TermsPaymentType));
         public static EntityField2 NumberOfDaysForBalanceDue => new EntityField2("NumberOfDaysForBalanceDue", "SaleOrder", typeof(int));
+        public static EntityField2 Uid => new EntityField2("Uid", "SaleOrder", typeof(Guid));
     }
 }

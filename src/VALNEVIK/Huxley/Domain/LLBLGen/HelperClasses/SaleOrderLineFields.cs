@@ -1,4 +1,5 @@
 using SD.LLBLGen.Pro.ORMSupportClasses;
+using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
 {
@@ -11,5 +12,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 Amount => new EntityField2("Amount", "SaleOrderLine", typeof(decimal));
         public static EntityField2 Description => new EntityField2("Description", "SaleOrderLine", typeof(string));
         public static EntityField2 LocationId => new EntityField2("LocationId", "SaleOrderLine", typeof(int));
+        public static EntityField2 Type => new EntityField2("Type", "SaleOrderLine", typeof(SaleOrderLineTypes));
+        public static EntityField2 TaxCodeId => new EntityField2("TaxCodeId", "SaleOrderLine", typeof(int));
+        public static EntityField2 TaxAmount => new EntityField2("TaxAmount", "SaleOrderLine", typeof(decimal));
     }
 }

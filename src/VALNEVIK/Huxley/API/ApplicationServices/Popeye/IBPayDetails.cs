@@ -1,0 +1,8 @@
+namespace VALNEVIK.Huxley.API.ApplicationServices.Popeye
+{
+    public interface IBPayDetails
+    {
+        string CRN { get; }
+        string BillerCode { get; }
+    }
+}

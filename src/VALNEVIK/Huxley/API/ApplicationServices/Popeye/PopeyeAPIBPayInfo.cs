@@ -1,0 +1,11 @@
+namespace VALNEVIK.Huxley.API.ApplicationServices.Popeye
+{
+    public class PopeyeAPIBPayInfo
+    {
+        public string InvoiceId { get; set; }
+        public string CompanyId { get; set; }
+        public string DueDate { get; set; }
+        public string InvoiceNumber { get; set; }
+        public string Amount { get; set; }
+    }
+}

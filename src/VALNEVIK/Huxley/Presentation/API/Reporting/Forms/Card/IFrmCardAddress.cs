@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Presentation.API.Reporting.Forms.Card
+{
+    public interface IFrmCardAddress
+    {
+    }
+}

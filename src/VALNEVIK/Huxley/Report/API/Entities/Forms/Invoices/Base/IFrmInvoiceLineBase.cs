@@ -1,0 +1,6 @@
+namespace VALNEVIK.Huxley.Report.API.Entities.Forms.Invoices.Base
+{
+    public interface IFrmInvoiceLineBase
+    {
+    }
+}

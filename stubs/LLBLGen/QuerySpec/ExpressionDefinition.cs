@@ -1,0 +1,23 @@
+// Replacement of the ORM runtime, written for this project from its calls (see README): an expression
+// selected under a name.
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace SD.LLBLGen.Pro.QuerySpec
+{
+    public sealed class ExpressionDefinition : IExpression, ISqlFragment
+    {
+        private readonly IExpression _expression;
+        private readonly string _alias;
+
+        internal ExpressionDefinition(IExpression expression, string alias)
+        {
+            _expression = expression;
+            _alias = alias;
+        }
+
+        string ISqlFragment.ToSql(QueryWriter writer)
+        {
+            return writer.Write(_expression) + " AS " + QueryWriter.Quote(_alias);
+        }
+    }
+}
