@@ -20,5 +20,13 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
         }
+
+        /// <summary>
+        /// The value under the key, or the given value when the key is not there.
+        /// </summary>
+        public static TValue GetValueOr<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue otherwise)
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : otherwise;
+        }
     }
 }

@@ -12,5 +12,13 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return string.Join(separator, values.Select(v => string.Format(format, v)));
         }
+
+        /// <summary>
+        /// True for a non-empty string of digits only.
+        /// </summary>
+        public static bool IsDigit(string value)
+        {
+            return !string.IsNullOrEmpty(value) && value.All(char.IsDigit);
+        }
     }
 }

@@ -193,7 +193,10 @@ CREATE TABLE BusinessEvent (
     DocumentType INTEGER,
     PromisedDate TEXT,
     Uid TEXT,
-    Comment TEXT
+    Comment TEXT,
+    CategoryId INTEGER,
+    PurchaseOrderId INTEGER REFERENCES PurchaseOrder (RecordId),
+    PurchaseOrigin INTEGER
 );
 
 CREATE TABLE BusinessEventLine (
@@ -212,7 +215,8 @@ CREATE TABLE BusinessEventLine (
     UnitAmountInclusive NUMERIC,
     UnitAmountInclusiveForeign NUMERIC,
     PercentDiscount NUMERIC,
-    TaxCodeId INTEGER REFERENCES TaxCode (RecordId)
+    TaxCodeId INTEGER REFERENCES TaxCode (RecordId),
+    PurchaseOrderId INTEGER REFERENCES PurchaseOrder (RecordId)
 );
 
 CREATE TABLE JournalTransaction (
@@ -358,4 +362,17 @@ CREATE TABLE BaslinkOption (
 
 CREATE TABLE NzgstreturnOption (
     ReportingFrequency INTEGER NOT NULL
+);
+
+CREATE TABLE PurchaseOrder (
+    RecordId INTEGER PRIMARY KEY,
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    DateOccurred TEXT NOT NULL,
+    Description TEXT,
+    ReferenceForCard TEXT,
+    CategoryId INTEGER,
+    CachedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
+    AppliedAmount NUMERIC NOT NULL DEFAULT 0,
+    Status INTEGER NOT NULL DEFAULT 0
 );

@@ -31,6 +31,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<LicenceEntity> Licence => new EntityQuery<LicenceEntity>();
         public EntityQuery<NzgstreturnOptionEntity> NzgstreturnOption => new EntityQuery<NzgstreturnOptionEntity>();
         public EntityQuery<PayrollCategoryEntity> PayrollCategory => new EntityQuery<PayrollCategoryEntity>();
+        public EntityQuery<PurchaseOrderEntity> PurchaseOrder => new EntityQuery<PurchaseOrderEntity>();
         public EntityQuery<SaleOrderEntity> SaleOrder => new EntityQuery<SaleOrderEntity>();
         public EntityQuery<SaleOrderLineEntity> SaleOrderLine => new EntityQuery<SaleOrderLineEntity>();
         public EntityQuery<SaleQuoteEntity> SaleQuote => new EntityQuery<SaleQuoteEntity>();

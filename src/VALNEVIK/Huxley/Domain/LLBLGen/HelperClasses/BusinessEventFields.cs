@@ -33,5 +33,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 PromisedDate => new EntityField2("PromisedDate", "BusinessEvent", typeof(DateTime));
         public static EntityField2 Uid => new EntityField2("Uid", "BusinessEvent", typeof(Guid));
         public static EntityField2 Comment => new EntityField2("Comment", "BusinessEvent", typeof(string));
+        public static EntityField2 CategoryId => new EntityField2("CategoryId", "BusinessEvent", typeof(int));
+        public static EntityField2 PurchaseOrderId => new EntityField2("PurchaseOrderId", "BusinessEvent", typeof(int));
+        public static EntityField2 PurchaseOrigin => new EntityField2("PurchaseOrigin", "BusinessEvent", typeof(int));
     }
 }

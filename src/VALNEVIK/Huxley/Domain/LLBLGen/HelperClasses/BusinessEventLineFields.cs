@@ -21,5 +21,6 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 UnitAmountInclusiveForeign => new EntityField2("UnitAmountInclusiveForeign", "BusinessEventLine", typeof(decimal));
         public static EntityField2 PercentDiscount => new EntityField2("PercentDiscount", "BusinessEventLine", typeof(decimal));
         public static EntityField2 TaxCodeId => new EntityField2("TaxCodeId", "BusinessEventLine", typeof(int));
+        public static EntityField2 PurchaseOrderId => new EntityField2("PurchaseOrderId", "BusinessEventLine", typeof(int));
     }
 }

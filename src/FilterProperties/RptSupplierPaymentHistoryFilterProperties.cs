@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using VALNEVIK.Brivodex.Utilities;
-using VALNEVIK.Brivodex.Utilities.Linq;
-using VALNEVIK.Brivodex.Report.API.Entities;
-using VALNEVIK.Brivodex.Report.API.FilterProperties;
+using VALNEVIK.Huxley.Utilities;
+using VALNEVIK.Huxley.Utilities.Linq;
+using VALNEVIK.Huxley.Report.API.Entities;
+using VALNEVIK.Huxley.Report.API.FilterProperties.Purchases;
 
-namespace VALNEVIK.Brivodex.Report.Services.FilterProperties
+namespace VALNEVIK.Huxley.Report.Services.FilterProperties
 {
 	
 	public class RptSupplierPaymentHistoryFilterProperties :
