@@ -6,6 +6,9 @@ using SD.LLBLGen.Pro.QuerySpec.Adapter;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
+using VALNEVIK.Huxley.Report.API.FilterProperties.Base;
+using VALNEVIK.Huxley.Report.Services.FilterProperties.Base;
 
 namespace VALNEVIK.Huxley.Report.Services.Repositories
 {
@@ -39,6 +42,20 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         public static IDictionary<int, Dictionary<int, string>> GetItemCustomFieldsByIds(IDataAccessAdapter adapter, QueryFactory factory, IList<int> itemIds)
         {
             return GetItemCustomFields(adapter, factory, ItemCustomFieldFields.ItemId.In(itemIds));
+        }
+
+        /// <summary>
+        /// The summaries, with custom lists and fields, of the items that an item analysis filter
+        /// keeps: those listed (all when none are) that have the filter group's list values.
+        /// </summary>
+        public static IDictionary<int, IRptItemSummary> GetItemSummary(IDataAccessAdapter adapter, QueryFactory factory, RfItemAnalyseBaseFilterProperties filter)
+        {
+            var itemIdQuery = factory.Create()
+                .From(factory.Item.JoinFilter(filter, factory))
+                .Where(filter.GetQueryPredicate())
+                .Select(ItemFields.RecordId)
+                .WithProjector(f => f.Get<int>(0));
+            return GetItemSummary(adapter, factory, itemIdQuery, new ItemSummaryOptions { IncludeCustomListValue = true, IncludeCustomFieldValue = true });
         }
 
         /// <summary>

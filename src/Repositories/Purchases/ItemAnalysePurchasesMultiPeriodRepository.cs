@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using SD.LLBLGen.Pro.QuerySpec;
-using SD.LLBLGen.Pro.QuerySpec.Adapter;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
-using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Report.Services.Entities.Purchases;
-using VALNEVIK.Huxley.Report.Services.FilterProperties.Base;
 using System.Linq;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
@@ -31,16 +27,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
         {
             using (var adapter = new HuxleyAdapter(context.DbConnection))
             {
-                var factory = new QueryFactory();
-                var itemIdQuery = factory.Create()
-                    .From(factory.Item.JoinFilter(filterProperties, factory))
-                    .Where(filterProperties.GetQueryPredicate())
-                    .Select(ItemFields.RecordId)
-                    .WithProjector(f => f.Get<int>(0));
-                var summaries = ItemHelper.GetItemSummary(adapter, factory, itemIdQuery,
-                    new ItemHelper.ItemSummaryOptions { IncludeCustomListValue = true, IncludeCustomFieldValue = true });
-                return adapter.FetchQuery(itemIdQuery)
-                    .Select(id => (IRptItemAnalysePurchasesMultiPeriod)new RptItemAnalysePurchasesMultiPeriod(id) { ItemSummary = summaries[id] })
+                return ItemHelper.GetItemSummary(adapter, new QueryFactory(), filterProperties)
+                    .Select(item => (IRptItemAnalysePurchasesMultiPeriod)new RptItemAnalysePurchasesMultiPeriod(item.Key) { ItemSummary = item.Value })
                     .Select(MapMultiPeriods(adapter, filterProperties))
                     .Where(r => filterProperties.IncludeZeroBalance || !IsZeroBalances(r, filterProperties.AnalyseMode))
                     .ToList();

@@ -2,10 +2,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
 {
     using System;
     using System.Collections.Generic;
-    using SD.LLBLGen.Pro.QuerySpec;
-    using SD.LLBLGen.Pro.QuerySpec.Adapter;
     using VALNEVIK.Huxley.Report.Services.Entities.Sales;
-    using VALNEVIK.Huxley.Report.Services.FilterProperties.Base;
     using System.Linq;
 
     using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
@@ -32,16 +29,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
         {
             using (var adapter = new HuxleyAdapter(context.DbConnection))
             {
-                var factory = new QueryFactory();
-                var itemIdQuery = factory.Create()
-                    .From(factory.Item.JoinFilter(filterProperties, factory))
-                    .Where(filterProperties.GetQueryPredicate())
-                    .Select(ItemFields.RecordId)
-                    .WithProjector(f => f.Get<int>(0));
-                var summaries = ItemHelper.GetItemSummary(adapter, factory, itemIdQuery,
-                    new ItemHelper.ItemSummaryOptions { IncludeCustomListValue = true, IncludeCustomFieldValue = true });
-                return adapter.FetchQuery(itemIdQuery)
-                    .Select(id => (IRptItemAnalyseSalesMultiPeriod)new RptItemAnalyseSalesMultiPeriod(id) { ItemSummary = summaries[id] })
+                return ItemHelper.GetItemSummary(adapter, new QueryFactory(), filterProperties)
+                    .Select(item => (IRptItemAnalyseSalesMultiPeriod)new RptItemAnalyseSalesMultiPeriod(item.Key) { ItemSummary = item.Value })
                     .Select(MapMultiPeriods(adapter, filterProperties))
                     .Where(r => filterProperties.IncludeZeroBalance || !IsZeroBalances(r, filterProperties.AnalyseMode))
                     .ToList();
