@@ -4,6 +4,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
@@ -18,6 +19,29 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Common
     /// </summary>
     public static class CustomListValueLookupHelper
     {
+        /// <summary>
+        /// Every item's values of the item custom lists 1 to 3, null where it has none.
+        /// </summary>
+        public static IDictionary<int, CustomListValues> LoadForItems(HuxleyAdapter adapter)
+        {
+            var factory = new QueryFactory();
+            var query = factory.Create()
+                .From(factory.Item
+                    .LeftJoin(factory.InventoryCustomListValue).On(InventoryCustomListValueFields.ItemId == ItemFields.RecordId)
+                    .LeftJoin(factory.CustomListValue).On(InventoryCustomListValueFields.CustomListValueId == CustomListValueFields.RecordId)
+                    .LeftJoin(factory.CustomList).On(CustomListValueFields.CustomListRecordId == CustomListFields.RecordId & CustomListFields.ListType == CustomListType.Item))
+                .GroupBy(ItemFields.RecordId)
+                .Select(ItemFields.RecordId, CreateCustomListValueProjection(0), CreateCustomListValueProjection(1), CreateCustomListValueProjection(2))
+                .WithProjector(f => new CustomListValues
+                {
+                    Id = f.Get<int>(0),
+                    CustomListValue1 = f.Get<string>(1),
+                    CustomListValue2 = f.Get<string>(2),
+                    CustomListValue3 = f.Get<string>(3)
+                });
+            return adapter.FetchQuery(query).ToDictionary(v => v.Id);
+        }
+
         /// <summary>
         /// Projects the value for one list slot; Max over the IIF picks the single non-null value
         /// per group. Slot index 0 becomes alias CustomListValue1, so the alias is one higher than

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Utilities;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
@@ -13,6 +14,35 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 {
     public static class ItemAverageCostLookupHelper
     {
+        /// <summary>
+        /// Every item's quantity on hand, its average cost (the current value over the quantity, 0
+        /// when both are 0 and none when no value is kept) and its items per selling unit.
+        /// </summary>
+        public static IDictionary<int, ItemAverageCostValues> Load(HuxleyAdapter adapter)
+        {
+            var factory = new QueryFactory();
+            var perItem = factory.Create()
+                .From(factory.Item
+                    .LeftJoin(factory.InventoriedItem).On(InventoriedItemFields.RecordId == ItemFields.RecordId)
+                    .LeftJoin(factory.SoldItem).On(SoldItemFields.RecordId == ItemFields.RecordId)
+                    .LeftJoin(factory.InventoryPool).On(InventoryPoolFields.ItemId == ItemFields.RecordId))
+                .GroupBy(ItemFields.RecordId)
+                .Select(ItemFields.RecordId.As("ItemId"), CreateOnHandProjection().As("OnHand"), CreateCurrentValueProjection().As("CurrentValue"),
+                    CreateItemsPerSellingUnitProjection().As("ItemsPerSellingUnit"));
+            var onHand = new EntityField2("OnHand", "t", typeof(decimal));
+            var query = factory.Create()
+                .From(perItem.As("t"))
+                .Select(new EntityField2("ItemId", "t", typeof(int)), onHand, CreateAverageCostProjection(onHand), new EntityField2("ItemsPerSellingUnit", "t", typeof(decimal)))
+                .WithProjector(f => new ItemAverageCostValues
+                {
+                    ItemId = f.Get<int>(0),
+                    OnHand = f.Get<decimal>(1),
+                    AverageCost = f.Get<decimal?>(2),
+                    ItemsPerSellingUnit = f.Get<decimal>(3)
+                });
+            return adapter.FetchQuery(query).ToDictionary(v => v.ItemId);
+        }
+
         /// <summary>
         /// Yields 0 when current value and the on-hand rounded to 6 decimals are both 0; value
         /// divided by on-hand when value is at least 0 and rounded on-hand is above 0; null

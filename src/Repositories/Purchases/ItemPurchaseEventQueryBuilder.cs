@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases;
+using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Purchases;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;
 
@@ -53,6 +56,37 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
                             PurchaseReportStatus.Unpaid,
                             Functions.IIF( CreateTotalAmountProjection().Equal( CreatePaidAmountProjection() ),
                                            PurchaseReportStatus.Paid, PurchaseReportStatus.Partial ) );
+    }
+
+    protected override Expression<Func<RptItemPurchasesSummary>> VoucherTypeSpecificSummaryProjection
+    {
+      get
+      {
+        return () => new RptItemPurchasesSummary
+                     {
+                       LocationId = BusinessEventLineFields.LocationId.ToValue<int?>(),
+                       LocationIdentifier = LocationFields.Identifier.ToValue<string>(),
+                       LocationName = LocationFields.Name.ToValue<string>()
+                     };
+      }
+    }
+
+    /// <summary>
+    /// A bill's state from what is paid on it, and its lines' units as received.
+    /// </summary>
+    protected override Expression<Func<RptItemPurchasesDetail>> VoucherTypeSpecificDetailProjection
+    {
+      get
+      {
+        return () => new RptItemPurchasesDetail
+                     {
+                       LocationId = BusinessEventLineFields.LocationId.ToValue<int?>(),
+                       LocationIdentifier = LocationFields.Identifier.ToValue<string>(),
+                       LocationName = LocationFields.Name.ToValue<string>(),
+                       Status = CreateBillStatusProjection().ToValue<PurchaseReportStatus>(),
+                       ReceivedQuantity = BusinessEventLineFields.UnitCount.ToValue<decimal?>()
+                     };
+      }
     }
 
     protected override IExpression CreatePaidAmountProjection()

@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
+using LinqExpressions = System.Linq.Expressions;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Purchases;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Purchases;
 using SD.LLBLGen.Pro.ORMSupportClasses;
@@ -15,8 +18,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases;
 /// restricts results to orders with Open status.
 /// </summary>
 public class
-    ItemPurchaseOrderQueryBuilder : ItemPurchaseQueryBuilder<ItemPurchaseOrderEntity, PurchaseOrderLineEntity,
-    PurchaseOrderEntity> {
+    ItemPurchaseOrderQueryBuilder : ItemPurchaseQueryBuilder {
     /// <summary>
     /// Detail rows are grouped by location as well, so the location id, identifier and name must
     /// all appear here to be selected without being aggregated.
@@ -59,6 +61,22 @@ public class
     protected override IEntityRelation TermToVoucherRelation =>
         TermEntity.Relations.PurchaseOrderEntityUsingTermsId;
 
+
+    protected override LinqExpressions.Expression<Func<RptItemPurchasesSummary>> VoucherTypeSpecificSummaryProjection =>
+        () => new RptItemPurchasesSummary {
+            LocationId = PurchaseOrderLineFields.LocationId.ToValue<int?>(),
+            LocationIdentifier = LocationFields.Identifier.ToValue<string>(),
+            LocationName = LocationFields.Name.ToValue<string>()
+        };
+
+    protected override LinqExpressions.Expression<Func<RptItemPurchasesDetail>> VoucherTypeSpecificDetailProjection =>
+        () => new RptItemPurchasesDetail {
+            LocationId = PurchaseOrderLineFields.LocationId.ToValue<int?>(),
+            LocationIdentifier = LocationFields.Identifier.ToValue<string>(),
+            LocationName = LocationFields.Name.ToValue<string>(),
+            Status = PurchaseReportStatus.Ordered,
+            ReceivedQuantity = CreateReceivedQuantityFromReceivedItemProjection().ToValue<decimal?>()
+        };
 
     protected override EntityField2 VoucherRecordIdField => PurchaseOrderFields.RecordId;
     protected override EntityField2 VoucherDateOccurredField => PurchaseOrderFields.DateOccurred;

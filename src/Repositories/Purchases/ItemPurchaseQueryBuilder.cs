@@ -5,12 +5,12 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.Utilities;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Utilities;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Purchases;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases;
 using VALNEVIK.Huxley.Utilities;
+using VALNEVIK.Huxley.Utilities.Linq;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;
 using FilterProperties = VALNEVIK.Huxley.Report.API.FilterProperties.Purchases.RfItemPurchasesFilterProperties;
@@ -39,7 +39,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
     /// add no condition. Null or empty id lists add no IN clause. With no filters set, the
     /// predicate is empty.
     /// </summary>
-    public virtual IPredicateExpression CreateWherePredicate( FilterProperties properties )
+    public virtual IPredicateExpression CreateWherePredicate( Report.API.FilterProperties.Purchases.RfItemPurchasesFilterProperties properties )
     {
       var wherePredicate = new PredicateExpression();
 
@@ -98,6 +98,87 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
         wherePredicate.AddWithAnd( VoucherShippingMethodIdField.In( properties.ShippingMethodIds ) );
 
       return wherePredicate;
+    }
+
+    /// <summary>
+    /// The purchase lines that the predicate keeps, totalled per item, supplier and the voucher
+    /// kind's grouping fields.
+    /// </summary>
+    public DynamicQuery<RptItemPurchasesSummary> CreateSummaryEventQuery( IPredicate predicate )
+    {
+      return QueryFactory.Create()
+                         .From( CreateJoins() )
+                         .Where( predicate )
+                         .GroupBy( new object[] { ItemFields.RecordId, VoucherCardIdField }.Concat( VoucherTypeSpecificSummaryGroupingFields ).ToArray() )
+                         .Select( ObjectInitializerMonoid.Combine( () => new RptItemPurchasesSummary
+                                                                   {
+                                                                     ItemId = ItemFields.RecordId.ToValue<int>(),
+                                                                     ItemNumber = ItemFields.ItemNumber.ToValue<string>(),
+                                                                     ItemName = ItemFields.ItemName.ToValue<string>(),
+                                                                     ItemLastCost = CreateItemLastCostProjection().ToValue<decimal>(),
+                                                                     SupplierId = VoucherCardIdField.ToValue<int>(),
+                                                                     SupplierName = CreateCardNameProjection( CardSource ).ToValue<string>(),
+                                                                     Quantity = LineUnitCountField.Sum().ToValue<decimal>(),
+                                                                     PurchaseAmount = LineAmountField.Sum().ToValue<decimal>()
+                                                                   }, VoucherTypeSpecificSummaryProjection ) );
+    }
+
+    /// <summary>
+    /// One row per purchase line that the predicate keeps, with its voucher, amounts, tax, import
+    /// duty and balance.
+    /// </summary>
+    public DynamicQuery<RptItemPurchasesDetail> CreateDetailEventQuery( IPredicate predicate )
+    {
+      return QueryFactory.Create()
+                         .From( AdditionalDetailQueryJoins( CreateJoins() ) )
+                         .Where( predicate )
+                         .Select( ObjectInitializerMonoid.Combine( () => new RptItemPurchasesDetail
+                                                                   {
+                                                                     ItemId = ItemFields.RecordId.ToValue<int>(),
+                                                                     ItemNumber = ItemFields.ItemNumber.ToValue<string>(),
+                                                                     ItemName = ItemFields.ItemName.ToValue<string>(),
+                                                                     ItemLastCost = CreateItemLastCostProjection().ToValue<decimal>(),
+                                                                     SupplierId = VoucherCardIdField.ToValue<int>(),
+                                                                     SupplierName = CreateCardNameProjection( CardSource ).ToValue<string>(),
+                                                                     VoucherId = VoucherRecordIdField.ToValue<int>(),
+                                                                     DateOccurred = VoucherDateOccurredField.ToValue<DateTime>(),
+                                                                     Number = VoucherDescriptionField.ToValue<string>(),
+                                                                     SupplierInvoiceNumber = VoucherReferenceForCardField.ToValue<string>(),
+                                                                     PromisedDate = VoucherPromisedDateField.ToValue<DateTime?>(),
+                                                                     Memo = VoucherMemoField.ToValue<string>(),
+                                                                     LineId = LineRecordIdField.ToValue<int>(),
+                                                                     Description = LineDescriptionField.ToValue<string>(),
+                                                                     Quantity = LineUnitCountField.ToValue<decimal>(),
+                                                                     UnitAmount = LineUnitAmountField.ToValue<decimal?>(),
+                                                                     PercentDiscount = LinePercentDiscountField.ToValue<decimal?>(),
+                                                                     PurchaseAmount = LineAmountField.ToValue<decimal>(),
+                                                                     ImportDutyAmount = CreateImportDutyAmountProjection().ToValue<decimal>(),
+                                                                     TotalAmount = CreateTotalAmountProjection().ToValue<decimal>(),
+                                                                     BalanceDue = CreateBalanceDueProjection().ToValue<decimal>()
+                                                                   }, VoucherTypeSpecificDetailProjection ) );
+    }
+
+    /// <summary>
+    /// The card stands in the queries under its own name.
+    /// </summary>
+    private const string CardSource = "Card";
+
+    /// <summary>
+    /// The lines with their voucher, item, location (where the voucher kind has one), supplier, tax
+    /// code and the item's purchase, inventory and sale details.
+    /// </summary>
+    private IJoinOperand CreateJoins()
+    {
+      var join = LineTable.InnerJoin( VoucherToLineRelation ).InnerJoin( ItemEntityToLineRelation );
+      if ( LocationEntityToLineRelation != null )
+        join = join.LeftJoin( LocationEntityToLineRelation );
+
+      return join.InnerJoin( CardToVoucherRelation )
+                 .LeftJoin( TaxTransactionToLineRelation )
+                 .LeftJoin( QueryFactory.TaxCode ).On( TaxTransactionFields.TaxCodeId == TaxCodeFields.RecordId )
+                 .LeftJoin( QueryFactory.PurchasedItem ).On( PurchasedItemFields.RecordId == ItemFields.RecordId )
+                 .LeftJoin( QueryFactory.InventoriedItem ).On( InventoriedItemFields.RecordId == ItemFields.RecordId )
+                 .LeftJoin( QueryFactory.SoldItem ).On( SoldItemFields.RecordId == ItemFields.RecordId );
     }
 
     /// <summary>

@@ -17,8 +17,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases;
 /// Quotes have no location, receipts or payments, so those parts are empty, null or constant.
 /// </summary>
 public class
-    ItemPurchaseQuoteQueryBuilder : ItemPurchaseQueryBuilder<ItemPurchaseQuoteEntity, PurchaseQuoteLineEntity,
-    PurchaseQuoteEntity> {
+    ItemPurchaseQuoteQueryBuilder : ItemPurchaseQueryBuilder {
     /// <summary>
     /// Quote summaries add no grouping fields beyond the shared ones.
     /// </summary>

@@ -85,16 +85,22 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
             var averageCostValuesLookup = ItemAverageCostLookupHelper.Load(adapter);
 
             // Returns a lazy query per page of item ids. The status predicates are built once, and
-            // each call only adds the item id filter. Custom list filters run in memory on the
-            // fetched rows, so every one of them must match for a row to be kept.
-            return itemIds => voucherQueryBuilders.Zip(predicates.Select(p => ExtendPredicateWithItemIdFilter(p, itemIds)), (qf, p) => query(qf)(p)).SelectMany(q => adapter.FetchQuery(q)).Where(r => customListFilterPredicates.All(p => p(r)));
+            // each call only adds the item id filter. The fetched rows get their items' custom list
+            // values and average costs; custom list filters then run on them in memory, so every
+            // one of them must match for a row to be kept.
+            return itemIds => voucherQueryBuilders.Zip(predicates.Select(p => ExtendPredicateWithItemIdFilter(p, itemIds)), (qf, p) => query(qf)(p)).SelectMany(q => adapter.FetchQuery(q))
+                .ApplyCustomListValues(r => r.ItemId, itemCustomListValuesLookup)
+                .ApplyAverageCostValues(false, r => r.ItemId, averageCostValuesLookup)
+                .Where(r => customListFilterPredicates.All(p => p(r)));
         }
 
         private IEnumerable<ItemPurchaseQueryBuilder> GetQueryBuilders(PurchaseReportStatus status)
         {
             // Invoiced, received, shipped and recommitted purchases all come from the event
-            // builder. AllPurchases also adds the order and quote builders.
-            if (status == PurchaseReportStatus.AllPurchases || status == PurchaseReportStatus.Invoiced || status == PurchaseReportStatus.Received || status == PurchaseReportStatus.Shipped || status == PurchaseReportStatus.Recommitted)
+            // builder, and so do unpaid, paid and partial bills, which it filters on. AllPurchases
+            // also adds the order and quote builders.
+            if (status == PurchaseReportStatus.AllPurchases || status == PurchaseReportStatus.Invoiced || status == PurchaseReportStatus.Received || status == PurchaseReportStatus.Shipped || status == PurchaseReportStatus.Recommitted
+                || status == PurchaseReportStatus.Unpaid || status == PurchaseReportStatus.Paid || status == PurchaseReportStatus.Partial)
             {
                 yield return new ItemPurchaseEventQueryBuilder();
             }

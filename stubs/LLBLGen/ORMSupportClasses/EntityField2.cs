@@ -48,6 +48,11 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
             return new Expression(field, "/", value);
         }
 
+        public static Expression operator *(EntityField2 field, object value)
+        {
+            return new Expression(field, "*", value);
+        }
+
         public static Expression operator *(decimal value, EntityField2 field)
         {
             return new Expression(value, "*", field);

@@ -8,6 +8,14 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
         private readonly string _operator;
         private readonly object _right;
 
+        /// <summary>
+        /// The field or value as an expression.
+        /// </summary>
+        public Expression(object value)
+            : this(value, null, null)
+        {
+        }
+
         internal Expression(object left, string sqlOperator, object right)
         {
             _left = left;
@@ -22,8 +30,21 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
 
         internal virtual string ToSql(QueryWriter writer)
         {
+            if (_operator == null)
+            {
+                return writer.Write(_left);
+            }
             var left = _operator == "/" ? "1.0 * " + writer.Write(_left) : writer.Write(_left);
-            return "(" + left + " " + _operator + " " + writer.Write(_right) + ")";
+            var sqlOperator = _operator == "+" && (IsText(_left) || IsText(_right)) ? "||" : _operator;
+            return "(" + left + " " + sqlOperator + " " + writer.Write(_right) + ")";
+        }
+
+        /// <summary>
+        /// Text is joined with || where numbers are added.
+        /// </summary>
+        internal virtual bool IsText(object operand)
+        {
+            return operand is string || (operand is EntityField2 field && field.DataType == typeof(string)) || (operand is Expression e && e.IsText(e._left));
         }
 
         public static Expression operator +(Expression left, object right)

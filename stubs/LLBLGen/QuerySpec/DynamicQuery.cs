@@ -34,6 +34,24 @@ namespace SD.LLBLGen.Pro.QuerySpec
             return this;
         }
 
+        /// <summary>
+        /// Selects the values that the projection reads with ToValue, and makes its objects of the rows.
+        /// </summary>
+        public DynamicQuery<T> Select<T>(System.Linq.Expressions.Expression<Func<T>> projection)
+        {
+            var compiled = ProjectionCompiler.Compile(projection);
+            _select = compiled.Selected;
+            return new DynamicQuery<T>(this, compiled.Projector);
+        }
+
+        /// <summary>
+        /// The query as a set of rows that another query reads under the alias.
+        /// </summary>
+        public IJoinOperand As(string alias)
+        {
+            return new DerivedTable(this, alias);
+        }
+
         public DynamicQuery GroupBy(params object[] fields)
         {
             _groupBy = fields;

@@ -4,7 +4,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace SD.LLBLGen.Pro.QuerySpec
 {
-    public class EntityQuery<TEntity> : IJoinOperand, ISqlFragment
+    public class EntityQuery<TEntity> : IJoinOperand, ISqlFragment, IEntitySource
         where TEntity : EntityBase2
     {
         internal static string TableName
@@ -52,6 +52,13 @@ namespace SD.LLBLGen.Pro.QuerySpec
         {
             return new EntityQuery<TEntity> { _where = _where, _alias = alias };
         }
+
+        public EntityQuery<T> As<T>(string alias) where T : EntityBase2
+        {
+            return new EntityQuery<T>().As(alias);
+        }
+
+        string IEntitySource.SourceName => _alias ?? TableName;
 
         public DynamicQuery Select(params object[] fields)
         {

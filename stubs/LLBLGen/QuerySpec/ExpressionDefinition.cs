@@ -4,7 +4,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace SD.LLBLGen.Pro.QuerySpec
 {
-    public sealed class ExpressionDefinition : IExpression, ISqlFragment
+    public sealed class ExpressionDefinition : IEntityFieldCore, ISqlFragment
     {
         private readonly IExpression _expression;
         private readonly string _alias;

@@ -5,7 +5,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace SD.LLBLGen.Pro.QuerySpec
 {
-    public class FunctionMappingExpression : Expression
+    public class FunctionMappingExpression : Expression, IEntityFieldCore
     {
         private readonly string _format;
         private readonly object[] _arguments;

@@ -7,11 +7,20 @@ namespace SD.LLBLGen.Pro.QuerySpec
     public static class Functions
     {
         /// <summary>
-        /// whenTrue where the condition holds, else whenFalse; a null branch gives NULL.
+        /// whenTrue where the condition (a predicate or a flag field) holds, else whenFalse; a null
+        /// branch gives NULL.
         /// </summary>
-        public static FunctionMappingExpression IIF(IPredicate condition, object whenTrue, object whenFalse)
+        public static FunctionMappingExpression IIF(object condition, object whenTrue, object whenFalse)
         {
             return new FunctionMappingExpression("(CASE WHEN {0} THEN {1} ELSE {2} END)", condition, whenTrue, whenFalse);
+        }
+
+        /// <summary>
+        /// The value as an expression of the query.
+        /// </summary>
+        public static FunctionMappingExpression Constant(object value)
+        {
+            return new FunctionMappingExpression("{0}", value);
         }
 
         public static FunctionMappingExpression Coalesce(object value, object whenNull)

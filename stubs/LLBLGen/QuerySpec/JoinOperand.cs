@@ -9,6 +9,7 @@ namespace SD.LLBLGen.Pro.QuerySpec
         private readonly IJoinOperand _left;
         private readonly IJoinOperand _right;
         private readonly string _joinType;
+        private readonly EntityRelation _relation;
         private IPredicate _on;
 
         internal JoinOperand(IJoinOperand left, string joinType, IJoinOperand right)
@@ -16,6 +17,38 @@ namespace SD.LLBLGen.Pro.QuerySpec
             _left = left;
             _joinType = joinType;
             _right = right;
+        }
+
+        /// <summary>
+        /// A join over a relation, which adds the relation's entity that the left operand lacks.
+        /// </summary>
+        internal JoinOperand(IJoinOperand left, string joinType, IEntityRelation relation)
+        {
+            _left = left;
+            _joinType = joinType;
+            _relation = (EntityRelation)relation;
+            _on = _relation.PrimaryKeyField == _relation.ForeignKeyField;
+        }
+
+        /// <summary>
+        /// The names under which the operand's entities stand in the query.
+        /// </summary>
+        internal System.Collections.Generic.IEnumerable<string> Sources()
+        {
+            var left = _left is JoinOperand join ? join.Sources() : new[] { ((IEntitySource)_left).SourceName };
+            return System.Linq.Enumerable.Concat(left, new[] { RightSourceName() });
+        }
+
+        private string RightSourceName()
+        {
+            if (_relation == null)
+            {
+                return ((IEntitySource)_right).SourceName;
+            }
+            var present = _left is JoinOperand join ? join.Sources() : new[] { ((IEntitySource)_left).SourceName };
+            return System.Linq.Enumerable.Contains(present, _relation.PrimaryKeyField.ContainingObjectName)
+                ? _relation.ForeignKeyField.ContainingObjectName
+                : _relation.PrimaryKeyField.ContainingObjectName;
         }
 
         public IJoinOperand On(IPredicate predicate)
@@ -26,7 +59,8 @@ namespace SD.LLBLGen.Pro.QuerySpec
 
         string ISqlFragment.ToSql(QueryWriter writer)
         {
-            return writer.Write(_left) + " " + _joinType + " JOIN " + writer.Write(_right) + " ON " + writer.Write(_on);
+            var right = _relation == null ? writer.Write(_right) : QueryWriter.Quote(RightSourceName());
+            return writer.Write(_left) + " " + _joinType + " JOIN " + right + " ON " + writer.Write(_on);
         }
     }
 }

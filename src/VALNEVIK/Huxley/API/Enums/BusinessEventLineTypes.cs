@@ -1,8 +1,9 @@
 namespace VALNEVIK.Huxley.API.Enums
 {
     /// <summary>
-    /// The kind of a sale or purchase line: the card-account lines that a payment applies, and a
-    /// service invoice's heading and subtotal lines; an item or service charge line has none.
+    /// The kind of a sale or purchase line: the card-account lines that a payment applies, a service
+    /// invoice's heading and subtotal lines, and a line of items received on an order; an item or
+    /// service charge line has none.
     /// </summary>
     public enum BusinessEventLineTypes
     {
@@ -11,6 +12,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SupplierInvoiceCardAccount,
         SupplierDebitNoteCardAccount,
         Heading,
-        TotalLabel
+        TotalLabel,
+        ReceiveItems
     }
 }

@@ -16,6 +16,7 @@ namespace VALNEVIK.Huxley.API.Enums
         SettlePurchaseReturn,
         SettlePurchaseInvoice,
         ReceivePayment = CustomerReceipt,
-        MakePayment = SupplierPayment
+        MakePayment = SupplierPayment,
+        PurchaseBill = SupplierInvoice
     }
 }

@@ -196,7 +196,9 @@ CREATE TABLE BusinessEvent (
     Comment TEXT,
     CategoryId INTEGER,
     PurchaseOrderId INTEGER REFERENCES PurchaseOrder (RecordId),
-    PurchaseOrigin INTEGER
+    PurchaseOrigin INTEGER,
+    ShippingMethodId INTEGER,
+    TermsId INTEGER
 );
 
 CREATE TABLE BusinessEventLine (
@@ -216,7 +218,10 @@ CREATE TABLE BusinessEventLine (
     UnitAmountInclusiveForeign NUMERIC,
     PercentDiscount NUMERIC,
     TaxCodeId INTEGER REFERENCES TaxCode (RecordId),
-    PurchaseOrderId INTEGER REFERENCES PurchaseOrder (RecordId)
+    PurchaseOrderId INTEGER REFERENCES PurchaseOrder (RecordId),
+    JobId INTEGER REFERENCES Job (RecordId),
+    PurchaseOrderItemLineId INTEGER REFERENCES PurchaseOrderLine (RecordId),
+    TaxTransactionId INTEGER REFERENCES TaxTransaction (RecordId)
 );
 
 CREATE TABLE JournalTransaction (
@@ -374,5 +379,93 @@ CREATE TABLE PurchaseOrder (
     CachedAmount NUMERIC NOT NULL DEFAULT 0,
     CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
     AppliedAmount NUMERIC NOT NULL DEFAULT 0,
-    Status INTEGER NOT NULL DEFAULT 0
+    Status INTEGER NOT NULL DEFAULT 0,
+    PromisedDate TEXT,
+    ShippingMethodId INTEGER,
+    Memo TEXT,
+    Comment TEXT,
+    Address TEXT,
+    AllocatedAmount NUMERIC NOT NULL DEFAULT 0,
+    TermsId INTEGER
+);
+
+CREATE TABLE PurchaseOrderLine (
+    RecordId INTEGER PRIMARY KEY,
+    PurchaseOrderId INTEGER NOT NULL REFERENCES PurchaseOrder (RecordId),
+    LocationId INTEGER REFERENCES Location (RecordId),
+    ItemId INTEGER REFERENCES Item (RecordId),
+    Description TEXT,
+    Amount NUMERIC NOT NULL DEFAULT 0,
+    UnitCount NUMERIC,
+    UnitAmount NUMERIC,
+    UnitAmountInclusive NUMERIC,
+    PercentDiscount NUMERIC,
+    JobId INTEGER REFERENCES Job (RecordId),
+    TaxTransactionId INTEGER REFERENCES TaxTransaction (RecordId)
+);
+
+CREATE TABLE PurchaseQuote (
+    RecordId INTEGER PRIMARY KEY,
+    CardId INTEGER NOT NULL REFERENCES Card (RecordId),
+    DateOccurred TEXT NOT NULL,
+    Description TEXT,
+    ReferenceForCard TEXT,
+    CategoryId INTEGER,
+    CachedAmount NUMERIC NOT NULL DEFAULT 0,
+    CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
+    PromisedDate TEXT,
+    ShippingMethodId INTEGER,
+    Memo TEXT,
+    Comment TEXT,
+    Address TEXT,
+    TermsId INTEGER
+);
+
+CREATE TABLE PurchaseQuoteLine (
+    RecordId INTEGER PRIMARY KEY,
+    PurchaseQuoteId INTEGER NOT NULL REFERENCES PurchaseQuote (RecordId),
+    ItemId INTEGER REFERENCES Item (RecordId),
+    Description TEXT,
+    Amount NUMERIC NOT NULL DEFAULT 0,
+    UnitCount NUMERIC,
+    UnitAmount NUMERIC,
+    UnitAmountInclusive NUMERIC,
+    PercentDiscount NUMERIC,
+    JobId INTEGER REFERENCES Job (RecordId),
+    TaxTransactionId INTEGER REFERENCES TaxTransaction (RecordId)
+);
+
+CREATE TABLE Location (
+    RecordId INTEGER PRIMARY KEY,
+    Identifier TEXT,
+    Name TEXT
+);
+
+CREATE TABLE TaxTransaction (
+    RecordId INTEGER PRIMARY KEY,
+    TaxCodeId INTEGER NOT NULL REFERENCES TaxCode (RecordId)
+);
+
+CREATE TABLE PurchasedItem (
+    RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
+    LastPurchasedPrice NUMERIC,
+    NumberItemsPerBuyingUnit NUMERIC
+);
+
+CREATE TABLE InventoriedItem (
+    RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
+    LastPrice NUMERIC,
+    CurrentValueOnHandForPurchases NUMERIC NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SoldItem (
+    RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
+    NumberItemsPerSellingUnit NUMERIC
+);
+
+CREATE TABLE InventoryPool (
+    ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    Quantity NUMERIC NOT NULL,
+    Type INTEGER NOT NULL,
+    ActualCost NUMERIC
 );

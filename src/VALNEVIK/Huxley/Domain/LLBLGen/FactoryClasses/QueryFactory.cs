@@ -21,7 +21,9 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<CustomListEntity> CustomList => new EntityQuery<CustomListEntity>();
         public EntityQuery<CustomListValueEntity> CustomListValue => new EntityQuery<CustomListValueEntity>();
         public EntityQuery<EmployeePayrollRegisterEntity> EmployeePayrollRegister => new EntityQuery<EmployeePayrollRegisterEntity>();
+        public EntityQuery<InventoriedItemEntity> InventoriedItem => new EntityQuery<InventoriedItemEntity>();
         public EntityQuery<InventoryCustomListValueEntity> InventoryCustomListValue => new EntityQuery<InventoryCustomListValueEntity>();
+        public EntityQuery<InventoryPoolEntity> InventoryPool => new EntityQuery<InventoryPoolEntity>();
         public EntityQuery<ItemEntity> Item => new EntityQuery<ItemEntity>();
         public EntityQuery<ItemRegisterEntity> ItemRegister => new EntityQuery<ItemRegisterEntity>();
         public EntityQuery<JobEntity> Job => new EntityQuery<JobEntity>();
@@ -29,14 +31,21 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<JournalLineEntity> JournalLine => new EntityQuery<JournalLineEntity>();
         public EntityQuery<JournalTransactionEntity> JournalTransaction => new EntityQuery<JournalTransactionEntity>();
         public EntityQuery<LicenceEntity> Licence => new EntityQuery<LicenceEntity>();
+        public EntityQuery<LocationEntity> Location => new EntityQuery<LocationEntity>();
         public EntityQuery<NzgstreturnOptionEntity> NzgstreturnOption => new EntityQuery<NzgstreturnOptionEntity>();
         public EntityQuery<PayrollCategoryEntity> PayrollCategory => new EntityQuery<PayrollCategoryEntity>();
         public EntityQuery<PurchaseOrderEntity> PurchaseOrder => new EntityQuery<PurchaseOrderEntity>();
+        public EntityQuery<PurchaseOrderLineEntity> PurchaseOrderLine => new EntityQuery<PurchaseOrderLineEntity>();
+        public EntityQuery<PurchaseQuoteEntity> PurchaseQuote => new EntityQuery<PurchaseQuoteEntity>();
+        public EntityQuery<PurchaseQuoteLineEntity> PurchaseQuoteLine => new EntityQuery<PurchaseQuoteLineEntity>();
+        public EntityQuery<PurchasedItemEntity> PurchasedItem => new EntityQuery<PurchasedItemEntity>();
         public EntityQuery<SaleOrderEntity> SaleOrder => new EntityQuery<SaleOrderEntity>();
         public EntityQuery<SaleOrderLineEntity> SaleOrderLine => new EntityQuery<SaleOrderLineEntity>();
         public EntityQuery<SaleQuoteEntity> SaleQuote => new EntityQuery<SaleQuoteEntity>();
         public EntityQuery<SaleQuoteLineEntity> SaleQuoteLine => new EntityQuery<SaleQuoteLineEntity>();
+        public EntityQuery<SoldItemEntity> SoldItem => new EntityQuery<SoldItemEntity>();
         public EntityQuery<TaxCodeEntity> TaxCode => new EntityQuery<TaxCodeEntity>();
+        public EntityQuery<TaxTransactionEntity> TaxTransaction => new EntityQuery<TaxTransactionEntity>();
         public EntityQuery<TaxTransactionComponentEntity> TaxTransactionComponent => new EntityQuery<TaxTransactionComponentEntity>();
     }
 }

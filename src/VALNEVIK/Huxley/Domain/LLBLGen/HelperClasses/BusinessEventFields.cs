@@ -36,5 +36,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 CategoryId => new EntityField2("CategoryId", "BusinessEvent", typeof(int));
         public static EntityField2 PurchaseOrderId => new EntityField2("PurchaseOrderId", "BusinessEvent", typeof(int));
         public static EntityField2 PurchaseOrigin => new EntityField2("PurchaseOrigin", "BusinessEvent", typeof(int));
+        public static EntityField2 ShippingMethodId => new EntityField2("ShippingMethodId", "BusinessEvent", typeof(int));
+        public static EntityField2 TermsId => new EntityField2("TermsId", "BusinessEvent", typeof(int));
     }
 }

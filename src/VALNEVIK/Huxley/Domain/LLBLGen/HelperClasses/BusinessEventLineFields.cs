@@ -22,5 +22,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 PercentDiscount => new EntityField2("PercentDiscount", "BusinessEventLine", typeof(decimal));
         public static EntityField2 TaxCodeId => new EntityField2("TaxCodeId", "BusinessEventLine", typeof(int));
         public static EntityField2 PurchaseOrderId => new EntityField2("PurchaseOrderId", "BusinessEventLine", typeof(int));
+        public static EntityField2 JobId => new EntityField2("JobId", "BusinessEventLine", typeof(int));
+        public static EntityField2 PurchaseOrderItemLineId => new EntityField2("PurchaseOrderItemLineId", "BusinessEventLine", typeof(int));
+        public static EntityField2 TaxTransactionId => new EntityField2("TaxTransactionId", "BusinessEventLine", typeof(int));
     }
 }

@@ -15,5 +15,12 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 CachedTaxAmount => new EntityField2("CachedTaxAmount", "PurchaseOrder", typeof(decimal));
         public static EntityField2 AppliedAmount => new EntityField2("AppliedAmount", "PurchaseOrder", typeof(decimal));
         public static EntityField2 Status => new EntityField2("Status", "PurchaseOrder", typeof(int));
+        public static EntityField2 PromisedDate => new EntityField2("PromisedDate", "PurchaseOrder", typeof(DateTime));
+        public static EntityField2 ShippingMethodId => new EntityField2("ShippingMethodId", "PurchaseOrder", typeof(int));
+        public static EntityField2 Memo => new EntityField2("Memo", "PurchaseOrder", typeof(string));
+        public static EntityField2 Comment => new EntityField2("Comment", "PurchaseOrder", typeof(string));
+        public static EntityField2 Address => new EntityField2("Address", "PurchaseOrder", typeof(string));
+        public static EntityField2 AllocatedAmount => new EntityField2("AllocatedAmount", "PurchaseOrder", typeof(decimal));
+        public static EntityField2 TermsId => new EntityField2("TermsId", "PurchaseOrder", typeof(int));
     }
 }

@@ -1,3 +1,4 @@
+using VALNEVIK.Huxley.API.Entities;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses

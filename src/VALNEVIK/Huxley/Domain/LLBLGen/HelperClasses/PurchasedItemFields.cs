@@ -1,0 +1,11 @@
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
+{
+    public static class PurchasedItemFields
+    {
+        public static EntityField2 RecordId => new EntityField2("RecordId", "PurchasedItem", typeof(int));
+        public static EntityField2 LastPurchasedPrice => new EntityField2("LastPurchasedPrice", "PurchasedItem", typeof(decimal));
+        public static EntityField2 NumberItemsPerBuyingUnit => new EntityField2("NumberItemsPerBuyingUnit", "PurchasedItem", typeof(decimal));
+    }
+}

@@ -1,0 +1,9 @@
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
+{
+    public static class ShippingMethodFields
+    {
+        public static EntityField2 RecordId => new EntityField2("RecordId", "ShippingMethod", typeof(int));
+    }
+}
