@@ -7,7 +7,7 @@ namespace VALNEVIK.Huxley.Report.Services.Example
 {
     /// <summary>
     /// The host's company file: a SQLite file made from Schema.sql. It must exist; it is never
-    /// created here. The company details and the licence are read from its tables when asked for.
+    /// created here. The company details, the licence and the fiscal calendar are read from its tables when asked for.
     /// </summary>
     public class CompanyFile : ICompanyFile
     {
@@ -47,6 +47,18 @@ namespace VALNEVIK.Huxley.Report.Services.Example
         }
 
         public IApplication Application { get; } = new Application();
+
+        /// <summary>
+        /// The fiscal calendar row, or null when the file has none.
+        /// </summary>
+        public IAccountingProperties AccountingProperties
+        {
+            get
+            {
+                return ReadFirstRow("SELECT CurrentFiscalYear, LastFiscalMonth FROM AccountingProperty",
+                    r => new AccountingProperties { CurrentFiscalYear = r.GetInt32(0), LastFiscalMonth = r.GetInt32(1) });
+            }
+        }
 
         private T ReadFirstRow<T>(string sql, Func<SqliteDataReader, T> read) where T : class
         {

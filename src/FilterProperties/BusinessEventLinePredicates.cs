@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties
     {
         public static IPredicate GetAccountIdPredicate(IEnumerable <int> accountIds)
         {
-            return LLBLGenPredicateBuilder.BuildInPredicate(BusinessEventFields.AccountId, accountIds);
+            return LLBLGenPredicateBuilder.BuildInPredicate(BusinessEventLineFields.AccountId, accountIds);
         }
 
         public static IPredicate GetItemIdPredicate(IEnumerable<int> itemIds)

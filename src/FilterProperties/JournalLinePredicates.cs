@@ -1,6 +1,4 @@
-using VALNEVIK.Huxley.API.DependencyResolution;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.ReportService.API.FilterProperties;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.Collections.Generic;
 

@@ -1,7 +1,5 @@
-using VALNEVIK.Huxley.API.DependencyResolution;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using VALNEVIK.Huxley.ReportService.API.FilterProperties;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;

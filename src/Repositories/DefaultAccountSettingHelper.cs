@@ -1,6 +1,4 @@
 using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.API.Reporting.Entities;
-using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;

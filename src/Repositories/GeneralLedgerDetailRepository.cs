@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using VALNEVIK.Huxley.API.Billing;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Domain.LLBLGen;
-using VALNEVIK.Huxley.Domain.LLBLGen.CollectionClasses;
+using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
 using VALNEVIK.Huxley.Domain.LLBLGen.DatabaseSpecific;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
@@ -15,10 +14,10 @@ using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Accounts;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Accounts;
 using VALNEVIK.Huxley.Report.Services.Entities;
-using VALNEVIK.Huxley.Report.Services.Mappings;
-using VALNEVIK.Huxley.Services.Presentation.Helper;
+using VALNEVIK.Huxley.Report.Services.FilterProperties;
+using SD.LLBLGen.Pro.QuerySpec;
+using SD.LLBLGen.Pro.QuerySpec.Adapter;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Utilities.IDE;
 using System.Data;
 
 namespace VALNEVIK.Huxley.Report.Services.Repositories
@@ -151,6 +150,124 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                        ? string.Empty
                        : StringUtility.GetLineFromMultiLineString(payee, 1);
         }
+        /// <summary>
+        /// Each account's balance before fromDate, debits positive: its register months before the
+        /// from date's month (a profit and loss account's from the fiscal year start only) under the
+        /// period-13 choice, and its journal lines of that month before the from date.
+        /// </summary>
+        private IEnumerable<AccountBeginBalance> GetAccountBeginBalances(IDataAccessAdapter adapter, QueryFactory q, DateTime fiscalYearStart, DateTime fromDate, Period13Options p13Option)
+        {
+            var fromMonth = new DateTime(fromDate.Year, fromDate.Month, 1);
+            var registers = adapter.FetchQuery(q.Create()
+                .From(q.AccountRegister.InnerJoin(q.Account).On(AccountRegisterFields.AccountId == AccountFields.RecordId))
+                .Where(GetPredicateAccountRegisterRange(DateTime.MinValue, fromMonth.AddMonths(-1)))
+                .Select(AccountRegisterFields.AccountId, AccountFields.AcctType, AccountRegisterFields.Year, AccountRegisterFields.Month,
+                    AccountRegisterFields.Balance, AccountRegisterFields.Balance13Period)
+                .WithProjector(f => new
+                {
+                    AccountId = f.Get<int>(0),
+                    AccountType = f.Get<AccountType>(1),
+                    Month = new DateTime(f.Get<int>(2), f.Get<int>(3), 1),
+                    Amount = p13Option == Period13Options.Standard
+                        ? f.Get<decimal>(4) + f.Get<decimal>(5)
+                        : (p13Option == Period13Options.OnlyEndYearTransaction ? f.Get<decimal>(4) : f.Get<decimal>(5))
+                }));
+            var journals = adapter.FetchQuery(q.Create()
+                .From(JobTransactionRepository.JournalLines(q))
+                .Where(new PredicateExpression(JournalTransactionFields.DateOccurred >= fromMonth)
+                    .AddWithAnd(JournalTransactionFields.DateOccurred < fromDate.Date)
+                    .AddWithAnd(JobTransactionRepository.GetPeriod13Filter(p13Option)))
+                .Select(JournalLineFields.AccountRecordId, JournalLineFields.IsCredit, JournalLineFields.Amount)
+                .WithProjector(f => new { AccountId = f.Get<int>(0), Amount = f.Get<bool>(1) ? -f.Get<decimal>(2) : f.Get<decimal>(2) }));
+            return registers
+                .Where(r => !JobTransactionRepository.ProfitAndLossAccountTypes.Contains(r.AccountType) || r.Month >= fiscalYearStart)
+                .GroupBy(r => r.AccountId)
+                .Select(g => new AccountBeginBalance
+                {
+                    AccountId = g.Key,
+                    AccountType = (int)g.First().AccountType,
+                    // The registers carry each account's own sign: a credit account's credits are positive.
+                    HistoricalBalance = CreditAccountTypes.Contains(g.First().AccountType) ? -g.Sum(r => r.Amount) : g.Sum(r => r.Amount)
+                })
+                .Concat(journals.GroupBy(j => j.AccountId).Select(g => new AccountBeginBalance { AccountId = g.Key, AdditionalJournalAmount = g.Sum(j => j.Amount) }))
+                .ToList();
+        }
+
+        private static readonly AccountType[] CreditAccountTypes = { AccountType.Liability, AccountType.Equity, AccountType.Income, AccountType.OtherIncome };
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// The journal lines of the range under the period-13 choice and the account filter, each
+        /// with its account's opening (Amount01) and closing (Amount02) balances; a year-end
+        /// adjustment into retained earnings on the fiscal year start is folded into that
+        /// account's balances when the range ends within the fiscal year.
+        /// </summary>
+        public IEnumerable<IRptGeneralLedgerDetail> GetGeneralLedgerDetail(IAdapterContext context, DateTime fromDate, DateTime toDate, Period13Options p13Option, RptGeneralLedgerDetailFilterProperties filter)
+        {
+            using (var adapter = new HuxleyAdapter(context.DbConnection))
+            {
+                var q = new QueryFactory();
+                var fiscalYearStart = AccountingProperties.GetFiscalYearStart(fromDate);
+                var nextFiscalYear = fiscalYearStart.AddYears(1);
+                var systemRetainedEarningAccountId = DefaultAccountSettingHelper.GetDefaultAccount(adapter, q, DefaultAccountSettingType.AccumulatedEarnings);
+
+                var beginBalances = GetAccountBeginBalances(adapter, q, fiscalYearStart, fromDate, p13Option).ToLookup(b => b.AccountId);
+                var accounts = adapter.FetchQuery(q.Create()
+                        .Select(AccountFields.RecordId, AccountFields.AccountIdentifier, AccountFields.AccountName, AccountFields.AcctType)
+                        .WithProjector(f => new RptAccountCustom { Id = f.Get<int>(0), Identifier = f.Get<string>(1), AccountName = f.Get<string>(2), AccountType = f.Get<AccountType>(3) }))
+                    .ToDictionary(a => a.Id);
+                foreach (var account in accounts.Values)
+                {
+                    account.Amount01 = account.Amount02 = beginBalances[account.Id].Sum(b => b.HistoricalBalance + b.ConversionBalance + b.AdditionalJournalAmount);
+                }
+
+                var query = q.Create()
+                    .From(JobTransactionRepository.JournalLines(q)
+                        .InnerJoin(q.BusinessEvent).On(JournalTransactionFields.BusinessEventId == BusinessEventFields.RecordId)
+                        .LeftJoin(q.Card).On(BusinessEventFields.CardId == CardFields.RecordId))
+                    .Where(new PredicateExpression(JournalTransactionFields.DateOccurred >= fromDate.Date)
+                        .AddWithAnd(JournalTransactionFields.DateOccurred < toDate.Date.AddDays(1))
+                        .AddWithAnd(JobTransactionRepository.GetPeriod13Filter(p13Option))
+                        .AddWithAnd(filter.GetPredicateExpression()))
+                    .Select(JournalTransactionFields.BusinessEventId, JournalLineFields.AccountRecordId, BusinessEventFields.Type, BusinessEventFields.IsSystem,
+                        JournalTransactionFields.DateOccurred, BusinessEventFields.Description, JournalTransactionFields.JournalType, JournalLineFields.IsCredit,
+                        JournalLineFields.Amount, BusinessEventFields.DisplayPayee, BusinessEventFields.Address, BusinessEventFields.Memo,
+                        CardFields.IsIndividual, CardFields.CompanyName, CardFields.Name, CardFields.Name2, JournalLineFields.RecordId)
+                    .WithProjector(f => new
+                    {
+                        LineId = f.Get<int>(16),
+                        Detail = new RptGeneralLedgerDetail
+                        {
+                            Id = f.Get<int>(0),
+                            BusinessEventId = f.Get<int>(0),
+                            AccountId = f.Get<int>(1),
+                            BusinessEventType = f.Get<BusinessEventOfType>(2),
+                            IsSystem = f.Get<bool>(3),
+                            Date = f.Get<DateTime>(4),
+                            IdNumber = f.Get<string>(5),
+                            JournalType = f.Get<SourceJournalTypes>(6),
+                            IsCredit = f.Get<bool>(7),
+                            Debit = f.Get<bool>(7) ? 0m : f.Get<decimal>(8),
+                            Credit = f.Get<bool>(7) ? f.Get<decimal>(8) : 0m,
+                            Memo = ExtractFirstLineOfPayeeField(GetPayee(f.Get<SourceJournalTypes>(6) == SourceJournalTypes.Disbursements, f.Get<BusinessEventOfType>(2),
+                                f.Get<bool>(9), f.Get<string>(10), f.Get<string>(11), CardHelper.GetCardName(f.Get<bool?>(12), f.Get<string>(13), f.Get<string>(14), f.Get<string>(15))))
+                        }
+                    });
+                var detailLineResult = adapter.FetchQuery(query).OrderBy(l => l.Detail.Date).ThenBy(l => l.LineId).Select(l => l.Detail).ToList();
+
+                CalculateRetainedEarningAccountTransactions(fromDate, toDate, nextFiscalYear, adapter, q, detailLineResult, accounts, systemRetainedEarningAccountId);
+                var result = detailLineResult.Cast<IRptGeneralLedgerDetail>().ToList();
+                RemoveLinesWithRetainedEarningAccountsWhenAcrossFiscalYear(toDate, nextFiscalYear, systemRetainedEarningAccountId, result);
+                // A line that was folded into its account's balances keeps no account and is not shown.
+                result.RemoveAll(l => ((RptGeneralLedgerDetail)l).Account == null);
+                result.Cast<RptGeneralLedgerDetail>().ForEach(l => l.Account.Amount02 += l.Debit - l.Credit);
+                return result.Where(filter.FilterExpression).ToList();
+            }
+        }
+
         #endregion
 
         #region Internal Methods

@@ -5,6 +5,14 @@ namespace VALNEVIK.Huxley.Utilities
 {
     public static class CollectionExtensions
     {
+        /// <summary>
+        /// The items as a list; a null sequence gives an empty list.
+        /// </summary>
+        public static List<T> ToListWithCheck<T>(this IEnumerable<T> items)
+        {
+            return items == null ? new List<T>() : new List<T>(items);
+        }
+
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (var item in items)

@@ -20,5 +20,14 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return !string.IsNullOrEmpty(value) && value.All(char.IsDigit);
         }
+
+        /// <summary>
+        /// The given line (from 1) of a text of several lines, or an empty string past its end.
+        /// </summary>
+        public static string GetLineFromMultiLineString(string value, int lineNumber)
+        {
+            var lines = value.Split(new[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.None);
+            return lineNumber <= lines.Length ? lines[lineNumber - 1] : string.Empty;
+        }
     }
 }

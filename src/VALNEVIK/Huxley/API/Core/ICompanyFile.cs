@@ -18,5 +18,10 @@ namespace VALNEVIK.Huxley.API.Core
         ILicence Licence { get; }
 
         IApplication Application { get; }
+
+        /// <summary>
+        /// The company's fiscal calendar.
+        /// </summary>
+        IAccountingProperties AccountingProperties { get; }
     }
 }

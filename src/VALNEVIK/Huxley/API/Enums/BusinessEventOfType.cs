@@ -15,6 +15,8 @@ namespace VALNEVIK.Huxley.API.Enums
         SettleSaleInvoice,
         SettlePurchaseReturn,
         SettlePurchaseInvoice,
+        YearEndAdjustment,
+        EFTPayment,
         ReceivePayment = CustomerReceipt,
         MakePayment = SupplierPayment,
         PurchaseBill = SupplierInvoice

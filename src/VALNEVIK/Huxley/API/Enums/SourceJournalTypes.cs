@@ -11,6 +11,9 @@ namespace VALNEVIK.Huxley.API.Enums
         Purchases,
         Disbursements,
         Receipts,
-        Inventory
+        Inventory,
+
+        /// <summary>Any journal.</summary>
+        NotSpecified
     }
 }

@@ -178,6 +178,7 @@ CREATE TABLE BusinessEvent (
     CachedAmount NUMERIC NOT NULL DEFAULT 0,
     CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
     IsHistorical INTEGER NOT NULL DEFAULT 0,
+    IsSystem INTEGER NOT NULL DEFAULT 0,
     Address TEXT,
     DisplayPayee INTEGER NOT NULL DEFAULT 0,
     AppliedAmount NUMERIC NOT NULL DEFAULT 0,
@@ -209,6 +210,7 @@ CREATE TABLE BusinessEventLine (
     AmountForeign NUMERIC,
     AppliedEventId INTEGER REFERENCES BusinessEvent (RecordId),
     ItemId INTEGER REFERENCES Item (RecordId),
+    AccountId INTEGER REFERENCES Account (RecordId),
     UnitCount NUMERIC,
     UnitCost NUMERIC,
     Description TEXT,
@@ -243,6 +245,19 @@ CREATE TABLE JournalLine (
     IsCredit INTEGER NOT NULL,
     Amount NUMERIC NOT NULL,
     Memo TEXT
+);
+
+CREATE TABLE AccountRegister (
+    AccountId INTEGER NOT NULL REFERENCES Account (RecordId),
+    Year INTEGER NOT NULL,
+    Month INTEGER NOT NULL,
+    Balance NUMERIC NOT NULL,
+    Balance13Period NUMERIC NOT NULL DEFAULT 0
+);
+
+CREATE TABLE CompanyDefaultAccount (
+    AccountIndex INTEGER NOT NULL,
+    AccountRecordId INTEGER NOT NULL REFERENCES Account (RecordId)
 );
 
 CREATE TABLE JobAccountHistory (

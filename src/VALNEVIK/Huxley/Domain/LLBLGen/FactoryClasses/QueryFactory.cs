@@ -29,6 +29,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<JobEntity> Job => new EntityQuery<JobEntity>();
         public EntityQuery<JobAccountHistoryEntity> JobAccountHistory => new EntityQuery<JobAccountHistoryEntity>();
         public EntityQuery<JournalLineEntity> JournalLine => new EntityQuery<JournalLineEntity>();
+        public EntityQuery<AccountRegisterEntity> AccountRegister => new EntityQuery<AccountRegisterEntity>();
+        public EntityQuery<CompanyDefaultAccountEntity> CompanyDefaultAccount => new EntityQuery<CompanyDefaultAccountEntity>();
         public EntityQuery<JournalTransactionEntity> JournalTransaction => new EntityQuery<JournalTransactionEntity>();
         public EntityQuery<LicenceEntity> Licence => new EntityQuery<LicenceEntity>();
         public EntityQuery<LocationEntity> Location => new EntityQuery<LocationEntity>();

@@ -17,6 +17,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 CachedAmount => new EntityField2("CachedAmount", "BusinessEvent", typeof(decimal));
         public static EntityField2 CachedTaxAmount => new EntityField2("CachedTaxAmount", "BusinessEvent", typeof(decimal));
         public static EntityField2 IsHistorical => new EntityField2("IsHistorical", "BusinessEvent", typeof(bool));
+        public static EntityField2 IsSystem => new EntityField2("IsSystem", "BusinessEvent", typeof(bool));
         public static EntityField2 Address => new EntityField2("Address", "BusinessEvent", typeof(string));
         public static EntityField2 DisplayPayee => new EntityField2("DisplayPayee", "BusinessEvent", typeof(bool));
         public static EntityField2 AppliedAmount => new EntityField2("AppliedAmount", "BusinessEvent", typeof(decimal));

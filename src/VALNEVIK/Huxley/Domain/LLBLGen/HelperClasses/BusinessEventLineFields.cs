@@ -12,6 +12,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 AmountForeign => new EntityField2("AmountForeign", "BusinessEventLine", typeof(decimal));
         public static EntityField2 AppliedEventId => new EntityField2("AppliedEventId", "BusinessEventLine", typeof(int));
         public static EntityField2 ItemId => new EntityField2("ItemId", "BusinessEventLine", typeof(int));
+        public static EntityField2 AccountId => new EntityField2("AccountId", "BusinessEventLine", typeof(int));
         public static EntityField2 UnitCount => new EntityField2("UnitCount", "BusinessEventLine", typeof(decimal));
         public static EntityField2 UnitCost => new EntityField2("UnitCost", "BusinessEventLine", typeof(decimal));
         public static EntityField2 Description => new EntityField2("Description", "BusinessEventLine", typeof(string));
