@@ -1,5 +1,4 @@
 using System;
-using VALNEVIK.Huxley.API.Entities.ProfitSplit;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Accounts;
 

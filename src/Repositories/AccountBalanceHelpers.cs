@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
-using SD.LLBLGen.Pro.LinqSupportClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;
@@ -81,7 +80,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             {AccountType.StockMonitoring, false},
             {AccountType.Expense, false},
             {AccountType.Header, true},
-            {AccountType.Memo, false}
+            {AccountType.Memo, false},
+            {AccountType.OtherIncome, true},
+            {AccountType.OtherExpenses, false}
         };
 
         public AccountHelper(IDataAccessAdapter adapter, QueryFactory factory)

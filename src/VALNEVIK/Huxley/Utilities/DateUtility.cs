@@ -46,5 +46,25 @@ namespace VALNEVIK.Huxley.Utilities
         {
             return date.Date.AddDays(1).AddSeconds(-1);
         }
+
+        public static DateTime GetFirstDayOfThisMonth(DateTime date)
+        {
+            return new DateTime(date.Year, date.Month, 1);
+        }
+
+        public static DateTime GetLastDayOfThisMonth(DateTime date)
+        {
+            return GetFirstDayOfThisMonth(date).AddMonths(1).AddDays(-1);
+        }
+
+        public static bool IsFirstDayInMonth(DateTime date)
+        {
+            return date.Day == 1;
+        }
+
+        public static bool IsLastDayInMonth(DateTime date)
+        {
+            return date.Date == GetLastDayOfThisMonth(date);
+        }
     }
 }

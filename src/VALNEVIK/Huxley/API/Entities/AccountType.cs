@@ -13,6 +13,12 @@ namespace VALNEVIK.Huxley.API.Entities
         CostOfSales = 5,
         Expense = 6,
         OtherIncome = 7,
-        OtherExpenses = 8
+        OtherExpenses = 8,
+        CostOfSaleExpense = CostOfSales,
+
+        /// <summary>The types that are no profit and loss or balance sheet account.</summary>
+        StockMonitoring = 9,
+        Header = 10,
+        Memo = 11
     }
 }

@@ -97,14 +97,17 @@ CREATE TABLE EmployeePayrollRegister (
 
 CREATE TABLE AccountingProperty (
     CurrentFiscalYear INTEGER NOT NULL,
-    LastFiscalMonth INTEGER NOT NULL
+    LastFiscalMonth INTEGER NOT NULL,
+    ConversionDate TEXT
 );
 
 CREATE TABLE Account (
     RecordId INTEGER PRIMARY KEY,
     AccountIdentifier TEXT,
     AccountName TEXT,
-    AcctType INTEGER NOT NULL
+    AcctType INTEGER NOT NULL,
+    IsHeader INTEGER NOT NULL DEFAULT 0,
+    ParentAccountId INTEGER REFERENCES Account (RecordId)
 );
 
 CREATE TABLE Job (

@@ -9,5 +9,11 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses
     {
         public int CurrentFiscalYear { get; set; }
         public int LastFiscalMonth { get; set; }
+
+        /// <summary>
+        /// The first day of the month the company file began in, when it was converted from an
+        /// earlier file.
+        /// </summary>
+        public System.DateTime? ConversionDate { get; set; }
     }
 }

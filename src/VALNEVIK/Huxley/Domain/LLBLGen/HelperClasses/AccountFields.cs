@@ -9,5 +9,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 AccountIdentifier => new EntityField2("AccountIdentifier", "Account", typeof(string));
         public static EntityField2 AccountName => new EntityField2("AccountName", "Account", typeof(string));
         public static EntityField2 AcctType => new EntityField2("AcctType", "Account", typeof(AccountType));
+        public static EntityField2 IsHeader => new EntityField2("IsHeader", "Account", typeof(bool));
+        public static EntityField2 ParentAccountId => new EntityField2("ParentAccountId", "Account", typeof(int));
     }
 }

@@ -5,5 +5,9 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Accounts
     /// </summary>
     public interface IRptProfitSplitAccount
     {
+        int AccountRecordId { get; }
+        bool IsCurrentEarnings { get; }
+        bool IsRetainedEarnings { get; }
+        decimal CurrentBalance { get; set; }
     }
 }
