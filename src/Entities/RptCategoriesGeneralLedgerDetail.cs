@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Jobs;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
-using VALNEVIK.Huxley.Report.Services.Translators.HelperClasses;
 
 namespace VALNEVIK.Huxley.Report.Services.Entities
 {

@@ -20,8 +20,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         {
             var query = factory.Create()
                 .Where(CurrencyFields.IsLocal == true)
-                .Select(CurrencyFields.RecordId, CurrencyFields.Code)
-                .WithProjector(f => new RptCurrency { Id = f.Get<int>(0), Code = f.Get<string>(1) });
+                .Select(CurrencyFields.RecordId, CurrencyFields.Code, CurrencyFields.Description)
+                .WithProjector(f => new RptCurrency { Id = f.Get<int>(0), Code = f.Get<string>(1), Description = f.Get<string>(2) });
             return adapter.FetchQuery(query).Single();
         }
 

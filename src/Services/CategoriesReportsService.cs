@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ServiceModel.Activation;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using VALNEVIK.Huxley.Report.Services.FilterProperties;

@@ -9,6 +9,12 @@ namespace VALNEVIK.Huxley.API.Core
         AccumulatedEarnings,
 
         /// <summary>Current year earnings.</summary>
-        SystemAcctCurrentEarnings
+        SystemAcctCurrentEarnings,
+
+        /// <summary>Electronic clearing, which receipts wait in before they are banked.</summary>
+        ElectronicClearingAccount,
+
+        /// <summary>Trade creditors.</summary>
+        TradeCreditors
     }
 }

@@ -130,6 +130,7 @@ CREATE TABLE Job (
 CREATE TABLE Currency (
     RecordId INTEGER PRIMARY KEY,
     Code TEXT NOT NULL,
+    Description TEXT,
     IsLocal INTEGER NOT NULL DEFAULT 0
 );
 
@@ -248,6 +249,13 @@ CREATE TABLE JournalLine (
     IsCredit INTEGER NOT NULL,
     Amount NUMERIC NOT NULL,
     Memo TEXT
+);
+
+CREATE TABLE Category (
+    RecordId INTEGER PRIMARY KEY,
+    Number TEXT,
+    Name TEXT,
+    Description TEXT
 );
 
 CREATE TABLE AccountRegister (

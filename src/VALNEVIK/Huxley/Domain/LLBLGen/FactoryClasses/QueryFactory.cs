@@ -35,6 +35,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<LicenceEntity> Licence => new EntityQuery<LicenceEntity>();
         public EntityQuery<LocationEntity> Location => new EntityQuery<LocationEntity>();
         public EntityQuery<NzgstreturnOptionEntity> NzgstreturnOption => new EntityQuery<NzgstreturnOptionEntity>();
+        public EntityQuery<CategoryEntity> Category => new EntityQuery<CategoryEntity>();
         public EntityQuery<PayrollCategoryEntity> PayrollCategory => new EntityQuery<PayrollCategoryEntity>();
         public EntityQuery<PurchaseOrderEntity> PurchaseOrder => new EntityQuery<PurchaseOrderEntity>();
         public EntityQuery<PurchaseOrderLineEntity> PurchaseOrderLine => new EntityQuery<PurchaseOrderLineEntity>();

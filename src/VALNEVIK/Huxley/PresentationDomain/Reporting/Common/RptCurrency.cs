@@ -8,5 +8,6 @@ namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Common
     {
         public int Id { get; set; }
         public string Code { get; set; }
+        public string Description { get; set; }
     }
 }

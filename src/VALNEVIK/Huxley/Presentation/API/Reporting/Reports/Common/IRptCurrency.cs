@@ -4,5 +4,6 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common
     {
         int Id { get; }
         string Code { get; }
+        string Description { get; }
     }
 }
