@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Data.Sqlite;
+using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 
@@ -41,12 +42,21 @@ namespace VALNEVIK.Huxley.Report.Services.Example
         {
             get
             {
-                return ReadFirstRow("SELECT DataFileGuid FROM Licence", r => new Licence { DataFileGuid = r.IsDBNull(0) ? (Guid?)null : Guid.Parse(r.GetString(0)) })
+                return ReadFirstRow("SELECT DataFileGuid, ProductCode, ComplianceRegion FROM Licence", r => new Licence
+                    {
+                        DataFileGuid = r.IsDBNull(0) ? (Guid?)null : Guid.Parse(r.GetString(0)),
+                        ProductProfile = new ProductProfile { ProductCode = (ProductCode)r.GetInt32(1), ComplianceRegion = (ComplianceRegion)r.GetInt32(2) }
+                    })
                     ?? new Licence();
             }
         }
 
         public IApplication Application { get; } = new Application();
+
+        /// <summary>
+        /// The licence's product profile.
+        /// </summary>
+        public IProductProfile ProductProfile => Licence.ProductProfile;
 
         /// <summary>
         /// The fiscal calendar row, or null when the file has none.

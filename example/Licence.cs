@@ -1,4 +1,5 @@
 using System;
+using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 
 namespace VALNEVIK.Huxley.Report.Services.Example
@@ -6,5 +7,7 @@ namespace VALNEVIK.Huxley.Report.Services.Example
     public class Licence : ILicence
     {
         public Guid? DataFileGuid { get; set; }
+
+        public IProductProfile ProductProfile { get; set; } = new ProductProfile();
     }
 }

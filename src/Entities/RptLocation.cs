@@ -1,5 +1,4 @@
 using System;
-using VALNEVIK.Huxley.API.Entities.ImportExport;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Locations;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceModel.Activation;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
@@ -21,8 +20,6 @@ using VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory;
 using VALNEVIK.Huxley.Report.Services.Repositories;
 using VALNEVIK.Huxley.Report.Services.Repositories.Inventory;
 using VALNEVIK.Huxley.Report.Services.Repositories.Inventory.AutoBuildItems;
-using VALNEVIK.Huxley.Report.Services.Repositories.Inventory.PickList;
-using VALNEVIK.Huxley.Report.Services.Utilities;
 using VALNEVIK.Huxley.Services.Core;
 using VALNEVIK.Huxley.ServiceModel;
 

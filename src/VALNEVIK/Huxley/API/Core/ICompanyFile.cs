@@ -23,5 +23,10 @@ namespace VALNEVIK.Huxley.API.Core
         /// The company's fiscal calendar.
         /// </summary>
         IAccountingProperties AccountingProperties { get; }
+
+        /// <summary>
+        /// The product and region of the company file.
+        /// </summary>
+        VALNEVIK.Huxley.API.Configuration.IProductProfile ProductProfile { get; }
     }
 }

@@ -8,5 +8,7 @@ namespace VALNEVIK.Huxley.API.Core
     public interface ILicence
     {
         Guid? DataFileGuid { get; }
+
+        VALNEVIK.Huxley.API.Configuration.IProductProfile ProductProfile { get; }
     }
 }

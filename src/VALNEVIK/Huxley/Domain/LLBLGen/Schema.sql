@@ -384,6 +384,7 @@ CREATE TABLE Company (
 
 CREATE TABLE Licence (
     ComplianceRegion INTEGER NOT NULL,
+    ProductCode INTEGER NOT NULL DEFAULT 0,
     DataFileGuid TEXT
 );
 
@@ -467,6 +468,12 @@ CREATE TABLE Location (
     Name TEXT
 );
 
+CREATE TABLE ItemLocation (
+    ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    LocationId INTEGER NOT NULL REFERENCES Location (RecordId),
+    QuantityOnHand NUMERIC NOT NULL DEFAULT 0
+);
+
 CREATE TABLE TaxTransaction (
     RecordId INTEGER PRIMARY KEY,
     TaxCodeId INTEGER NOT NULL REFERENCES TaxCode (RecordId)
@@ -474,6 +481,7 @@ CREATE TABLE TaxTransaction (
 
 CREATE TABLE PurchasedItem (
     RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
+    SupplierId INTEGER REFERENCES Card (RecordId),
     LastPurchasedPrice NUMERIC,
     NumberItemsPerBuyingUnit NUMERIC
 );

@@ -5,6 +5,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
     public static class PurchasedItemFields
     {
         public static EntityField2 RecordId => new EntityField2("RecordId", "PurchasedItem", typeof(int));
+        public static EntityField2 SupplierId => new EntityField2("SupplierId", "PurchasedItem", typeof(int));
         public static EntityField2 LastPurchasedPrice => new EntityField2("LastPurchasedPrice", "PurchasedItem", typeof(decimal));
         public static EntityField2 NumberItemsPerBuyingUnit => new EntityField2("NumberItemsPerBuyingUnit", "PurchasedItem", typeof(decimal));
     }

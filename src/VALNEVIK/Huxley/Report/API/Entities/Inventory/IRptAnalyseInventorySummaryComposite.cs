@@ -1,0 +1,12 @@
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
+using VALNEVIK.Huxley.Report.API.Entities;
+
+namespace VALNEVIK.Huxley.Report.API.Entities.Inventory
+{
+    /// <summary>
+    /// The analyse inventory summary rows with the item custom lists and fields.
+    /// </summary>
+    public interface IRptAnalyseInventorySummaryComposite : IRptComposite<IRptAnalyseInventorySummary>
+    {
+    }
+}
