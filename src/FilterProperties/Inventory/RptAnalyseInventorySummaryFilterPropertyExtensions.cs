@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using BrightSword.SwissKnife;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Utilities;
-using VALNEVIK.Huxley.Common.Utilities;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
@@ -46,27 +44,9 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
             // null check.
             if (_this == null) return new PredicateExpression();
 
-            var predicate = new PredicateExpression();
-            // Each set description pairs a list index (0, 1, 2 for lists 1 to 3) with its value;
-            // all conditions are ANDed, so two set lists test the same CustomList and
-            // CustomListValue row for both indexes.
-            if (string.IsNullOrEmpty(_this.ItemFilterGroup.CustomListDesc1) == false)
-            {
-                predicate.AddWithAnd(CustomListFields.ListIndex == 0);
-                predicate.AddWithAnd(CustomListValueFields.Value.Equal(_this.ItemFilterGroup.CustomListDesc1));
-            }
-            if (string.IsNullOrEmpty(_this.ItemFilterGroup.CustomListDesc2) == false)
-            {
-                predicate.AddWithAnd(CustomListFields.ListIndex == 1);
-                predicate.AddWithAnd(CustomListValueFields.Value.Equal(_this.ItemFilterGroup.CustomListDesc2));
-            }
-            if (string.IsNullOrEmpty(_this.ItemFilterGroup.CustomListDesc3) == false)
-            {
-                predicate.AddWithAnd(CustomListFields.ListIndex == 2);
-                predicate.AddWithAnd(CustomListValueFields.Value.Equal(_this.ItemFilterGroup.CustomListDesc3));
-            }
-
-            return predicate;
+            // Each set description is matched on its own list's joins, which the query makes with
+            // RptItemFilterGroupExtensions.JoinFilter.
+            return _this.ItemFilterGroup.GetQueryPredicate();
         }
 
         public static Func<IRptAnalyseInventorySummary, bool> FilterExpression(

@@ -1,7 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using BrightSword.SwissKnife;
+using SD.LLBLGen.Pro.ORMSupportClasses;
+using SD.LLBLGen.Pro.QuerySpec;
+using SD.LLBLGen.Pro.QuerySpec.Adapter;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
+using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
+using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
+using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Inventory;
 using VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory;
@@ -39,6 +46,29 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			return id == null ? null : new Entities.RptLocation { Id = id.Value, Identifier = identifier, Name = name };
 		}
 
+		/// <summary>
+		/// The quantities of each item and location, a missing location taken as the primary one.
+		/// </summary>
+		internal static IDictionary<ulong, decimal> ReadQuantities(this HuxleyAdapter adapter, DynamicQuery<ItemQuantitySummary> query)
+		{
+			return adapter.FetchQuery(query)
+				.GroupBy(q => CreateItemByLocationKey(q.ItemId, q.LocationId))
+				.ToDictionary(g => g.Key, g => g.Sum(q => q.Quantity));
+		}
+
+		/// <summary>
+		/// The order lines of open purchase orders.
+		/// </summary>
+		internal static IJoinOperand OpenPurchaseOrderLines(QueryFactory factory)
+		{
+			return factory.PurchaseOrderLine.InnerJoin(factory.PurchaseOrder).On(PurchaseOrderLineFields.PurchaseOrderId == PurchaseOrderFields.RecordId & PurchaseOrderFields.Status == PurchaseOrderStatus.Open);
+		}
+
+		internal static ItemQuantitySummary ToItemQuantity(ProjectionRow f)
+		{
+			return new ItemQuantitySummary { ItemId = f.Get<int>(0), LocationId = f.Get<int?>(1) ?? AnalyseInventorySummaryRepository.PrimarylocationId, Quantity = f.Get<decimal?>(2) ?? 0m };
+		}
+
 		internal static IDictionary<ulong, T> Map<T>(this IDictionary<ulong, T> _this, System.Func<ulong, T, T> itemMapper)
 		{
 			// Builds a new dictionary with the same keys. The mapper may change the value it is
@@ -55,6 +85,20 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 	internal static class OnHandExtensions
 	{
 		#region Public Methods
+
+		/// <summary>
+		/// Each item's quantity at each location it is kept at, or the item's whole quantity at
+		/// the primary location when it is kept at none.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventorySummary> WithOnHandQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var onHand = adapter.ReadQuantities(factory.Create()
+				.From(factory.Item.LeftJoin(factory.ItemLocation).On(ItemLocationFields.ItemId == ItemFields.RecordId))
+				.Select(ItemFields.RecordId, ItemLocationFields.LocationId, Functions.Coalesce(ItemLocationFields.QuantityOnHand, ItemFields.QuantityOnHand))
+				.WithProjector(CombineExtensions.ToItemQuantity));
+			return _this.Map((_key, _item) => UpdateOnHandQuantity(_item, onHand.GetValueElseDefault(_key)));
+		}
 
 		#endregion
 
@@ -79,6 +123,20 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		/// </summary>
 		/// <param name="_this">An enumeration of items</param>
 		/// <param name="adapter">Adapter for the data source</param>
+		/// <summary>
+		/// The quantities ordered on open purchase orders.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventorySummary> WithOnOrderQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var onOrder = adapter.ReadQuantities(factory.Create()
+				.From(CombineExtensions.OpenPurchaseOrderLines(factory))
+				.Where(PurchaseOrderLineFields.ItemId != null)
+				.Select(PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.LocationId, PurchaseOrderLineFields.UnitCount)
+				.WithProjector(CombineExtensions.ToItemQuantity));
+			return _this.Map((_key, _item) => UpdateOnOrderQuantity(_item, onOrder.GetValueElseDefault(_key)));
+		}
+
 		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithOnOrderQuantityForSalesOrder(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
 		{
 			// Detail lines always get zero on order; the adapter is not used.
@@ -129,6 +187,20 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		/// </summary>
 		/// <param name="_this">An enumeration of items</param>
 		/// <param name="adapter">Adapter for the data source</param>
+		/// <summary>
+		/// The quantities ordered by customers on sale orders.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventorySummary> WithCommittedQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var committed = adapter.ReadQuantities(factory.Create()
+				.From(factory.SaleOrderLine)
+				.Where(SaleOrderLineFields.ItemId != null)
+				.Select(SaleOrderLineFields.ItemId, SaleOrderLineFields.LocationId, SaleOrderLineFields.UnitCount)
+				.WithProjector(CombineExtensions.ToItemQuantity));
+			return _this.Map((_key, _item) => UpdateCommittedQuantity(_item, committed.GetValueElseDefault(_key)));
+		}
+
 		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithCommittedQuantityForPurchaseOrders(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
 		{
 			// Detail lines always get zero committed; the adapter is not used.
@@ -173,6 +245,21 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 	{
 		#region Public Methods
 
+		/// <summary>
+		/// The quantities already received on the lines of open purchase orders.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventorySummary> WithReceivedItemsQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var received = adapter.ReadQuantities(factory.Create()
+				.From(CombineExtensions.OpenPurchaseOrderLines(factory)
+					.InnerJoin(factory.BusinessEventLine).On(BusinessEventLineFields.PurchaseOrderItemLineId == PurchaseOrderLineFields.RecordId))
+				.Where(PurchaseOrderLineFields.ItemId != null)
+				.Select(PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.LocationId, BusinessEventLineFields.UnitCount)
+				.WithProjector(CombineExtensions.ToItemQuantity));
+			return _this.Map((_key, _item) => UpdateReceivedItemsQuantity(_item, received.GetValueElseDefault(_key)));
+		}
+
 		#endregion
 
 		#region Private Methods
@@ -187,9 +274,70 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		#endregion
 	}
 
+	internal static class DetailsExtensions
+	{
+		/// <summary>
+		/// Each row's location; a row at a location the file does not hold has none.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventorySummary> WithLocationDetails(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var locations = adapter.FetchQuery(factory.Create()
+					.Select(LocationFields.RecordId, LocationFields.Identifier, LocationFields.Name)
+					.WithProjector(f => CombineExtensions.ConstructLocation(f.Get<int>(0), f.Get<string>(1), f.Get<string>(2))))
+				.ToDictionary(l => l.Id);
+			return _this.Map((_key, _item) =>
+			{
+				_item.Location = locations.GetValueElseDefault(_item.LocationId);
+				return _item;
+			});
+		}
+
+		/// <summary>
+		/// Each row's item number, name, description and state, and the quantity available: on
+		/// hand and on order less committed.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventorySummary> WithItemDetails(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var items = adapter.FetchQuery(factory.Create()
+					.Select(ItemFields.RecordId, ItemFields.ItemNumber, ItemFields.ItemName, ItemFields.ItemDescription, ItemFields.IsActive)
+					.WithProjector(f => new RptAnalyseInventorySummary { ItemId = f.Get<int>(0), ItemNumber = f.Get<string>(1), ItemName = f.Get<string>(2), ItemDescription = f.Get<string>(3), ItemIsActive = f.Get<bool>(4) }))
+				.ToDictionary(i => i.ItemId);
+			return _this.Map((_key, _item) =>
+			{
+				var item = items[_item.ItemId];
+				_item.ItemNumber = item.ItemNumber;
+				_item.ItemName = item.ItemName;
+				_item.ItemDescription = item.ItemDescription;
+				_item.ItemIsActive = item.ItemIsActive;
+				_item.Available = _item.OnHand + _item.OnOrder - _item.Committed;
+				return _item;
+			});
+		}
+	}
+
 	public partial class AnalyseInventorySummaryRepository
 
 	{
+		/// <summary>
+		/// Each inventoried item that the filter keeps, once per location it is kept at, or once at
+		/// the primary location when it is kept at none.
+		/// </summary>
+		private static IEnumerable<RptAnalyseInventorySummary> GetFilteredItemsByLocation(HuxleyAdapter adapter, RfAnalyseInventorySummaryFilterProperties filterProperties)
+		{
+			var factory = new QueryFactory();
+			var query = factory.Create()
+				.From(factory.Item
+					.InnerJoin(factory.InventoriedItem).On(InventoriedItemFields.RecordId == ItemFields.RecordId)
+					.LeftJoin(factory.ItemLocation).On(ItemLocationFields.ItemId == ItemFields.RecordId)
+					.JoinFilter(filterProperties.Maybe(a => a.ItemFilterGroup, null), factory, ItemFields.RecordId))
+				.Where(filterProperties.GetItemIdsQueryPredicate(null))
+				.Select(ItemFields.RecordId, ItemLocationFields.LocationId)
+				.WithProjector(f => new RptAnalyseInventorySummary { ItemId = f.Get<int>(0), LocationId = f.Get<int?>(1) ?? PrimarylocationId });
+			return adapter.FetchQuery(query).GroupBy(a => CombineExtensions.CreateItemByLocationKey(a.ItemId, a.LocationId)).Select(g => g.First()).ToList();
+		}
+
 		internal const int PrimarylocationId = 1;
 		#region Public Methods
 		public static IEnumerable<VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory.IRptAnalyseInventorySummary> GetAnalyseInventorySummary(IAdapterContext context, RfAnalyseInventorySummaryFilterProperties filterProperties)

@@ -5,5 +5,9 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory
     /// </summary>
     public interface IRptAnalyseInventorySummary
     {
+        decimal OnHand { get; }
+        decimal OnOrder { get; }
+        decimal Committed { get; }
+        decimal Available { get; }
     }
 }
