@@ -16,8 +16,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         /// A multi-location licence; supplier 3; locations 1 and 2. Widget 1 (red) is bought from
         /// supplier 3, sold and inventoried, with 10 at location 1 and 5 at location 2; gadget 2 is
         /// only sold and has none; part 3 is inventoried with 4 at no location. The widget is large
-        /// too; a sale order commits 3 at location 1, and an open purchase order orders 8 at
-        /// location 2, of which 2 are received.
+        /// too; a sale order commits 3 at location 1, and an open purchase order orders 8 and 4
+        /// at location 2 on two lines, of which 2 are received on the first.
         /// </summary>
         private static TestCompanyFile CreateFile()
         {
@@ -46,6 +46,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 .Insert("SaleOrderLine", new { SaleOrderId = 1, ItemId = 1, UnitCount = 3m, Amount = 30m, LocationId = 1 })
                 .Insert("PurchaseOrder", new { RecordId = 1, CardId = 3, DateOccurred = "2026-07-02 00:00:00" })
                 .Insert("PurchaseOrderLine", new { RecordId = 1, PurchaseOrderId = 1, ItemId = 1, UnitCount = 8m, Amount = 80m, LocationId = 2 })
+                .Insert("PurchaseOrderLine", new { RecordId = 2, PurchaseOrderId = 1, ItemId = 1, UnitCount = 4m, Amount = 40m, LocationId = 2 })
                 .Insert("BusinessEvent", new { RecordId = 1, Type = 4, CardId = 3, DateOccurred = "2026-07-03 00:00:00" })
                 .Insert("BusinessEventLine", new { BusinessEventId = 1, ItemId = 1, UnitCount = 2m, Amount = 20m, PurchaseOrderItemLineId = 1 });
         }
@@ -96,9 +97,9 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 // Part 3 is kept at no location, so it stands at the primary location 1.
                 Assert.Equal(new[] { (1, 1), (1, 2), (3, 1) }, rows.Select(r => (r.ItemId, r.LocationId)));
                 Assert.Equal(new[] { 10m, 5m, 4m }, rows.Select(r => r.OnHand));
-                Assert.Equal(new[] { 0m, 6m, 0m }, rows.Select(r => r.OnOrder));
+                Assert.Equal(new[] { 0m, 10m, 0m }, rows.Select(r => r.OnOrder));
                 Assert.Equal(new[] { 3m, 0m, 0m }, rows.Select(r => r.Committed));
-                Assert.Equal(new[] { 7m, 11m, 4m }, rows.Select(r => r.Available));
+                Assert.Equal(new[] { 7m, 15m, 4m }, rows.Select(r => r.Available));
                 Assert.Equal("BACK", rows[1].Location.Identifier);
             }
         }
@@ -113,6 +114,20 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 var rows = new InventoryReportsService(file.CompanyFile).GetAnalyseInventorySummary(filter).Records.Cast<RptAnalyseInventorySummary>();
 
                 Assert.Equal(new[] { 1, 1 }, rows.Select(r => r.ItemId));
+            }
+        }
+
+        [Fact]
+        public void GetAnalyseInventoryDetail_GivesEachOrderOfAnItemWithItsQuantitiesAtItsLocation()
+        {
+            using (var file = CreateFile())
+            {
+                var rows = new InventoryReportsService(file.CompanyFile).GetAnalyseInventoryDetail().Records.Cast<RptAnalyseInventoryDetail>().ToArray();
+
+                // The purchase order's two lines at location 2 are one row, less the 2 received.
+                Assert.Equal(new[] { (1, 3.0, 0.0), (2, 0.0, 10.0) }, rows.Select(r => (r.LocationId, r.Committed, r.OnOrder)));
+                Assert.Equal(new[] { "Paper Co", "Paper Co" }, rows.Select(r => r.Name));
+                Assert.All(rows, r => Assert.Equal(15.0, r.OnHand));
             }
         }
     }

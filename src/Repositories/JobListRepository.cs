@@ -12,6 +12,8 @@ using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Jobs;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Jobs;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 
+using VALNEVIK.Huxley.Report.Services.Repositories.Helpers;
+
 namespace VALNEVIK.Huxley.Report.Services.Repositories
 {
     internal static class JobListRepository
@@ -24,36 +26,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         {
             using (var adapter = new HuxleyAdapter(context.DbConnection))
             {
-                var factory = new QueryFactory();
-                var query = factory.Create()
-                    .From(factory.Job.LeftJoin(factory.Card).On(JobFields.LinkedCustomerId == CardFields.RecordId))
-                    .Select(JobFields.RecordId, JobFields.Identifier, JobFields.Name, JobFields.Description, JobFields.Contact,
-                        JobFields.Manager, JobFields.PercentCompleted, JobFields.StartDate, JobFields.FinishDate,
-                        JobFields.IsTrackingReimbursements, JobFields.IsHeader, JobFields.IsVisible, JobFields.ParentJobId,
-                        JobFields.LinkedCustomerId, CardFields.IsIndividual, CardFields.CompanyName, CardFields.Name, CardFields.Name2)
-                    .WithProjector(f => new RptJob
-                    {
-                        Id = f.Get<int>(0),
-                        Identifier = f.Get<string>(1),
-                        Name = f.Get<string>(2),
-                        Description = f.Get<string>(3),
-                        Contact = f.Get<string>(4),
-                        Manager = f.Get<string>(5),
-                        PercentCompleted = f.Get<double>(6),
-                        StartDate = f.Get<DateTime?>(7),
-                        EndDate = f.Get<DateTime?>(8),
-                        IsTrackingReimbursements = f.Get<bool>(9),
-                        IsHeader = f.Get<bool>(10),
-                        IsVisible = f.Get<bool>(11),
-                        ParentPtr = f.Get<int?>(12),
-                        LinkedCustomerCardId = f.Get<int?>(13),
-                        LinkedCustomerName = CardHelper.GetCardName(f.Get<bool?>(14), f.Get<string>(15), f.Get<string>(16), f.Get<string>(17))
-                    });
-                var jobs = adapter.FetchQuery(query).ToDictionary(j => j.Id);
-                foreach (var job in jobs.Values)
-                {
-                    job.GrandParent = UpdateParentName(jobs, job);
-                }
+                var jobs = JobHelper.GetJobs(adapter);
                 return jobs.Values.OrderBy(j => j.GrandParent).ToList<IRptJob>();
             }
         }

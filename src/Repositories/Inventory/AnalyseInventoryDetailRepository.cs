@@ -4,16 +4,11 @@ using System.Linq;
 using VALNEVIK.Huxley.API;
 using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.CustomFields;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.CustomLists;
 using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Locations;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Jobs;
 using VALNEVIK.Huxley.Report.Services.Repositories.Common;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.EntityClasses;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.FactoryClasses;
-using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Report.Services.Repositories.Helpers;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 

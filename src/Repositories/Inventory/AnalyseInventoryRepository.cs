@@ -137,6 +137,26 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			return _this.Map((_key, _item) => UpdateOnOrderQuantity(_item, onOrder.GetValueElseDefault(_key)));
 		}
 
+		/// <summary>
+		/// Each purchase order line's quantity still to be received, in the item's buying units.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithOnOrderQuantityForPurchaseOrder(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
+		{
+			var factory = new QueryFactory();
+			var received = adapter.FetchQuery(factory.Create()
+					.Where(BusinessEventLineFields.PurchaseOrderItemLineId != null)
+					.Select(BusinessEventLineFields.PurchaseOrderItemLineId, BusinessEventLineFields.UnitCount)
+					.WithProjector(f => new { LineId = f.Get<int>(0), Quantity = f.Get<decimal?>(1) ?? 0m }))
+				.GroupBy(r => r.LineId).ToDictionary(g => g.Key, g => g.Sum(r => r.Quantity));
+			var onOrder = adapter.FetchQuery(factory.Create()
+					.From(CombineExtensions.OpenPurchaseOrderLines(factory))
+					.Where(PurchaseOrderLineFields.ItemId != null)
+					.Select(PurchaseOrderLineFields.RecordId, PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.UnitCount)
+					.WithProjector(f => new ItemQuantityDetail { LineId = f.Get<int>(0), ItemId = f.Get<int>(1), ItemOrderTypeId = (int)AnalyseInventoryOrderType.PurchaseOrder, Quantity = f.Get<decimal?>(2) ?? 0m }))
+				.ToDictionary(q => CombineExtensions.CreateItemByLineIdAndOrderType(q.LineId, q.ItemId, q.ItemOrderTypeId), q => q.Quantity - received.GetValueElseDefault(q.LineId));
+			return _this.Map((_key, _item) => UpdateOnOrderQuantityByBuyingUnits(_item, onOrder.GetValueElseDefault(_key)));
+		}
+
 		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithOnOrderQuantityForSalesOrder(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
 		{
 			// Detail lines always get zero on order; the adapter is not used.
@@ -199,6 +219,19 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 				.Select(SaleOrderLineFields.ItemId, SaleOrderLineFields.LocationId, SaleOrderLineFields.UnitCount)
 				.WithProjector(CombineExtensions.ToItemQuantity));
 			return _this.Map((_key, _item) => UpdateCommittedQuantity(_item, committed.GetValueElseDefault(_key)));
+		}
+
+		/// <summary>
+		/// Each sale order line's quantity, in the item's selling units.
+		/// </summary>
+		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithCommittedQuantityForSalesOrders(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
+		{
+			var committed = adapter.FetchQuery(new QueryFactory().Create()
+					.Where(SaleOrderLineFields.ItemId != null)
+					.Select(SaleOrderLineFields.RecordId, SaleOrderLineFields.ItemId, SaleOrderLineFields.UnitCount)
+					.WithProjector(f => new ItemQuantityDetail { LineId = f.Get<int>(0), ItemId = f.Get<int>(1), ItemOrderTypeId = (int)AnalyseInventoryOrderType.SaleOrder, Quantity = f.Get<decimal?>(2) ?? 0m }))
+				.ToDictionary(q => CombineExtensions.CreateItemByLineIdAndOrderType(q.LineId, q.ItemId, q.ItemOrderTypeId), q => q.Quantity);
+			return _this.Map((_key, _item) => UpdateCommittedQuantityBySellingUnits(_item, committed.GetValueElseDefault(_key)));
 		}
 
 		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithCommittedQuantityForPurchaseOrders(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)

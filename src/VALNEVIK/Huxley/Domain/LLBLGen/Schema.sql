@@ -468,6 +468,12 @@ CREATE TABLE Location (
     Name TEXT
 );
 
+CREATE TABLE AutoBuildComponent (
+    ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    ComponentItemId INTEGER NOT NULL REFERENCES Item (RecordId),
+    Quantity NUMERIC NOT NULL
+);
+
 CREATE TABLE ItemLocation (
     ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
     LocationId INTEGER NOT NULL REFERENCES Location (RecordId),

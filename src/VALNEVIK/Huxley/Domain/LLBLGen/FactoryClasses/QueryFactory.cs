@@ -34,6 +34,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses
         public EntityQuery<JournalTransactionEntity> JournalTransaction => new EntityQuery<JournalTransactionEntity>();
         public EntityQuery<LicenceEntity> Licence => new EntityQuery<LicenceEntity>();
         public EntityQuery<LocationEntity> Location => new EntityQuery<LocationEntity>();
+        public EntityQuery<AutoBuildComponentEntity> AutoBuildComponent => new EntityQuery<AutoBuildComponentEntity>();
         public EntityQuery<ItemLocationEntity> ItemLocation => new EntityQuery<ItemLocationEntity>();
         public EntityQuery<NzgstreturnOptionEntity> NzgstreturnOption => new EntityQuery<NzgstreturnOptionEntity>();
         public EntityQuery<CategoryEntity> Category => new EntityQuery<CategoryEntity>();

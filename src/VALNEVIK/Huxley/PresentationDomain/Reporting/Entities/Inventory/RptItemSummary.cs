@@ -10,6 +10,14 @@ namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory
         {
         }
 
+        public RptItemSummary(int id, string itemNumber, string name, bool isActive)
+        {
+            Id = id;
+            ItemNumber = itemNumber;
+            Name = name;
+            IsActive = isActive;
+        }
+
         /// <summary>
         /// A copy of the summary.
         /// </summary>
