@@ -5,6 +5,8 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;
 using SD.LLBLGen.Pro.QuerySpec.Adapter;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories.Utilities;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 
@@ -45,9 +47,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         {
             var query = Factory.Create()
                 .From(Factory.AccountRegister.InnerJoin(Factory.Account).On(AccountRegisterFields.AccountId == AccountFields.RecordId))
-                .Where(new PredicateExpression(filter)
-                    .AddWithAnd(AccountRegisterFields.Year > from.Year | (AccountRegisterFields.Year == from.Year & AccountRegisterFields.Month >= from.Month))
-                    .AddWithAnd(AccountRegisterFields.Year < to.Year | (AccountRegisterFields.Year == to.Year & AccountRegisterFields.Month <= to.Month)))
+                .Where(new PredicateExpression(filter).AddWithAnd(GeneralLedgerDetailRepository.GetPredicateAccountRegisterRange(from, to)))
                 .Select(AccountRegisterFields.AccountId, AccountFields.AcctType, AccountRegisterFields.Year, AccountRegisterFields.Month,
                     AccountRegisterFields.Balance, AccountRegisterFields.Balance13Period)
                 .WithProjector(f => new { AccountId = f.Get<int>(0), Type = f.Get<AccountType>(1), Year = f.Get<int>(2), Month = f.Get<int>(3), Register = new AccountRegister(f.Get<int>(2), f.Get<int>(3), f.Get<decimal>(4), f.Get<decimal>(5)) });
@@ -69,12 +69,28 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// </summary>
         protected IDictionary<int, decimal> GetTotalJournalAmount(IPredicate filter)
         {
-            var query = Factory.Create()
-                .From(JobTransactionRepository.JournalLines(Factory))
+            return GetTotalJournalAmount(Adapter, Factory, filter);
+        }
+
+        internal static IDictionary<int, decimal> GetTotalJournalAmount(IDataAccessAdapter adapter, QueryFactory factory, IPredicate filter)
+        {
+            var query = factory.Create()
+                .From(JobTransactionRepository.JournalLines(factory))
                 .Where(filter)
                 .Select(JournalLineFields.AccountRecordId, JournalLineFields.IsCredit, JournalLineFields.Amount)
                 .WithProjector(f => new { AccountId = f.Get<int>(0), Amount = f.Get<bool>(1) ? -f.Get<decimal>(2) : f.Get<decimal>(2) });
-            return Adapter.FetchQuery(query).GroupBy(j => j.AccountId).ToDictionary(g => g.Key, g => g.Sum(j => j.Amount));
+            return adapter.FetchQuery(query).GroupBy(j => j.AccountId).ToDictionary(g => g.Key, g => g.Sum(j => j.Amount));
+        }
+
+        /// <summary>
+        /// A register's amount under the period-13 choice: both parts, the part outside period 13,
+        /// or the period-13 part.
+        /// </summary>
+        internal static decimal GetPeriod13Balance(Period13Options option, decimal balance, decimal balance13Period)
+        {
+            return option == Period13Options.Standard
+                ? balance + balance13Period
+                : (option == Period13Options.OnlyEndYearTransaction ? balance : balance13Period);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// Register rows are keyed by year and month only, so the day is ignored and both ends are
         /// inclusive; 15 Nov 2023 to 3 Feb 2024 selects Nov 2023 through Feb 2024.
         /// </summary>
-        private IPredicateExpression GetPredicateAccountRegisterRange(DateTime from, DateTime to)
+        internal static IPredicateExpression GetPredicateAccountRegisterRange(DateTime from, DateTime to)
         {
             var wfDates = new PredicateExpression();
 
@@ -168,17 +168,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                     AccountId = f.Get<int>(0),
                     AccountType = f.Get<AccountType>(1),
                     Month = new DateTime(f.Get<int>(2), f.Get<int>(3), 1),
-                    Amount = p13Option == Period13Options.Standard
-                        ? f.Get<decimal>(4) + f.Get<decimal>(5)
-                        : (p13Option == Period13Options.OnlyEndYearTransaction ? f.Get<decimal>(4) : f.Get<decimal>(5))
+                    Amount = AccountHelper.GetPeriod13Balance(p13Option, f.Get<decimal>(4), f.Get<decimal>(5))
                 }));
-            var journals = adapter.FetchQuery(q.Create()
-                .From(JobTransactionRepository.JournalLines(q))
-                .Where(new PredicateExpression(JournalTransactionFields.DateOccurred >= fromMonth)
-                    .AddWithAnd(JournalTransactionFields.DateOccurred < fromDate.Date)
-                    .AddWithAnd(JobTransactionRepository.GetPeriod13Filter(p13Option)))
-                .Select(JournalLineFields.AccountRecordId, JournalLineFields.IsCredit, JournalLineFields.Amount)
-                .WithProjector(f => new { AccountId = f.Get<int>(0), Amount = f.Get<bool>(1) ? -f.Get<decimal>(2) : f.Get<decimal>(2) }));
+            var journals = AccountHelper.GetTotalJournalAmount(adapter, q, new PredicateExpression(JournalTransactionFields.DateOccurred >= fromMonth)
+                .AddWithAnd(JournalTransactionFields.DateOccurred < fromDate.Date)
+                .AddWithAnd(JobTransactionRepository.GetPeriod13Filter(p13Option)));
             return registers
                 .Where(r => !JobTransactionRepository.ProfitAndLossAccountTypes.Contains(r.AccountType) || r.Month >= fiscalYearStart)
                 .GroupBy(r => r.AccountId)
@@ -189,7 +183,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                     // The registers carry each account's own sign: a credit account's credits are positive.
                     HistoricalBalance = CreditAccountTypes.Contains(g.First().AccountType) ? -g.Sum(r => r.Amount) : g.Sum(r => r.Amount)
                 })
-                .Concat(journals.GroupBy(j => j.AccountId).Select(g => new AccountBeginBalance { AccountId = g.Key, AdditionalJournalAmount = g.Sum(j => j.Amount) }))
+                .Concat(journals.Select(j => new AccountBeginBalance { AccountId = j.Key, AdditionalJournalAmount = j.Value }))
                 .ToList();
         }
 

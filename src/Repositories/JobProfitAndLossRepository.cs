@@ -86,9 +86,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
                             ["Description"] = f.Get<string>(7)
                         },
                         Month = new DateTime(f.Get<int>(8), f.Get<int>(9), 1),
-                        Amount = _option == Period13Options.Standard
-                            ? f.Get<decimal>(10) + f.Get<decimal>(11)
-                            : (_option == Period13Options.OnlyEndYearTransaction ? f.Get<decimal>(10) : f.Get<decimal>(11))
+                        Amount = AccountHelper.GetPeriod13Balance(_option, f.Get<decimal>(10), f.Get<decimal>(11))
                     });
                 return _adapter.FetchQuery(query)
                     .Where(h => h.Month <= toMonth)

@@ -54,9 +54,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             {
                 AccountId = a.AccountId,
                 Type = a.Type,
-                Balance = (option == Period13Options.Standard 
-                    ? a.Balance + a.Balance13Period 
-                    : (option == Period13Options.OnlyEndYearTransaction ? a.Balance : a.Balance13Period)) - 
+                Balance = GetPeriod13Balance(option, a.Balance, a.Balance13Period) - 
                     (excludeAmounts != null && excludeAmounts.ContainsKey(a.AccountId) ? ApplyInversionRule(a.Type, excludeAmounts[a.AccountId]) : decimal.Zero)
             });
         }
