@@ -153,14 +153,15 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// <summary>
         /// Each account's balance before fromDate, debits positive: its register months before the
         /// from date's month (a profit and loss account's from the fiscal year start only) under the
-        /// period-13 choice, and its journal lines of that month before the from date.
+        /// period-13 choice, and its journal lines of that month before the from date; of the
+        /// accounts that the filter keeps (every account for null).
         /// </summary>
-        private IEnumerable<AccountBeginBalance> GetAccountBeginBalances(IDataAccessAdapter adapter, QueryFactory q, DateTime fiscalYearStart, DateTime fromDate, Period13Options p13Option)
+        internal static IEnumerable<AccountBeginBalance> GetAccountBeginBalances(IDataAccessAdapter adapter, QueryFactory q, DateTime fiscalYearStart, DateTime fromDate, Period13Options p13Option, IPredicate accountFilter)
         {
             var fromMonth = new DateTime(fromDate.Year, fromDate.Month, 1);
             var registers = adapter.FetchQuery(q.Create()
                 .From(q.AccountRegister.InnerJoin(q.Account).On(AccountRegisterFields.AccountId == AccountFields.RecordId))
-                .Where(GetPredicateAccountRegisterRange(DateTime.MinValue, fromMonth.AddMonths(-1)))
+                .Where(new PredicateExpression(accountFilter).AddWithAnd(GetPredicateAccountRegisterRange(DateTime.MinValue, fromMonth.AddMonths(-1))))
                 .Select(AccountRegisterFields.AccountId, AccountFields.AcctType, AccountRegisterFields.Year, AccountRegisterFields.Month,
                     AccountRegisterFields.Balance, AccountRegisterFields.Balance13Period)
                 .WithProjector(f => new
@@ -170,7 +171,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                     Month = new DateTime(f.Get<int>(2), f.Get<int>(3), 1),
                     Amount = AccountHelper.GetPeriod13Balance(p13Option, f.Get<decimal>(4), f.Get<decimal>(5))
                 }));
-            var journals = AccountHelper.GetTotalJournalAmount(adapter, q, new PredicateExpression(JournalTransactionFields.DateOccurred >= fromMonth)
+            var journals = AccountHelper.GetTotalJournalAmount(adapter, q, new PredicateExpression(accountFilter)
+                .AddWithAnd(JournalTransactionFields.DateOccurred >= fromMonth)
                 .AddWithAnd(JournalTransactionFields.DateOccurred < fromDate.Date)
                 .AddWithAnd(JobTransactionRepository.GetPeriod13Filter(p13Option)));
             return registers
@@ -208,7 +210,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 var nextFiscalYear = fiscalYearStart.AddYears(1);
                 var systemRetainedEarningAccountId = DefaultAccountSettingHelper.GetDefaultAccount(adapter, q, DefaultAccountSettingType.AccumulatedEarnings);
 
-                var beginBalances = GetAccountBeginBalances(adapter, q, fiscalYearStart, fromDate, p13Option).ToLookup(b => b.AccountId);
+                var beginBalances = GetAccountBeginBalances(adapter, q, fiscalYearStart, fromDate, p13Option, null).ToLookup(b => b.AccountId);
                 var accounts = adapter.FetchQuery(q.Create()
                         .Select(AccountFields.RecordId, AccountFields.AccountIdentifier, AccountFields.AccountName, AccountFields.AcctType)
                         .WithProjector(f => new RptAccountCustom { Id = f.Get<int>(0), Identifier = f.Get<string>(1), AccountName = f.Get<string>(2), AccountType = f.Get<AccountType>(3) }))

@@ -1,16 +1,11 @@
 using System.Linq;
-using VALNEVIK.Huxley.API.DTO;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Domain.LLBLGen;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.RelationClasses;
-using VALNEVIK.Huxley.Presentation.API.Services;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Inventory;
-using VALNEVIK.Huxley.Report.API.Helpers.Presentation;
-using VALNEVIK.Huxley.Report.Services.FilterProperties.Extensions;
-using VALNEVIK.Huxley.Report.Services.Translators.HelperClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using SD.LLBLGen.Pro.QuerySpec;
 

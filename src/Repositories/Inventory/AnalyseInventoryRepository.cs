@@ -76,6 +76,14 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			return _this.Select(kvp => new KeyValuePair<ulong, T>(kvp.Key, itemMapper(kvp.Key, kvp.Value))).ToDictionary(a => a.Key, a => a.Value);
 		}
 
+		/// <summary>
+		/// One row through a mapper, so that mappers chain.
+		/// </summary>
+		internal static T Map<T>(this T _this, System.Func<T, T> mapper)
+		{
+			return mapper(_this);
+		}
+
 		#endregion
 	}
 

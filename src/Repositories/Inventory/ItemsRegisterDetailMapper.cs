@@ -9,7 +9,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
     using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
     using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
     using VALNEVIK.Huxley.Utilities;
-    using API.Reporting.Reports.Inventory;
 
 
     internal static class ItemsRegisterDetailMapper
@@ -158,7 +157,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         /// when unset; e.g. selling 2 units of 6 gives -12. All other line types use UnitCount as
         /// is, with its own sign.
         /// </summary>
-        private static double CalculateQuantityChanged(this ItemRegisterDetailRecord record)
+        internal static double CalculateQuantityChanged(this ItemRegisterDetailRecord record)
         {
             if (record.Group.LineType == BusinessEventLineTypes.Sale)
             {
@@ -195,14 +194,16 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         }
 
         /// <summary>
-        /// A record starts a new item when it has no predecessor or the predecessor belongs to
-        /// another item, which resets the running totals.
+        /// A record starts a new item and location when it has no predecessor or the predecessor
+        /// belongs to another item or location, which resets the running totals to that item and
+        /// location's opening stock.
         /// </summary>
         private static bool IsItemFirstRecord(this ItemRegisterDetailRecord record)
         {
             
                 return record.PreviousRecord == null
-                       || record.PreviousRecord.Group.ItemId != record.Group.ItemId;
+                       || record.PreviousRecord.Group.ItemId != record.Group.ItemId
+                       || record.PreviousRecord.Group.LocationId != record.Group.LocationId;
         }
 
         public static RptItemsRegisterDetail CreateNewRegister(this ItemRegisterDetailRecord record, decimal amount)
@@ -230,6 +231,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
             var itemIdToItemMap = ItemHelper.GetItemSummary(
                 adapter,
                 new QueryFactory(),
+                null,
                 options: new ItemHelper.ItemSummaryOptions { IncludeCustomListValue = true, IncludeCustomFieldValue = true });
             return itemId => itemIdToItemMap.ContainsKey(itemId)
                 ? new RptItemsRegisterDetailHeader(itemIdToItemMap[itemId])

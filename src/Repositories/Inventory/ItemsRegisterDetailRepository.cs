@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
-using VALNEVIK.Huxley.Report.API.Enums.Inventory;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Inventory;
 using VALNEVIK.Huxley.Utilities;
 using SD.LLBLGen.Pro.ORMSupportClasses;
@@ -78,9 +77,10 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         {
             public bool Equals(ItemRegisterDetailGroupRecord x, ItemRegisterDetailGroupRecord y)
             {
-                // Only x's line type is checked, so a quantity-change line never equals anything
+                // Both line types are checked, so a quantity-change line never equals anything
                 // and always ends up in a group of its own.
-                if (x.LineType == BusinessEventLineTypes.PurchaseOrIWOLineQuantityChange || x.LineType == BusinessEventLineTypes.SaleOrOSLineQuantityChange)
+                if (x.LineType == BusinessEventLineTypes.PurchaseOrIWOLineQuantityChange || x.LineType == BusinessEventLineTypes.SaleOrOSLineQuantityChange
+                    || y.LineType == BusinessEventLineTypes.PurchaseOrIWOLineQuantityChange || y.LineType == BusinessEventLineTypes.SaleOrOSLineQuantityChange)
                 {
                     return false;
                 }

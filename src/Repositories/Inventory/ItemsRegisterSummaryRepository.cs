@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
-using VALNEVIK.Huxley.Report.API.Enums.Inventory;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Inventory;
 using VALNEVIK.Huxley.Utilities;
 

@@ -2,8 +2,9 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     /// <summary>
     /// The kind of a sale or purchase line: the card-account lines that a payment applies, a service
-    /// invoice's heading and subtotal lines, and a line of items received on an order; an item or
-    /// service charge line has none.
+    /// invoice's heading and subtotal lines, a line of items received on an order, and the item lines
+    /// that move stock (sold, bought, refunded, adjusted, built, or a changed order quantity); other
+    /// lines have none.
     /// </summary>
     public enum BusinessEventLineTypes
     {
@@ -13,6 +14,13 @@ namespace VALNEVIK.Huxley.API.Enums
         SupplierDebitNoteCardAccount,
         Heading,
         TotalLabel,
-        ReceiveItems
+        ReceiveItems,
+        Sale,
+        Purchase,
+        PurchaseRefund,
+        ItemInventoryAdjust,
+        ItemBuild,
+        PurchaseOrIWOLineQuantityChange,
+        SaleOrOSLineQuantityChange
     }
 }

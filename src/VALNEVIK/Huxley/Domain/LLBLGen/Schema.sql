@@ -489,18 +489,23 @@ CREATE TABLE PurchasedItem (
     RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
     SupplierId INTEGER REFERENCES Card (RecordId),
     LastPurchasedPrice NUMERIC,
-    NumberItemsPerBuyingUnit NUMERIC
+    NumberItemsPerBuyingUnit NUMERIC,
+    BuyingUnitOfMeasure TEXT,
+    StandardCost NUMERIC
 );
 
 CREATE TABLE InventoriedItem (
     RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
+    ItemId INTEGER GENERATED ALWAYS AS (RecordId) VIRTUAL,
     LastPrice NUMERIC,
     CurrentValueOnHandForPurchases NUMERIC NOT NULL DEFAULT 0
 );
 
 CREATE TABLE SoldItem (
     RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
-    NumberItemsPerSellingUnit NUMERIC
+    NumberItemsPerSellingUnit NUMERIC,
+    SellingUnitOfMeasure TEXT,
+    BaseSellingPrice NUMERIC
 );
 
 CREATE TABLE InventoryPool (

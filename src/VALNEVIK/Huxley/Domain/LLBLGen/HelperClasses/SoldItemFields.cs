@@ -6,5 +6,7 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
     {
         public static EntityField2 RecordId => new EntityField2("RecordId", "SoldItem", typeof(int));
         public static EntityField2 NumberItemsPerSellingUnit => new EntityField2("NumberItemsPerSellingUnit", "SoldItem", typeof(decimal));
+        public static EntityField2 SellingUnitOfMeasure => new EntityField2("SellingUnitOfMeasure", "SoldItem", typeof(string));
+        public static EntityField2 BaseSellingPrice => new EntityField2("BaseSellingPrice", "SoldItem", typeof(decimal));
     }
 }
