@@ -34,11 +34,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             {
                 var factory = new QueryFactory();
                 var query = factory.Create()
-                    .From(factory.InventoriedItem
-                        .InnerJoin(factory.Item).On(InventoriedItemFields.ItemId == ItemFields.RecordId)
-                        .InnerJoin(factory.Account).On(ItemFields.AssetAccountId == AccountFields.RecordId)
-                        .LeftJoin(factory.SoldItem).On(SoldItemFields.RecordId == ItemFields.RecordId)
-                        .LeftJoin(factory.PurchasedItem).On(PurchasedItemFields.RecordId == ItemFields.RecordId))
+                    .From(ItemHelper.ItemsWithParts(factory)
+                        .InnerJoin(factory.Account).On(ItemFields.AssetAccountId == AccountFields.RecordId))
+                    .Where(InventoriedItemFields.RecordId != null)
                     .Select(AccountFields.RecordId, AccountFields.AcctType, AccountFields.AccountIdentifier, AccountFields.AccountName,
                         ItemFields.RecordId, ItemFields.ItemNumber, ItemFields.ItemName, ItemFields.ItemDescription,
                         SoldItemFields.SellingUnitOfMeasure, SoldItemFields.BaseSellingPrice, PurchasedItemFields.BuyingUnitOfMeasure,

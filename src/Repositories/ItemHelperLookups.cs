@@ -19,6 +19,17 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
     static partial class ItemHelper
     {
         /// <summary>
+        /// Every item with its sold, purchased and inventoried parts where it has them.
+        /// </summary>
+        internal static IJoinOperand ItemsWithParts(QueryFactory factory)
+        {
+            return factory.Item
+                .LeftJoin(factory.SoldItem).On(SoldItemFields.RecordId == ItemFields.RecordId)
+                .LeftJoin(factory.PurchasedItem).On(PurchasedItemFields.RecordId == ItemFields.RecordId)
+                .LeftJoin(factory.InventoriedItem).On(InventoriedItemFields.RecordId == ItemFields.RecordId);
+        }
+
+        /// <summary>
         /// Item id, then list index 0..2, to the value chosen in that item list.
         /// </summary>
         public static IDictionary<int, Dictionary<int, string>> GetItemCustomListValues(IDataAccessAdapter adapter, QueryFactory factory, DynamicQuery<int> itemIdQuery)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.API.Projections;
 using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 
@@ -25,6 +26,15 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         private readonly Dictionary<int, IEnumerable<int>> _consolidatedTaxCodes;
 
         private TaxCode _gstTaxCode;
+
+        /// <summary>
+        /// The tax codes by id, and each consolidated code's member codes.
+        /// </summary>
+        public TaxCalculationHelper(IDictionary<int, ITaxCodeProjection> taxCodes)
+        {
+            _taxCodes = taxCodes.Values.ToDictionary(t => t.Id, t => new TaxCode { Id = t.Id, Code = t.Code, Type = t.TaxCodeType, Rate = t.Rate, Threshold = t.Threshold });
+            _consolidatedTaxCodes = taxCodes.Values.Where(t => t.Children.Any()).ToDictionary(t => t.Id, t => (IEnumerable<int>)t.Children);
+        }
 
         private TaxCode GstTaxCode
         {

@@ -1,5 +1,6 @@
 using System;
 using VALNEVIK.Huxley.Report.API.Entities.Inventory;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 
 namespace VALNEVIK.Huxley.Report.Services.Entities.Inventory
 {

@@ -91,10 +91,24 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         }
 
         /// <summary>
-        /// A purchase's import duty: the tax per unit of its lines with a pre-import manual tax code
-        /// dated from the given date, times the units; 0 for other lines.
+        /// A purchase's import duty: the duty per unit of its event and item from the given date,
+        /// times the units; 0 for other lines.
         /// </summary>
         internal static Func<ItemRegisterDetailRecord, decimal> GetImportTaxAmount(HuxleyAdapter adapter, DateTime dateFrom, IEnumerable<int> itemIds)
+        {
+            var unitDuties = GetUnitImportDuties(adapter, dateFrom, itemIds);
+            return record =>
+            {
+                var key = Tuple.Create(record.Group.BusinessEventId, record.Group.ItemId);
+                return unitDuties.ContainsKey(key) ? unitDuties[key] * (decimal)record.UnitCount : 0m;
+            };
+        }
+
+        /// <summary>
+        /// The import duty per unit of each event's item, where the event's line of the item has a
+        /// pre-import manual tax code.
+        /// </summary>
+        internal static IDictionary<Tuple<int, int>, decimal> GetUnitImportDuties(HuxleyAdapter adapter, DateTime dateFrom, IEnumerable<int> itemIds)
         {
             var qf = new QueryFactory();
             var query = qf.Create()
@@ -106,14 +120,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     .AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(itemIds)))
                 .Select(BusinessEventLineFields.BusinessEventId, BusinessEventLineFields.ItemId, BusinessEventLineFields.UnitAmountInclusive, BusinessEventLineFields.UnitAmount)
                 .WithProjector(f => new { EventId = f.Get<int>(0), ItemId = f.Get<int>(1), UnitDuty = f.Get<decimal>(2) - f.Get<decimal>(3) });
-            var unitDuties = adapter.FetchQuery(query)
+            return adapter.FetchQuery(query)
                 .GroupBy(d => Tuple.Create(d.EventId, d.ItemId))
                 .ToDictionary(g => g.Key, g => g.First().UnitDuty);
-            return record =>
-            {
-                var key = Tuple.Create(record.Group.BusinessEventId, record.Group.ItemId);
-                return unitDuties.ContainsKey(key) ? unitDuties[key] * (decimal)record.UnitCount : 0m;
-            };
         }
     }
 }

@@ -318,7 +318,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
 
     protected abstract EntityField2 LineJobIdField { get; }
 
-    private  IEntityFieldCore CreateItemLastCostProjection()
+    internal static IEntityFieldCore CreateItemLastCostProjection()
     {
       // If there is no purchased-item record, the item's last price is used. Otherwise the last
       // purchase price is divided by items per buying unit. Either way, the result is scaled by

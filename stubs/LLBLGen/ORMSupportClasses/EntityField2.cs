@@ -4,7 +4,7 @@ using System;
 
 namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
-    public class EntityField2 : IEntityFieldCore, ISqlFragment
+    public class EntityField2 : IEntityField2, ISqlFragment
     {
         public EntityField2(string name, string containingObjectName, Type dataType)
         {

@@ -12,6 +12,8 @@ namespace SD.LLBLGen.Pro.QuerySpec
         private IPredicate _where;
         private object[] _select = new object[0];
         private object[] _groupBy = new object[0];
+        private IPredicate _having;
+        private SortClause[] _orderBy = new SortClause[0];
 
         public DynamicQuery From(IJoinOperand operand)
         {
@@ -58,6 +60,21 @@ namespace SD.LLBLGen.Pro.QuerySpec
             return this;
         }
 
+        /// <summary>
+        /// A condition on the groups; a null or empty one keeps every group.
+        /// </summary>
+        public DynamicQuery Having(IPredicate predicate)
+        {
+            _having = predicate;
+            return this;
+        }
+
+        public DynamicQuery OrderBy(params SortClause[] clauses)
+        {
+            _orderBy = clauses;
+            return this;
+        }
+
         public DynamicQuery<T> WithProjector<T>(Func<ProjectionRow, T> projector)
         {
             return new DynamicQuery<T>(this, projector);
@@ -69,6 +86,8 @@ namespace SD.LLBLGen.Pro.QuerySpec
             target._where = _where;
             target._select = _select;
             target._groupBy = _groupBy;
+            target._having = _having;
+            target._orderBy = _orderBy;
         }
 
         string ISqlFragment.ToSql(QueryWriter writer)
@@ -81,6 +100,14 @@ namespace SD.LLBLGen.Pro.QuerySpec
             if (_groupBy.Length > 0)
             {
                 sql += " GROUP BY " + string.Join(", ", _groupBy.Select(writer.Write));
+            }
+            if (_having != null)
+            {
+                sql += " HAVING " + writer.Write(_having);
+            }
+            if (_orderBy.Length > 0)
+            {
+                sql += " ORDER BY " + string.Join(", ", _orderBy.Select(writer.Write));
             }
             return sql;
         }

@@ -18,6 +18,19 @@ namespace SD.LLBLGen.Pro.QuerySpec
 
         private IPredicate _where;
         private string _alias;
+        private IPrefetchPathElement2[] _paths = new IPrefetchPathElement2[0];
+
+        /// <summary>
+        /// The related entities that a fetch also reads.
+        /// </summary>
+        internal IPrefetchPathElement2[] Paths => _paths;
+
+        public EntityQuery<TEntity> WithPath(IPrefetchPathElement2 path)
+        {
+            var copy = (EntityQuery<TEntity>)MemberwiseClone();
+            copy._paths = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Append(_paths, path));
+            return copy;
+        }
 
         /// <summary>
         /// The rows that the predicate keeps; null keeps all.

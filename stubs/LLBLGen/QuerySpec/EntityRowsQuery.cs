@@ -20,4 +20,25 @@ namespace SD.LLBLGen.Pro.QuerySpec
             return _query.WherePredicate == null ? sql : sql + " WHERE " + writer.Write(_query.WherePredicate);
         }
     }
+
+    /// <summary>
+    /// Every column of the rows of a table that the filter keeps (null keeps all).
+    /// </summary>
+    internal sealed class TableRowsQuery : ISqlFragment
+    {
+        private readonly string _table;
+        private readonly IPredicate _filter;
+
+        public TableRowsQuery(string table, IPredicate filter)
+        {
+            _table = table;
+            _filter = filter;
+        }
+
+        public string ToSql(QueryWriter writer)
+        {
+            var sql = "SELECT * FROM " + QueryWriter.Quote(_table);
+            return _filter == null ? sql : sql + " WHERE " + writer.Write(_filter);
+        }
+    }
 }

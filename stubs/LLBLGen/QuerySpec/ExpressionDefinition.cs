@@ -15,6 +15,11 @@ namespace SD.LLBLGen.Pro.QuerySpec
             _alias = alias;
         }
 
+        /// <summary>
+        /// The expression without its name, as a comparison reads it.
+        /// </summary>
+        internal IExpression Expression => _expression;
+
         string ISqlFragment.ToSql(QueryWriter writer)
         {
             return writer.Write(_expression) + " AS " + QueryWriter.Quote(_alias);

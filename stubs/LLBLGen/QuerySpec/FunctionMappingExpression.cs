@@ -5,7 +5,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace SD.LLBLGen.Pro.QuerySpec
 {
-    public class FunctionMappingExpression : Expression, IEntityFieldCore
+    public class FunctionMappingExpression : Expression, IEntityField2
     {
         private readonly string _format;
         private readonly object[] _arguments;

@@ -6,9 +6,12 @@ namespace SD.LLBLGen.Pro.QuerySpec
 {
     public static class GreaterThanOpPredicateProducers
     {
+        /// <summary>
+        /// A named expression compares by its value.
+        /// </summary>
         public static Predicate GreaterThan(IExpression left, object right)
         {
-            return ExpressionExtensions.GreaterThan(left, right);
+            return ExpressionExtensions.GreaterThan(left is ExpressionDefinition named ? named.Expression : left, right);
         }
     }
 }

@@ -145,7 +145,8 @@ CREATE TABLE Item (
     IncomeAccountId INTEGER REFERENCES Account (RecordId),
     AssetAccountId INTEGER REFERENCES Account (RecordId),
     CostOfSalesAccountId INTEGER REFERENCES Account (RecordId),
-    ExpenseAccountId INTEGER REFERENCES Account (RecordId)
+    ExpenseAccountId INTEGER REFERENCES Account (RecordId),
+    IsInactive INTEGER GENERATED ALWAYS AS (NOT IsActive) VIRTUAL
 );
 
 CREATE TABLE ItemRegister (
@@ -357,7 +358,8 @@ CREATE TABLE TaxCode (
     Code TEXT NOT NULL,
     Description TEXT,
     Rate REAL NOT NULL DEFAULT 0,
-    TaxCodeType INTEGER NOT NULL DEFAULT 0
+    TaxCodeType INTEGER NOT NULL DEFAULT 0,
+    Threshold NUMERIC NOT NULL DEFAULT 0
 );
 
 CREATE TABLE TaxTransactionComponent (
@@ -465,7 +467,8 @@ CREATE TABLE PurchaseQuoteLine (
 CREATE TABLE Location (
     RecordId INTEGER PRIMARY KEY,
     Identifier TEXT,
-    Name TEXT
+    Name TEXT,
+    IsVisible INTEGER NOT NULL DEFAULT 1
 );
 
 CREATE TABLE AutoBuildComponent (
@@ -491,26 +494,47 @@ CREATE TABLE PurchasedItem (
     LastPurchasedPrice NUMERIC,
     NumberItemsPerBuyingUnit NUMERIC,
     BuyingUnitOfMeasure TEXT,
-    StandardCost NUMERIC
+    StandardCost NUMERIC,
+    BuyTaxCodeId INTEGER REFERENCES TaxCode (RecordId),
+    ReorderQuantity NUMERIC NOT NULL DEFAULT 0,
+    RestockingLevel NUMERIC NOT NULL DEFAULT 0
 );
 
 CREATE TABLE InventoriedItem (
     RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
     ItemId INTEGER GENERATED ALWAYS AS (RecordId) VIRTUAL,
     LastPrice NUMERIC,
-    CurrentValueOnHandForPurchases NUMERIC NOT NULL DEFAULT 0
+    CurrentValueOnHandForPurchases NUMERIC NOT NULL DEFAULT 0,
+    AutoBuildQuantity NUMERIC NOT NULL DEFAULT 1
 );
 
 CREATE TABLE SoldItem (
     RecordId INTEGER PRIMARY KEY REFERENCES Item (RecordId),
     NumberItemsPerSellingUnit NUMERIC,
     SellingUnitOfMeasure TEXT,
-    BaseSellingPrice NUMERIC
+    BaseSellingPrice NUMERIC,
+    SellTaxCodeId INTEGER REFERENCES TaxCode (RecordId)
 );
 
 CREATE TABLE InventoryPool (
     ItemId INTEGER NOT NULL REFERENCES Item (RecordId),
     Quantity NUMERIC NOT NULL,
     Type INTEGER NOT NULL,
-    ActualCost NUMERIC
+    ActualCost NUMERIC,
+    LocationId INTEGER REFERENCES Location (RecordId)
+);
+
+CREATE TABLE TaxCodePaidAccount (
+    TaxCodeRecordId INTEGER NOT NULL REFERENCES TaxCode (RecordId),
+    AccountRecordId INTEGER NOT NULL REFERENCES Account (RecordId)
+);
+
+CREATE TABLE TaxCodeCollectedAccount (
+    TaxCodeRecordId INTEGER NOT NULL REFERENCES TaxCode (RecordId),
+    AccountRecordId INTEGER NOT NULL REFERENCES Account (RecordId)
+);
+
+CREATE TABLE ConsolidatedTaxCode (
+    TaxCodeOwnerRecordId INTEGER NOT NULL REFERENCES TaxCode (RecordId),
+    TaxCodeElementRecordId INTEGER REFERENCES TaxCode (RecordId)
 );

@@ -15,5 +15,6 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 AssetAccountId => new EntityField2("AssetAccountId", "Item", typeof(int));
         public static EntityField2 CostOfSalesAccountId => new EntityField2("CostOfSalesAccountId", "Item", typeof(int));
         public static EntityField2 ExpenseAccountId => new EntityField2("ExpenseAccountId", "Item", typeof(int));
+        public static EntityField2 IsInactive => new EntityField2("IsInactive", "Item", typeof(bool));
     }
 }

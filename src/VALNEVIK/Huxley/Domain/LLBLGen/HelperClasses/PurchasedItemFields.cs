@@ -10,5 +10,8 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 NumberItemsPerBuyingUnit => new EntityField2("NumberItemsPerBuyingUnit", "PurchasedItem", typeof(decimal));
         public static EntityField2 BuyingUnitOfMeasure => new EntityField2("BuyingUnitOfMeasure", "PurchasedItem", typeof(string));
         public static EntityField2 StandardCost => new EntityField2("StandardCost", "PurchasedItem", typeof(decimal));
+        public static EntityField2 BuyTaxCodeId => new EntityField2("BuyTaxCodeId", "PurchasedItem", typeof(int));
+        public static EntityField2 ReorderQuantity => new EntityField2("ReorderQuantity", "PurchasedItem", typeof(decimal));
+        public static EntityField2 RestockingLevel => new EntityField2("RestockingLevel", "PurchasedItem", typeof(decimal));
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
 
 namespace VALNEVIK.Huxley.Report.API.FilterProperties.Inventory
@@ -7,5 +10,10 @@ namespace VALNEVIK.Huxley.Report.API.FilterProperties.Inventory
     /// </summary>
     public class RfInventoryItemTransactionsFilterProperties : IRfFilterProperties
     {
+        public DateTime DateFrom { get; set; }
+        public DateTime DateTo { get; set; }
+        public Period13Options Period13Option { get; set; }
+        public IEnumerable<int> ItemIds { get; set; }
+        public RfItemFilterGroup FilterGroup { get; set; } = new RfItemFilterGroup();
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
 
 namespace VALNEVIK.Huxley.Report.API.FilterProperties.Inventory
@@ -7,5 +9,8 @@ namespace VALNEVIK.Huxley.Report.API.FilterProperties.Inventory
     /// </summary>
     public class RfItemSalesHistoryFilterProperties : IRfFilterProperties
     {
+        public IEnumerable<int> ItemFilters { get; set; }
+        public RfItemFilterGroup FilterGroup { get; set; } = new RfItemFilterGroup();
+        public DateTime StartDate { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
 
 namespace VALNEVIK.Huxley.Report.API.FilterProperties.Inventory
@@ -7,5 +8,7 @@ namespace VALNEVIK.Huxley.Report.API.FilterProperties.Inventory
     /// </summary>
     public class RfPriceAnalysisFilterProperties : IRfFilterProperties
     {
+        public IEnumerable<int> ItemIds { get; set; }
+        public RfItemFilterGroup ItemFilterGroup { get; set; } = new RfItemFilterGroup();
     }
 }

@@ -1,0 +1,10 @@
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses
+{
+    public class TaxCodeCollectedAccountEntity : EntityBase2
+    {
+        public int TaxCodeRecordId { get; set; }
+        public int AccountRecordId { get; set; }
+    }
+}
