@@ -64,13 +64,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
 
                 var stocks = ItemsRegisterSummaryRepository.GetInventoryStocksAsOf(adapter, asOf, null);
                 var locationIds = adapter.FetchQuery(factory.Create().Select(LocationFields.RecordId).WithProjector(f => f.Get<int>(0))).Concat(new[] { 0 }).ToList();
-                var balances = rows.Select(r => r.AccountId).Distinct()
-                    .ToDictionary(id => id, id => AccountBalanceHelper.GetAccountBalanceAsOfByAccountId(adapter, factory, asOf, id).GetValueElseDefault(id));
+                var balances = AccountBalanceHelper.GetGeneralLedgerAccountBalanceAsOf(adapter, factory, asOf, Period13Options.Normal);
                 foreach (var row in rows)
                 {
                     row.QuantityOnHandAsOfDate = locationIds.Sum(l => stocks.Item1(CombineExtensions.CreateItemByLocationKey(row.ItemId, l)));
                     row.CurrentValue = locationIds.Sum(l => stocks.Item2(CombineExtensions.CreateItemByLocationKey(row.ItemId, l)));
-                    row.AccountBalance = balances[row.AccountId];
+                    row.AccountBalance = balances.GetValueElseDefault(row.AccountId);
                 }
                 return rows;
             }
