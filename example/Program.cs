@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using VALNEVIK.Huxley.Report.API.FilterProperties.Form;
 using VALNEVIK.Huxley.Report.Services.Services;
 using VALNEVIK.Huxley.ServiceModel;
 using VALNEVIK.Huxley.Services.Core;
@@ -45,7 +46,14 @@ namespace VALNEVIK.Huxley.Report.Services.Example
             }
 
             var arguments = parameters.Select((p, i) => JsonConvert.DeserializeObject(args[i + 3], p.ParameterType)).ToArray();
-            var service = Activator.CreateInstance(serviceType, new CompanyFile(args[0]));
+            var companyFile = new CompanyFile(args[0]);
+            // The host hands a form its company's details.
+            foreach (var form in arguments.OfType<FormFilterParameters>().Where(f => f.CompanyInfo == null))
+            {
+                form.CompanyInfo = companyFile.Company;
+            }
+
+            var service = Activator.CreateInstance(serviceType, companyFile);
             var result = method.Invoke(service, arguments);
             Console.WriteLine(JsonConvert.SerializeObject(result, Formatting.Indented, new StringEnumConverter()));
             return 0;

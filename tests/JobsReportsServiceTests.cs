@@ -24,6 +24,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         {
             var file = new TestCompanyFile()
                 .Insert("AccountingProperty", new { CurrentFiscalYear = 2027, LastFiscalMonth = 6 })
+                .Insert("Currency", new { RecordId = 1, Code = "AUD", IsLocal = true })
                 .Insert("Card", new { RecordId = 1, CardType = 1, CardIdentifier = "CUS001", CompanyName = "Acme Pty Ltd", IsIndividual = false })
                 .Insert("Job", new { RecordId = 1, Identifier = "J100", Name = "Building", IsHeader = true })
                 .Insert("Job", new { RecordId = 2, Identifier = "J110", Name = "Frame", ParentJobId = 1, LinkedCustomerId = 1 })

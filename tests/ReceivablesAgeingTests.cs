@@ -92,14 +92,19 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         }
 
         [Fact]
-        public void GetAgeingDetail_PaymentsAndSettlementsAfterTheAsOfDate_AreAddedBackOnce()
+        public void GetAgeingDetail_AsOfDate_KeepsTheWholeDayAndAddsBackLaterPaymentsAndSettlementsOnce()
         {
             using (var file = CreateFile())
             {
+                file.Insert("BusinessEvent", new
+                {
+                    RecordId = 8, Type = (int)BusinessEventOfType.CustomerInvoice, CardId = 2, DateOccurred = "2026-07-07 15:00:00", Description = "DOC8", CachedAmount = 60m
+                });
+
                 var balances = new SalesReportsService(file.CompanyFile).GetAgeingDetail(new DateTime(2026, 7, 7), false, false, false)
                     .OrderBy(d => d.Id).Select(d => (d.Id, d.TotalAmountDue));
 
-                Assert.Equal(new[] { (2, 150m), (3, 300m), (4, -80m) }, balances);
+                Assert.Equal(new[] { (2, 150m), (3, 300m), (4, -80m), (8, 60m) }, balances);
             }
         }
 
@@ -108,13 +113,23 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         {
             using (var file = CreateFile())
             {
+                foreach (var (id, day) in new[] { (8, 15), (9, 25) })
+                {
+                    file.Insert("BusinessEvent", new
+                    {
+                        RecordId = id, Type = (int)BusinessEventOfType.CustomerInvoice, CardId = 2, DateOccurred = "2026-07-20 00:00:00", Description = "DOC" + id,
+                        CachedAmount = 10m, TermsPaymentType = (int)TermsPaymentType.Discount, NumberOfDaysForBalanceDue = day
+                    });
+                }
+
                 var byDate = GetLines(file, July31, false, false);
                 var byDueDate = GetLines(file, July31, true, false);
 
-                Assert.Equal(new[] { 0m, 150m, 0m }, byDate.Select(l => l.Period2));
-                Assert.Equal(new[] { 100m, 150m, 0m }, byDueDate.Select(l => l.Period1));
-                Assert.Equal(new[] { 0m, 0m, 220m }, byDueDate.Select(l => l.Period3));
+                Assert.Equal(new[] { 0m, 150m, 0m, 0m, 0m }, byDate.Select(l => l.Period2));
+                Assert.Equal(new[] { 100m, 150m, 0m, 10m, 10m }, byDueDate.Select(l => l.Period1));
+                Assert.Equal(new[] { 0m, 0m, 220m, 0m, 0m }, byDueDate.Select(l => l.Period3));
                 Assert.Equal(new DateTime(2026, 5, 15), byDueDate[2].DueDate);
+                Assert.Equal(new DateTime?[] { new DateTime(2026, 8, 15), new DateTime(2026, 7, 25) }, byDueDate.Skip(3).Select(l => l.DueDate));
             }
         }
 

@@ -102,9 +102,11 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         {
             using (var file = CreateFile())
             {
+                file.Insert("BusinessEventLine", new { RecordId = 9, BusinessEventId = 1, Description = "Gadgets", ItemId = 2, UnitCount = 2m, Amount = 21.6m, PercentDiscount = 10m, TaxCodeId = Free });
+
                 var header = (FrmItemInvoiceHeader)new SalesFormsService(file.CompanyFile).GetPrePrintedItemInvoice(Forms(InvoiceFormType.TaxInvoice, 1)).Single();
 
-                Assert.Equal(new decimal?[] { 55m, 25m }, header.ItemInvoiceLines.Cast<FrmPrePrintedItemLineInvoice>().Take(2).Select(l => l.IncPrice));
+                Assert.Equal(new decimal?[] { 55m, 25m, 12m }, header.ItemInvoiceLines.Cast<FrmPrePrintedItemLineInvoice>().Where(l => l.LineType == InvLineType.Item).Select(l => l.IncPrice));
             }
         }
 

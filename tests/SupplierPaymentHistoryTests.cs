@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 .Insert("Currency", new { RecordId = 1, Code = "AUD", IsLocal = true })
                 .Insert("Card", new { RecordId = 3, CardType = 2, CardIdentifier = "SUP001", CompanyName = "Paper Co", IsIndividual = false })
                 .Insert("Card", new { RecordId = 4, CardType = 2, CardIdentifier = "SUP002", CompanyName = "US Parts Inc", IsIndividual = false })
-                .Insert("PurchaseOrder", new { RecordId = 1, CardId = 3, DateOccurred = "2026-06-20 00:00:00", Description = "PO1", CachedAmount = 300m, AppliedAmount = 30m });
+                .Insert("PurchaseOrder", new { RecordId = 1, CardId = 3, DateOccurred = "2026-06-20 00:00:00", Description = "PO1", CachedAmount = 300m, AllocatedAmount = 30m });
             InsertEvent(file, 1, BusinessEventOfType.SupplierInvoice, 3, "2026-06-01", "BILL1", 100m, 100m);
             InsertEvent(file, 2, BusinessEventOfType.SupplierInvoice, 3, "2026-06-15", "BILL2", 200m, 85m);
             InsertEvent(file, 3, BusinessEventOfType.SupplierInvoice, 4, "2026-06-20", "BILL3", 40m, 40m);
@@ -66,7 +66,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 var rows = GetHistory(file, new RFSupplierPaymentHistoryFilterProperties());
 
                 Assert.Equal(new[] { ("CHQ10", "BILL1"), ("CHQ10", "BILL2"), ("CHQ11", "PO1"), ("CHQ12", "BILL3") }, rows.Select(r => (r.ChequeNo, r.PONo)));
-                Assert.Equal(new[] { -100m, -50m, -30m, -40m }, rows.Select(r => r.AmountAppliedValue.ValueInLocalCurrency));
+                Assert.Equal(new[] { 100m, 50m, 30m, 40m }, rows.Select(r => r.AmountAppliedValue.ValueInLocalCurrency));
                 Assert.Equal(("SI-2", 200m, 115m, 15m), (rows[1].SupplierInvoiceNo, rows[1].PurchaseTotalAmountValue.Value, rows[1].BalanceDueValue.Value, rows[1].YTDDebitsValue.Value));
                 Assert.Equal((300m, 270m), (rows[2].PurchaseTotalAmountValue.Value, rows[2].BalanceDueValue.Value));
                 Assert.Equal(("Paper Co", "AUD"), (rows[0].Supplier.CardName, rows[0].Currency.Code));
@@ -81,7 +81,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 var bySupplier = GetHistory(file, new RFSupplierPaymentHistoryFilterProperties { SupplierFilters = new[] { 4 } });
                 var byAmount = GetHistory(file, new RFSupplierPaymentHistoryFilterProperties
                 {
-                    SupplierPaymentHistoryFilterGroup = new SupplierPaymentHistoryFilterGroup { AmountFromFilter = -60m, AmountToFilter = -35m }
+                    SupplierPaymentHistoryFilterGroup = new SupplierPaymentHistoryFilterGroup { AmountFromFilter = 35m, AmountToFilter = 60m }
                 });
 
                 Assert.Equal(new[] { "BILL3" }, bySupplier.Select(r => r.PONo));

@@ -8,9 +8,11 @@ using VALNEVIK.Huxley.API.Core;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories;
+using VALNEVIK.Huxley.Domain.LLBLGen.EntityClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.FactoryClasses;
 using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Jobs;
+using VALNEVIK.Huxley.PresentationDomain.Reporting.Common;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Jobs;
 using VALNEVIK.Huxley.Report.Services.Entities;
 using VALNEVIK.Huxley.Utilities;
@@ -86,13 +88,17 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
             var jobs = JobListRepository.GetJobList(context).ToDictionary(j => j.Id);
             using (var adapter = new HuxleyAdapter(context.DbConnection)) {
                 var factory = new QueryFactory();
+                var localCurrency = CompanySettingHelper.GetLocalCurrency(adapter, factory);
                 var filter = new PredicateExpression(JournalLineFields.JobId != null)
                     .AddWithAnd(GetPeriod13Filter(p13Option))
                     .AddWithAnd(includeBalanceSheetAccounts ? null : AccountFields.AcctType.In(ProfitAndLossAccountTypes));
                 var query = factory.Create()
                     .From(JournalLines(factory)
                         .InnerJoin(factory.BusinessEvent).On(JournalTransactionFields.BusinessEventId == BusinessEventFields.RecordId)
-                        .LeftJoin(factory.Card).On(BusinessEventFields.CardId == CardFields.RecordId))
+                        .LeftJoin(factory.Card).On(BusinessEventFields.CardId == CardFields.RecordId)
+                        .LeftJoin(factory.Card.As<CardEntity>("SalesPerson")).On(BusinessEventFields.SalesPersonId == CardFields.RecordId.Source("SalesPerson"))
+                        .LeftJoin(factory.Category).On(BusinessEventFields.CategoryId == CategoryFields.RecordId)
+                        .LeftJoin(factory.Currency).On(BusinessEventFields.ForeignCurrencyId == CurrencyFields.RecordId))
                     .Where(new PredicateExpression(filter)
                         .AddWithAnd(JournalTransactionFields.DateOccurred >= fromDate.Date)
                         .AddWithAnd(JournalTransactionFields.DateOccurred < toDate.Date.AddDays(1)))
@@ -101,7 +107,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
                         JournalTransactionFields.Memo, JournalTransactionFields.DatePosted, JournalTransactionFields.JournalType, AccountFields.RecordId,
                         AccountFields.AccountIdentifier, AccountFields.AccountName, AccountFields.AcctType, JournalLineFields.Memo,
                         JournalLineFields.IsCredit, JournalLineFields.Amount,
-                        CardFields.IsIndividual, CardFields.CompanyName, CardFields.Name, CardFields.Name2)
+                        CardFields.IsIndividual, CardFields.CompanyName, CardFields.Name, CardFields.Name2,
+                        BusinessEventFields.ReferenceForCard, BusinessEventFields.PromisedDate, BusinessEventFields.Comment, BusinessEventFields.CategoryId,
+                        CategoryFields.Number, CategoryFields.Name, BusinessEventFields.Address, CardFields.IsIndividual.Source("SalesPerson"),
+                        CardFields.CompanyName.Source("SalesPerson"), CardFields.Name.Source("SalesPerson"), CardFields.Name2.Source("SalesPerson"),
+                        BusinessEventFields.TermsPaymentType, BusinessEventFields.NumberOfDaysForBalanceDue, BusinessEventFields.DateOccurred,
+                        BusinessEventFields.ForeignCurrencyId, CurrencyFields.Code)
                     .WithProjector(f => new RptJobTransaction {
                         Id = f.Get<int>(0),
                         Job = jobs[f.Get<int>(1)],
@@ -118,7 +129,19 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
                         AllocationMemo = f.Get<string>(15),
                         IsCredit = f.Get<bool>(16),
                         JournalAmount = f.Get<decimal>(17),
-                        CustomerName = CardHelper.GetCardName(f.Get<bool?>(18), f.Get<string>(19), f.Get<string>(20), f.Get<string>(21))
+                        CustomerName = CardHelper.GetCardName(f.Get<bool?>(18), f.Get<string>(19), f.Get<string>(20), f.Get<string>(21)),
+                        TheirInvPoNo = f.Get<string>(22),
+                        PromisedDate = f.Get<DateTime?>(23),
+                        Comments = f.Get<string>(24),
+                        CategoryId = f.Get<int?>(25),
+                        CategoryNumber = f.Get<string>(26),
+                        CategoryName = f.Get<string>(27),
+                        ShippingAddress = f.Get<string>(28),
+                        Salesperson = CardHelper.GetCardName(f.Get<bool?>(29), f.Get<string>(30), f.Get<string>(31), f.Get<string>(32)),
+                        DueDate = f.Get<DateTime?>(35) == null ? null : BusinessEventHelper.GetDueDate(f.Get<TermsPaymentType?>(33), f.Get<int>(34), f.Get<DateTime>(35)),
+                        ForeignCurrencyId = f.Get<int?>(36),
+                        ForeignCurrencyCode = f.Get<string>(37),
+                        Currency = f.Get<int?>(36) == null ? localCurrency : new RptCurrency { Id = f.Get<int>(36), Code = f.Get<string>(37) }
                     });
                 var rptResults = adapter.FetchQuery(query).OrderBy(x => x.DateOccurred).ThenBy(x => x.Id).ToList();
                 CalculateBeginningBalance(rptResults, new JobBalanceSource(adapter, factory, filter, fromDate));

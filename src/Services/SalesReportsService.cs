@@ -106,8 +106,8 @@ namespace VALNEVIK.Huxley.Report.Services.Services
         }
 
         /// <summary>
-        /// Like the analyse-sales report, the summary carries card maintenance custom lists, values
-        /// and fields alongside its records.
+        /// The summary carries card maintenance custom lists, values and fields alongside its
+        /// records.
         /// </summary>
         public IRptItemSaleSummaryComposite GetItemSaleSummary(DateTime fromDate, DateTime toDate, SaleReportStatus status, RfItemSaleSummaryFilterProperties filterProperties)
         {

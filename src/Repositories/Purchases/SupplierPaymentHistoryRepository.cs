@@ -47,7 +47,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
                         .AddWithAnd(filter.FilterPredicate))
                     .Select(BusinessEventLineFields.RecordId, BusinessEventFields.RecordId, BusinessEventLineFields.AppliedEventId, BusinessEventLineFields.PurchaseOrderId,
                         BusinessEventFields.Description, BusinessEventFields.DateOccurred, BusinessEventFields.Memo, BusinessEventFields.Address,
-                        BusinessEventFields.ForeignCurrencyId, CurrencyFields.Code, BusinessEventLineFields.Amount, BusinessEventLineFields.AmountForeign, BusinessEventFields.CardId)
+                        BusinessEventFields.ForeignCurrencyId, CurrencyFields.Code, BusinessEventLineFields.Amount, BusinessEventLineFields.AmountForeign, BusinessEventFields.CardId,
+                        BusinessEventFields.Type)
                     .WithProjector(f => new RptSupplierPaymentHistory
                     {
                         Id = f.Get<int>(0),
@@ -64,7 +65,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
                         Currency = f.Get<int?>(8) == null ? localCurrency : new RptCurrency { Id = f.Get<int>(8), Code = f.Get<string>(9) },
                         AmountApplied = f.Get<decimal>(10),
                         AmountAppliedValue = new AmountValue(f.Get<decimal>(10), f.Get<decimal?>(11), f.Get<int?>(8)),
-                        Supplier = cards[f.Get<int>(12)]
+                        Supplier = cards[f.Get<int>(12)],
+                        // A payment credits the bank.
+                        IsCredit = f.Get<BusinessEventOfType>(13) == BusinessEventOfType.MakePayment
                     });
                 var rows = adapter.FetchQuery(query).OrderBy(r => r.ChequeDate).ThenBy(r => r.Id).ToList();
 
@@ -133,7 +136,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
                 .Where(PurchaseOrderFields.RecordId.In(orderIds))
                 .Select(PurchaseOrderFields.RecordId, PurchaseOrderFields.Description, PurchaseOrderFields.DateOccurred, PurchaseOrderFields.ReferenceForCard,
                     PurchaseOrderFields.CategoryId, PurchaseOrderFields.Status, PurchaseOrderFields.CachedAmount, PurchaseOrderFields.CachedTaxAmount,
-                    PurchaseOrderFields.AppliedAmount)
+                    PurchaseOrderFields.AllocatedAmount)
                 .WithProjector(f => new RptEventPaid
                 {
                     Id = f.Get<int>(0),

@@ -25,6 +25,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Sales
         public static IEnumerable<Report.API.Entities.IRptReceivablesReconciliationDetail> GetAgeingDetail(IAdapterContext context, DateTime asOfDate,
             bool useInvoiceTerms, bool reconciliationReport, bool include0Balances)
         {
+            asOfDate = DateUtility.GetEndOfDay(asOfDate);
             using (var adapter = new HuxleyAdapter(context.DbConnection))
             {
                 var factory = new QueryFactory();

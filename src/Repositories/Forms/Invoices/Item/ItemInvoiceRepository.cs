@@ -383,13 +383,16 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Item
             // tax components exist and an amount is present. A zero unit count or a 100% discount
             // falls back to the stored inclusive amount, so neither divisor can be zero. A null
             // discount skips the discount step. A line without tax components gives its amount
-            // over its units.
+            // over its units, its discount undone under the same guards.
             var price = Functions.IIF(unitAmountInclusive != null, unitAmountInclusive,
                 Functions.IIF(TaxTransactionComponentFields.Type != TaxTransactionComponentType.None & amountField != null,
                     Functions.IIF(BusinessEventLineFields.UnitCount != 0M & BusinessEventLineFields.PercentDiscount != 100M,
                         Functions.IIF(BusinessEventLineFields.PercentDiscount == null, ((amountField + taxAmount) / BusinessEventLineFields.UnitCount), unitPrice),
                         unitAmountInclusive),
-                    amountField / BusinessEventLineFields.UnitCount));
+                    Functions.IIF(BusinessEventLineFields.UnitCount != 0M & BusinessEventLineFields.PercentDiscount != 100M,
+                        Functions.IIF(BusinessEventLineFields.PercentDiscount == null, amountField / BusinessEventLineFields.UnitCount,
+                            amountField * 100M / (100M - BusinessEventLineFields.PercentDiscount) / BusinessEventLineFields.UnitCount),
+                        unitAmountInclusive)));
 
             return price.As(isForeignAmount ? "IncPriceForeign" : "IncPrice");
         }

@@ -2,11 +2,11 @@ namespace VALNEVIK.Huxley.API.Enums
 {
     public enum TermsPaymentType
     {
+        Cod,
         Prepaid,
+        NumberOfDays,
         Discount,
         DiscountEom,
-        NumberOfDays,
-        NumberOfDaysEom,
-        Cod
+        NumberOfDaysEom
     }
 }

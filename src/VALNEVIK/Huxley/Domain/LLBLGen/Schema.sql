@@ -407,7 +407,6 @@ CREATE TABLE PurchaseOrder (
     CategoryId INTEGER,
     CachedAmount NUMERIC NOT NULL DEFAULT 0,
     CachedTaxAmount NUMERIC NOT NULL DEFAULT 0,
-    AppliedAmount NUMERIC NOT NULL DEFAULT 0,
     Status INTEGER NOT NULL DEFAULT 0,
     PromisedDate TEXT,
     ShippingMethodId INTEGER,

@@ -13,7 +13,6 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 CategoryId => new EntityField2("CategoryId", "PurchaseOrder", typeof(int));
         public static EntityField2 CachedAmount => new EntityField2("CachedAmount", "PurchaseOrder", typeof(decimal));
         public static EntityField2 CachedTaxAmount => new EntityField2("CachedTaxAmount", "PurchaseOrder", typeof(decimal));
-        public static EntityField2 AppliedAmount => new EntityField2("AppliedAmount", "PurchaseOrder", typeof(decimal));
         public static EntityField2 Status => new EntityField2("Status", "PurchaseOrder", typeof(int));
         public static EntityField2 PromisedDate => new EntityField2("PromisedDate", "PurchaseOrder", typeof(DateTime));
         public static EntityField2 ShippingMethodId => new EntityField2("ShippingMethodId", "PurchaseOrder", typeof(int));
