@@ -14,7 +14,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         /// (default 0), 5 trade creditors (default 3), 6 electronic clearing
         /// (default 2). Category 1 North: invoices of card 1 on 1
         /// May 2025 (50) and 10 May 2026 (500) and 5 July 2026 (300), banked; a wages cheque of 100 on
-        /// 15 June 2026. Category 2 South: an invoice of card 2 on 6 July 2026 (200) into clearing.
+        /// 15 June 2026. Category 2 South: an invoice of card 2 on 6 July 2026 (200 in two sales lines of 100)
+        /// into clearing.
         /// </summary>
         private static TestCompanyFile CreateFile()
         {
@@ -36,7 +37,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
             InsertEvent(file, 1, 1, 1, "2026-05-10", (2, true, 500m), (1, false, 500m));
             InsertEvent(file, 2, 1, null, "2026-06-15", (3, false, 100m), (1, true, 100m));
             InsertEvent(file, 3, 1, 1, "2026-07-05", (2, true, 300m), (1, false, 300m));
-            InsertEvent(file, 4, 2, 2, "2026-07-06", (2, true, 200m), (6, false, 200m));
+            InsertEvent(file, 4, 2, 2, "2026-07-06", (2, true, 100m), (2, true, 100m), (6, false, 200m));
             return file;
         }
 
@@ -64,8 +65,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
             {
                 var rows = GetLedger(file, 1);
 
-                Assert.Equal(new[] { "EV3", "EV3", "EV4", "EV4", "GJ000000" }, rows.Select(r => r.Identifier));
-                Assert.Equal(new[] { 0m, 450m, 0m, 0m, -50m }, rows.Select(r => r.BeginningBalance));
+                Assert.Equal(new[] { "EV3", "EV3", "EV4", "EV4", "EV4", "GJ000000" }, rows.Select(r => r.Identifier));
+                Assert.Equal(new[] { 0m, 450m, 0m, 0m, 0m, -50m }, rows.Select(r => r.BeginningBalance));
                 // Last fiscal year's sales of 500 less wages of 100 close into North's retained earnings.
                 var adjustment = rows.Last();
                 Assert.Equal((1, 4, 400m), (adjustment.CategoryID.Value, adjustment.AccountId.Value, adjustment.Credit.Value));
@@ -74,15 +75,15 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         }
 
         [Fact]
-        public void GetCategoriesGeneralLedgerDetail_LaterFromDateAndCardFilter_KeepLifetimeBalancesAndTheCardsLines()
+        public void GetCategoriesGeneralLedgerDetail_LaterFromDateAndCardFilter_StartProfitAndLossBalancesAtTheFiscalYearAndKeepTheCardsLines()
         {
             using (var file = CreateFile())
             {
                 var rows = GetLedger(file, 2, 1);
 
                 Assert.Equal(new[] { "EV3", "EV3" }, rows.Select(r => r.Identifier));
-                Assert.Equal(new[] { -550m, 450m }, rows.Select(r => r.BeginningBalance));
-                Assert.Equal(new[] { "EV4", "EV4" }, GetLedger(file, 2, 2).Select(r => r.Identifier));
+                Assert.Equal(new[] { 0m, 450m }, rows.Select(r => r.BeginningBalance));
+                Assert.Equal(new[] { "EV4", "EV4", "EV4" }, GetLedger(file, 2, 2).Select(r => r.Identifier));
             }
         }
     }

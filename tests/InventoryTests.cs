@@ -29,8 +29,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 .Insert("Item", new { RecordId = 1, ItemNumber = "WIDGET", QuantityOnHand = 15m })
                 .Insert("Item", new { RecordId = 2, ItemNumber = "GADGET", QuantityOnHand = 0m })
                 .Insert("Item", new { RecordId = 3, ItemNumber = "PART", QuantityOnHand = 4m })
-                .Insert("PurchasedItem", new { RecordId = 1, SupplierId = 3 })
-                .Insert("SoldItem", new { RecordId = 1 })
+                .Insert("PurchasedItem", new { RecordId = 1, SupplierId = 3, NumberItemsPerBuyingUnit = 5m })
+                .Insert("SoldItem", new { RecordId = 1, NumberItemsPerSellingUnit = 2m })
                 .Insert("SoldItem", new { RecordId = 2 })
                 .Insert("InventoriedItem", new { RecordId = 1 })
                 .Insert("InventoriedItem", new { RecordId = 3 })
@@ -97,9 +97,10 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 // Part 3 is kept at no location, so it stands at the primary location 1.
                 Assert.Equal(new[] { (1, 1), (1, 2), (3, 1) }, rows.Select(r => (r.ItemId, r.LocationId)));
                 Assert.Equal(new[] { 10m, 5m, 4m }, rows.Select(r => r.OnHand));
-                Assert.Equal(new[] { 0m, 10m, 0m }, rows.Select(r => r.OnOrder));
-                Assert.Equal(new[] { 3m, 0m, 0m }, rows.Select(r => r.Committed));
-                Assert.Equal(new[] { 7m, 15m, 4m }, rows.Select(r => r.Available));
+                // Ordered in packs of 5 and sold in pairs: on order and committed are in items.
+                Assert.Equal(new[] { 0m, 50m, 0m }, rows.Select(r => r.OnOrder));
+                Assert.Equal(new[] { 6m, 0m, 0m }, rows.Select(r => r.Committed));
+                Assert.Equal(new[] { 4m, 55m, 4m }, rows.Select(r => r.Available));
                 Assert.Equal("BACK", rows[1].Location.Identifier);
             }
         }
@@ -125,7 +126,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 var rows = new InventoryReportsService(file.CompanyFile).GetAnalyseInventoryDetail().Records.Cast<RptAnalyseInventoryDetail>().ToArray();
 
                 // The purchase order's two lines at location 2 are one row, less the 2 received.
-                Assert.Equal(new[] { (1, 3.0, 0.0), (2, 0.0, 10.0) }, rows.Select(r => (r.LocationId, r.Committed, r.OnOrder)));
+                Assert.Equal(new[] { (1, 6.0, 0.0), (2, 0.0, 50.0) }, rows.Select(r => (r.LocationId, r.Committed, r.OnOrder)));
                 Assert.Equal(new[] { "Paper Co", "Paper Co" }, rows.Select(r => r.Name));
                 Assert.All(rows, r => Assert.Equal(15.0, r.OnHand));
             }

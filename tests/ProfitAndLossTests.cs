@@ -14,7 +14,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         /// Fiscal year 2027 from July 2026. Income header 1 over sales 2; cost of sales 3, wages 4,
         /// interest income 5, bank fees 6, retained earnings 7 and current earnings 8. July registers
         /// (own sign): sales 1000, cost of sales 400, wages 300 and 30 in period 13, interest 50, bank
-        /// fees 20, current earnings 100. Journal of 5 July: sales credit 100, interest credit 10.
+        /// fees 20, current earnings 100. Journal of 5 July: sales credit 100, interest credit 10, cost of
+        /// sales debit 150.
         /// </summary>
         private static TestCompanyFile CreateFile()
         {
@@ -32,7 +33,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 .Insert("BusinessEvent", new { RecordId = 1, Type = 0, Description = "INV1" })
                 .Insert("JournalTransaction", new { RecordId = 1, BusinessEventId = 1, DateOccurred = "2026-07-05 00:00:00", JournalType = 1 })
                 .Insert("JournalLine", new { JournalTransactionId = 1, AccountRecordId = 2, IsCredit = true, Amount = 100m })
-                .Insert("JournalLine", new { JournalTransactionId = 1, AccountRecordId = 5, IsCredit = true, Amount = 10m });
+                .Insert("JournalLine", new { JournalTransactionId = 1, AccountRecordId = 5, IsCredit = true, Amount = 10m })
+                .Insert("JournalLine", new { JournalTransactionId = 1, AccountRecordId = 3, IsCredit = false, Amount = 150m });
             foreach (var register in new[] { (2, 1000m, 0m), (3, 400m, 0m), (4, 300m, 30m), (5, 50m, 0m), (6, 20m, 0m), (8, 100m, 0m) })
             {
                 file.Insert("AccountRegister", new { AccountId = register.Item1, Year = 2026, Month = 7, Balance = register.Item2, Balance13Period = register.Item3 });
@@ -71,8 +73,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         {
             using (var file = CreateFile())
             {
-                // The journal of 5 July falls in the cut-off days, on an income and an other income account.
-                Assert.Equal(new[] { 900m, 900m, 400m, 330m, 40m, 20m }, Balances(GetProfitAndLoss(file, 10, Period13Options.Standard)));
+                // The journal of 5 July falls in the cut-off days, on an income, a cost of sales and an other income account.
+                Assert.Equal(new[] { 900m, 900m, 250m, 330m, 40m, 20m }, Balances(GetProfitAndLoss(file, 10, Period13Options.Standard)));
                 Assert.Equal(300m, Balances(GetProfitAndLoss(file, 1, Period13Options.OnlyEndYearTransaction))[3]);
                 Assert.Equal(new[] { 0m, 0m, 0m, 30m, 0m, 0m }, Balances(GetProfitAndLoss(file, 1, Period13Options.OnlyLastPeriod)));
             }

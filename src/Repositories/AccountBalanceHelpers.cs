@@ -76,7 +76,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             {AccountType.Asset, false},
             {AccountType.Liability, true},
             {AccountType.Income, true},
-            {AccountType.CostOfSaleExpense, true},
+            {AccountType.CostOfSaleExpense, false},
             {AccountType.StockMonitoring, false},
             {AccountType.Expense, false},
             {AccountType.Header, true},

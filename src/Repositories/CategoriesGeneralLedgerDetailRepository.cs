@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                         .AddWithAnd(JournalTransactionFields.DateOccurred < toDate.Date.AddDays(1))
                         .AddWithAnd(JobTransactionRepository.GetPeriod13Filter(period13Option))
                         .AddWithAnd(BusinessEventPredicates.GetCardIdPredicate(cardsFilter)))
-                    .Select(JournalTransactionFields.RecordId, JournalLineFields.AccountRecordId, CategoryFields.RecordId, JournalTransactionFields.Is13Period,
+                    .Select(JournalLineFields.RecordId, JournalLineFields.AccountRecordId, CategoryFields.RecordId, JournalTransactionFields.Is13Period,
                         JournalLineFields.IsCredit, AccountFields.AccountName, AccountFields.AcctType, AccountFields.AccountIdentifier, CategoryFields.Description,
                         CategoryFields.Name, CategoryFields.Number, BusinessEventFields.Type, BusinessEventFields.Description, JournalTransactionFields.JournalType,
                         JournalTransactionFields.DateOccurred, JournalTransactionFields.Memo, JournalLineFields.Memo, JournalLineFields.Amount, JournalTransactionFields.DatePosted,
@@ -130,10 +130,18 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                         UserId = r.Line.UserId
                     })
                     .ToList();
+                var retainedEarnings = adapter.FetchQuery(q.Create()
+                    .Where(AccountFields.RecordId == helper.RetainedEarningAccount)
+                    .Select(AccountFields.AccountIdentifier, AccountFields.AccountName, AccountFields.AcctType)
+                    .WithProjector(f => new RptCategoriesGeneralLedgerDetail { AccountIdentifier = f.Get<string>(0), AccountName = f.Get<string>(1), AccountType = f.Get<short>(2) }))
+                    .FirstOrDefault() ?? new RptCategoriesGeneralLedgerDetail();
                 result.AddRange(helper.GetCategoryPostingDetail().Select(posting => new RptCategoriesGeneralLedgerDetail
                 {
                     Id = id++,
                     AccountId = helper.RetainedEarningAccount,
+                    AccountIdentifier = retainedEarnings.AccountIdentifier,
+                    AccountName = retainedEarnings.AccountName,
+                    AccountType = retainedEarnings.AccountType,
                     CategoryID = posting.CategoryId,
                     BeginningBalance = helper.GetCategoryBalance(posting.CategoryId, helper.RetainedEarningAccount),
                     CategoryDescription = posting.CategoryDescription,

@@ -135,7 +135,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             }
             else
             {
-                BuildWithBasicQuery(toDate, period13, v19MigrationCutOffDate, electronicClearingAccountId,  tradeCreditorsAccountId);
+                BuildWithBasicQuery(toDate, acHelper.FirstDayOfFiscalYear(toDate), period13, v19MigrationCutOffDate, electronicClearingAccountId,  tradeCreditorsAccountId);
             }
         }
     }

@@ -64,14 +64,26 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// <summary>
         /// Each category's balance of each account before the to date, the postings to the
         /// electronic clearing and trade creditors accounts left out: they only pass money on to
-        /// the documents whose own lines carry the category.
+        /// the documents whose own lines carry the category. A profit and loss account's balance
+        /// starts at the fiscal year that holds the to date; its earlier total is in the category's
+        /// retained earnings balance.
         /// </summary>
-        private void BuildWithBasicQuery(DateTime toDate, Period13Options period13, DateTime? v19MigrationCutOffDate, int electronicClearingAccountId, int tradeCreditorsAccountId)
+        private void BuildWithBasicQuery(DateTime toDate, DateTime yearStart, Period13Options period13, DateTime? v19MigrationCutOffDate, int electronicClearingAccountId, int tradeCreditorsAccountId)
         {
-            CategoryBalanceDict = ReadCategoryLines(toDate, period13, v19MigrationCutOffDate)
+            CategoryBalanceDict = new Dictionary<string, CategoryBalanceDetail>();
+            foreach (var group in ReadCategoryLines(toDate, period13, v19MigrationCutOffDate)
                 .Where(l => l.Detail.AccountId != electronicClearingAccountId && l.Detail.AccountId != tradeCreditorsAccountId)
-                .GroupBy(l => l.Detail.Key)
-                .ToDictionary(g => g.Key, g => Total(g));
+                .GroupBy(l => l.Detail.Key))
+            {
+                var detail = Total(group);
+                if (JobTransactionRepository.ProfitAndLossAccountTypes.Contains(group.First().AccountType))
+                {
+                    detail.AccumPreFYearPostingAmount = group.Where(l => l.Date < yearStart).Sum(l => l.Amount);
+                    detail.Balance -= detail.AccumPreFYearPostingAmount.Value;
+                }
+                CategoryBalanceDict[detail.Key] = detail;
+            }
+            AddEarlierYearsToRetainedEarnings();
         }
 
         /// <summary>
@@ -94,6 +106,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 }
                 CategoryBalanceDict[detail.Key] = detail;
             }
+            AddEarlierYearsToRetainedEarnings();
+        }
+
+        private void AddEarlierYearsToRetainedEarnings()
+        {
             foreach (var category in CategoryBalanceDict.Values.Where(d => d.AccumPreFYearPostingAmount.HasValue).GroupBy(d => d.CategoryId).ToList())
             {
                 var retained = new CategoryBalanceDetail { CategoryId = category.Key, AccountId = RetainedEarningAccountId };

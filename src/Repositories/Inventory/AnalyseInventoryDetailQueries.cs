@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
             var factory = new QueryFactory();
             return ReadOrderLines(adapter, factory, AnalyseInventoryOrderType.SaleOrder, factory.SaleOrderLine
                     .InnerJoin(factory.SaleOrder).On(SaleOrderLineFields.SaleOrderId == SaleOrderFields.RecordId),
-                null, SaleOrderLineFields.RecordId, SaleOrderLineFields.ItemId, SaleOrderFields.RecordId, SaleOrderFields.Description, SaleOrderFields.CardId,
+                null, SaleOrderFields.TermsPaymentType, SaleOrderLineFields.RecordId, SaleOrderLineFields.ItemId, SaleOrderFields.RecordId, SaleOrderFields.Description, SaleOrderFields.CardId,
                 SaleOrderFields.DateOccurred, SaleOrderFields.PromisedDate, Functions.Constant(null), SaleOrderLineFields.LocationId);
         }
 
@@ -32,12 +32,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         {
             var factory = new QueryFactory();
             return ReadOrderLines(adapter, factory, AnalyseInventoryOrderType.PurchaseOrder, CombineExtensions.OpenPurchaseOrderLines(factory),
-                PurchaseOrderFields.Comment, PurchaseOrderLineFields.RecordId, PurchaseOrderLineFields.ItemId, PurchaseOrderFields.RecordId, PurchaseOrderFields.Description,
+                PurchaseOrderFields.Comment, PurchaseOrderFields.TermsPaymentType, PurchaseOrderLineFields.RecordId, PurchaseOrderLineFields.ItemId, PurchaseOrderFields.RecordId, PurchaseOrderFields.Description,
                 PurchaseOrderFields.CardId, PurchaseOrderFields.DateOccurred, PurchaseOrderFields.PromisedDate, PurchaseOrderLineFields.JobId, PurchaseOrderLineFields.LocationId);
         }
 
         private static IEnumerable<RptAnalyseInventoryDetail> ReadOrderLines(HuxleyAdapter adapter, QueryFactory factory, AnalyseInventoryOrderType orderType, IJoinOperand lines,
-            object note, params object[] lineFields)
+            object note, object terms, params object[] lineFields)
         {
             var query = factory.Create()
                 .From(lines
@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     .LeftJoin(factory.SoldItem).On(SoldItemFields.RecordId == ItemFields.RecordId)
                     .LeftJoin(factory.Card).On(CardFields.RecordId == (EntityField2)lineFields[4]))
                 .Select(lineFields.Concat(new[] { ItemFields.ItemNumber, ItemFields.ItemName, ItemFields.ItemDescription, PurchasedItemFields.NumberItemsPerBuyingUnit,
-                    SoldItemFields.NumberItemsPerSellingUnit, CardFields.IsIndividual, CardFields.CompanyName, CardFields.Name, CardFields.Name2, note ?? Functions.Constant(null) }).ToArray())
+                    SoldItemFields.NumberItemsPerSellingUnit, CardFields.IsIndividual, CardFields.CompanyName, CardFields.Name, CardFields.Name2, note ?? Functions.Constant(null), terms }).ToArray())
                 .WithProjector(f => new RptAnalyseInventoryDetail
                 {
                     Id = f.Get<int>(0),
@@ -66,7 +66,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     BuyingUnits = f.Get<decimal?>(12) ?? 1m,
                     SellingUnits = f.Get<decimal?>(13) ?? 1m,
                     Name = CardHelper.GetCardName(f.Get<bool?>(14), f.Get<string>(15), f.Get<string>(16), f.Get<string>(17)),
-                    Note = f.Get<string>(18)
+                    Note = f.Get<string>(18),
+                    Terms = f.Get<int?>(19) == null ? null : GetTermsText(f.Get<int>(19))
                 });
             return adapter.FetchQuery(query);
         }

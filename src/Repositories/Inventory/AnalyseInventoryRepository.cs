@@ -64,6 +64,15 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			return factory.PurchaseOrderLine.InnerJoin(factory.PurchaseOrder).On(PurchaseOrderLineFields.PurchaseOrderId == PurchaseOrderFields.RecordId & PurchaseOrderFields.Status == PurchaseOrderStatus.Open);
 		}
 
+		/// <summary>
+		/// An order line's units in items: times the item's items per unit, where none or less than
+		/// one counts as one, as the detail converts them.
+		/// </summary>
+		internal static Expression InItems(EntityField2 units, EntityField2 itemsPerUnit)
+		{
+			return units * Functions.IIF(itemsPerUnit > 0, itemsPerUnit, 1);
+		}
+
 		internal static ItemQuantitySummary ToItemQuantity(ProjectionRow f)
 		{
 			return new ItemQuantitySummary { ItemId = f.Get<int>(0), LocationId = f.Get<int?>(1) ?? AnalyseInventorySummaryRepository.PrimarylocationId, Quantity = f.Get<decimal?>(2) ?? 0m };
@@ -132,15 +141,17 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		/// <param name="_this">An enumeration of items</param>
 		/// <param name="adapter">Adapter for the data source</param>
 		/// <summary>
-		/// The quantities ordered on open purchase orders.
+		/// The quantities ordered on open purchase orders, in items.
 		/// </summary>
 		public static IDictionary<ulong, RptAnalyseInventorySummary> WithOnOrderQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
 		{
 			var factory = new QueryFactory();
 			var onOrder = adapter.ReadQuantities(factory.Create()
-				.From(CombineExtensions.OpenPurchaseOrderLines(factory))
+				.From(CombineExtensions.OpenPurchaseOrderLines(factory)
+					.LeftJoin(factory.PurchasedItem).On(PurchasedItemFields.RecordId == PurchaseOrderLineFields.ItemId))
 				.Where(PurchaseOrderLineFields.ItemId != null)
-				.Select(PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.LocationId, PurchaseOrderLineFields.UnitCount)
+				.Select(PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.LocationId,
+					CombineExtensions.InItems(PurchaseOrderLineFields.UnitCount, PurchasedItemFields.NumberItemsPerBuyingUnit))
 				.WithProjector(CombineExtensions.ToItemQuantity));
 			return _this.Map((_key, _item) => UpdateOnOrderQuantity(_item, onOrder.GetValueElseDefault(_key)));
 		}
@@ -216,15 +227,16 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		/// <param name="_this">An enumeration of items</param>
 		/// <param name="adapter">Adapter for the data source</param>
 		/// <summary>
-		/// The quantities ordered by customers on sale orders.
+		/// The quantities ordered by customers on sale orders, in items.
 		/// </summary>
 		public static IDictionary<ulong, RptAnalyseInventorySummary> WithCommittedQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
 		{
 			var factory = new QueryFactory();
 			var committed = adapter.ReadQuantities(factory.Create()
-				.From(factory.SaleOrderLine)
+				.From(factory.SaleOrderLine.LeftJoin(factory.SoldItem).On(SoldItemFields.RecordId == SaleOrderLineFields.ItemId))
 				.Where(SaleOrderLineFields.ItemId != null)
-				.Select(SaleOrderLineFields.ItemId, SaleOrderLineFields.LocationId, SaleOrderLineFields.UnitCount)
+				.Select(SaleOrderLineFields.ItemId, SaleOrderLineFields.LocationId,
+					CombineExtensions.InItems(SaleOrderLineFields.UnitCount, SoldItemFields.NumberItemsPerSellingUnit))
 				.WithProjector(CombineExtensions.ToItemQuantity));
 			return _this.Map((_key, _item) => UpdateCommittedQuantity(_item, committed.GetValueElseDefault(_key)));
 		}
@@ -287,16 +299,18 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		#region Public Methods
 
 		/// <summary>
-		/// The quantities already received on the lines of open purchase orders.
+		/// The quantities already received on the lines of open purchase orders, in items.
 		/// </summary>
 		public static IDictionary<ulong, RptAnalyseInventorySummary> WithReceivedItemsQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
 		{
 			var factory = new QueryFactory();
 			var received = adapter.ReadQuantities(factory.Create()
 				.From(CombineExtensions.OpenPurchaseOrderLines(factory)
-					.InnerJoin(factory.BusinessEventLine).On(BusinessEventLineFields.PurchaseOrderItemLineId == PurchaseOrderLineFields.RecordId))
+					.InnerJoin(factory.BusinessEventLine).On(BusinessEventLineFields.PurchaseOrderItemLineId == PurchaseOrderLineFields.RecordId)
+					.LeftJoin(factory.PurchasedItem).On(PurchasedItemFields.RecordId == PurchaseOrderLineFields.ItemId))
 				.Where(PurchaseOrderLineFields.ItemId != null)
-				.Select(PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.LocationId, BusinessEventLineFields.UnitCount)
+				.Select(PurchaseOrderLineFields.ItemId, PurchaseOrderLineFields.LocationId,
+					CombineExtensions.InItems(BusinessEventLineFields.UnitCount, PurchasedItemFields.NumberItemsPerBuyingUnit))
 				.WithProjector(CombineExtensions.ToItemQuantity));
 			return _this.Map((_key, _item) => UpdateReceivedItemsQuantity(_item, received.GetValueElseDefault(_key)));
 		}

@@ -34,7 +34,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                 .Select(CardFields.RecordId, CardFields.Name, CardFields.Name2, CardFields.CompanyName, CardFields.IsIndividual)
                 .WithProjector(f => new CardProjection { Id = f.Get<int>(0), Name = f.Get<string>(1), Name2 = f.Get<string>(2), CompanyName = f.Get<string>(3), IsIndividual = f.Get<bool>(4) }))
                 .ToList();
-            var unitDuties = ItemsRegisterDetailRepository.GetUnitImportDuties(adapter, filterProperties.DateFrom, filterProperties.ItemIds);
+            var journals = GetBetweenDateTime(filterProperties.DateFrom, filterProperties.DateTo).AddWithAnd(GetPeriod13Filter(filterProperties.Period13Option));
+            var unitDuties = ItemsRegisterDetailRepository.GetUnitImportDuties(adapter,
+                BusinessEventFields.RecordId.In(qf.Create().Where(journals).Select(JournalTransactionFields.BusinessEventId)), filterProperties.ItemIds);
 
             var query = qf.Create()
                 .From(qf.BusinessEventLine
@@ -44,9 +46,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     .InnerJoin(qf.Item).On(ItemFields.RecordId == BusinessEventLineFields.ItemId)
                     .LeftJoin(qf.Location).On(LocationFields.RecordId == BusinessEventLineFields.LocationId)
                     .LeftJoin(qf.Account).On(AccountFields.RecordId == ItemFields.AssetAccountId))
-                .Where(GetBetweenDateTime(filterProperties.DateFrom, filterProperties.DateTo)
-                    .AddWithAnd(GetPeriod13Filter(filterProperties.Period13Option))
-                    .AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(filterProperties.ItemIds)))
+                .Where(journals.AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(filterProperties.ItemIds)))
                 .OrderBy(ItemFields.ItemNumber.Ascending(), JournalTransactionFields.DateOccurred.Ascending(), BusinessEventLineFields.RecordId.Ascending())
                 .Select(BusinessEventLineFields.ItemId, ItemFields.ItemNumber, ItemFields.ItemName, JournalTransactionFields.DateOccurred, JournalTransactionFields.JournalType,
                     BusinessEventFields.RecordId, BusinessEventFields.Description, BusinessEventFields.Memo, BusinessEventLineFields.UnitCount, BusinessEventLineFields.Amount,

@@ -96,7 +96,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         /// </summary>
         internal static Func<ItemRegisterDetailRecord, decimal> GetImportTaxAmount(HuxleyAdapter adapter, DateTime dateFrom, IEnumerable<int> itemIds)
         {
-            var unitDuties = GetUnitImportDuties(adapter, dateFrom, itemIds);
+            var unitDuties = GetUnitImportDuties(adapter, BusinessEventFields.DateOccurred >= dateFrom, itemIds);
             return record =>
             {
                 var key = Tuple.Create(record.Group.BusinessEventId, record.Group.ItemId);
@@ -105,17 +105,17 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         }
 
         /// <summary>
-        /// The import duty per unit of each event's item, where the event's line of the item has a
-        /// pre-import manual tax code.
+        /// The import duty per unit of each item of the events that the filter keeps, where the
+        /// event's line of the item has a pre-import manual tax code.
         /// </summary>
-        internal static IDictionary<Tuple<int, int>, decimal> GetUnitImportDuties(HuxleyAdapter adapter, DateTime dateFrom, IEnumerable<int> itemIds)
+        internal static IDictionary<Tuple<int, int>, decimal> GetUnitImportDuties(HuxleyAdapter adapter, IPredicate eventFilter, IEnumerable<int> itemIds)
         {
             var qf = new QueryFactory();
             var query = qf.Create()
                 .From(qf.BusinessEventLine
                     .InnerJoin(qf.BusinessEvent).On(BusinessEventLineFields.BusinessEventId == BusinessEventFields.RecordId)
                     .InnerJoin(qf.TaxCode).On(BusinessEventLineFields.TaxCodeId == TaxCodeFields.RecordId))
-                .Where(new PredicateExpression(BusinessEventFields.DateOccurred >= dateFrom)
+                .Where(new PredicateExpression(eventFilter)
                     .AddWithAnd(TaxCodeFields.TaxCodeType == TaxCodeType.ManualTaxPreImport)
                     .AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(itemIds)))
                 .Select(BusinessEventLineFields.BusinessEventId, BusinessEventLineFields.ItemId, BusinessEventLineFields.UnitAmountInclusive, BusinessEventLineFields.UnitAmount)

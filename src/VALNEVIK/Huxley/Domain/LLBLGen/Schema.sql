@@ -414,7 +414,8 @@ CREATE TABLE PurchaseOrder (
     Comment TEXT,
     Address TEXT,
     AllocatedAmount NUMERIC NOT NULL DEFAULT 0,
-    TermsId INTEGER
+    TermsId INTEGER,
+    TermsPaymentType INTEGER
 );
 
 CREATE TABLE PurchaseOrderLine (

@@ -12,10 +12,5 @@ namespace VALNEVIK.Huxley.DataAccessLayer.LLBLGen.Repositories
         public HuxleyAdapter(DbConnection connection) : base(connection)
         {
         }
-
-        /// <summary>
-        /// The most values that one query takes as parameters of an IN list.
-        /// </summary>
-        public int ParameterBlockSize => 1000;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using SD.LLBLGen.Pro.ORMSupportClasses;
+using VALNEVIK.Huxley.API.Enums;
 
 namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
 {
@@ -21,5 +22,6 @@ namespace VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses
         public static EntityField2 Address => new EntityField2("Address", "PurchaseOrder", typeof(string));
         public static EntityField2 AllocatedAmount => new EntityField2("AllocatedAmount", "PurchaseOrder", typeof(decimal));
         public static EntityField2 TermsId => new EntityField2("TermsId", "PurchaseOrder", typeof(int));
+        public static EntityField2 TermsPaymentType => new EntityField2("TermsPaymentType", "PurchaseOrder", typeof(TermsPaymentType));
     }
 }
