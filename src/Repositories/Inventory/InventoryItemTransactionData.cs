@@ -8,6 +8,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
     using PresentationDomain.Reporting.Entities.Inventory;
     using Domain.LLBLGen.HelperClasses;
     using Domain.LLBLGen.FactoryClasses;
+    using SD.LLBLGen.Pro.ORMSupportClasses;
     using SD.LLBLGen.Pro.QuerySpec;
     using SD.LLBLGen.Pro.QuerySpec.Adapter;
 
@@ -46,7 +47,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     .InnerJoin(qf.Item).On(ItemFields.RecordId == BusinessEventLineFields.ItemId)
                     .LeftJoin(qf.Location).On(LocationFields.RecordId == BusinessEventLineFields.LocationId)
                     .LeftJoin(qf.Account).On(AccountFields.RecordId == ItemFields.AssetAccountId))
-                .Where(journals.AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(filterProperties.ItemIds)))
+                .Where(new PredicateExpression(journals).AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(filterProperties.ItemIds)))
                 .OrderBy(ItemFields.ItemNumber.Ascending(), JournalTransactionFields.DateOccurred.Ascending(), BusinessEventLineFields.RecordId.Ascending())
                 .Select(BusinessEventLineFields.ItemId, ItemFields.ItemNumber, ItemFields.ItemName, JournalTransactionFields.DateOccurred, JournalTransactionFields.JournalType,
                     BusinessEventFields.RecordId, BusinessEventFields.Description, BusinessEventFields.Memo, BusinessEventLineFields.UnitCount, BusinessEventLineFields.Amount,
