@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Inventory;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
@@ -126,6 +127,23 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 Assert.All(rows, r => Assert.Equal("KIT", r.BuiltItemNumber));
                 Assert.Equal(new decimal?[] { 40m, 5m, 4m }, rows.Select(r => r.ComponentAverageCost));
                 Assert.Equal(100m, rows[0].ComponentQuantityOnHand);
+            }
+        }
+
+        [Fact]
+        public void GetAutoBuildItemList_ConsolidatedTaxCodeWithAWithholdingMember_TakesTheWithholdingRateOff()
+        {
+            using (var file = CreateFile())
+            {
+                file.Insert("TaxCode", new { RecordId = 2, Code = "GWH", TaxCodeType = (int)TaxCodeType.Consolidated })
+                    .Insert("TaxCode", new { RecordId = 3, Code = "WH", Rate = 5, TaxCodeType = (int)TaxCodeType.StandardWithholding })
+                    .Insert("ConsolidatedTaxCode", new { TaxCodeOwnerRecordId = 2, TaxCodeElementRecordId = 1 })
+                    .Insert("ConsolidatedTaxCode", new { TaxCodeOwnerRecordId = 2, TaxCodeElementRecordId = 3 })
+                    .Insert("PurchasedItem", new { RecordId = 6, LastPurchasedPrice = 10.5m, BuyTaxCodeId = 2 });
+
+                var pin = new InventoryReportsService(file.CompanyFile).GetAutoBuildItemList().Cast<RptAutoBuildItem>().Single(r => r.ComponentItemNumber == "PIN");
+
+                Assert.Equal(100m, pin.ComponentAverageCost);
             }
         }
 

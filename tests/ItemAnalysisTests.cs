@@ -144,7 +144,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
         }
 
         [Fact]
-        public void GetItemAnalyseSalesMultiPeriod_CustomListFilter_KeepsTheItemsWithTheValue()
+        public void GetItemAnalyseSalesMultiPeriod_CustomListAndItemFilters_KeepTheirItems()
         {
             using (var file = CreateFile())
             {
@@ -152,8 +152,13 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 {
                     DateFrom = July1, DateTo = new DateTime(2027, 6, 30), IncludeZeroBalance = true, ItemFilterGroup = new RfItemFilterGroup { CustomListDesc1 = "Blue" }
                 });
+                var chosen = AnalyseByPeriod(file, new RfItemAnalyseSalesMultiPeriodFilterProperties
+                {
+                    DateFrom = July1, DateTo = new DateTime(2027, 6, 30), IncludeZeroBalance = true, ItemFilters = Enumerable.Range(2, 1001).ToArray()
+                });
 
                 Assert.Equal(new[] { 2 }, rows.Select(r => r.Id));
+                Assert.Equal(new[] { 2, 3 }, chosen.Select(r => r.Id));
             }
         }
 

@@ -12,10 +12,10 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
     public class ItemPurchasesTests
     {
         /// <summary>
-        /// Suppliers 3 and 4; items 1 (Red) and 2 (Blue); location 1. Bills: 1 of supplier 3 (4 of item 1
-        /// for 100 at location 1, paid), 2 of supplier 3 (2 of item 2 for 200, part paid) and 3 of
-        /// supplier 4 (3 of item 1 for 60, unpaid). Order 1 of supplier 3: 5 of item 1 for 125 at
-        /// location 1. Quote 1 of supplier 4: 1 of item 2 for 90.
+        /// Suppliers 3 and 4; items 1 (Red) and 2 (Blue); location 1. Bills: 1 of supplier 3 (their
+        /// invoice 7, 4 of item 1 for 100 at location 1, paid), 2 of supplier 3 (2 of item 2 for 200,
+        /// part paid) and 3 of supplier 4 (3 of item 1 for 60, unpaid). Order 1 of supplier 3: 5 of
+        /// item 1 for 125 at location 1. Quote 1 of supplier 4: 1 of item 2 for 90.
         /// </summary>
         private static TestCompanyFile CreateFile()
         {
@@ -45,7 +45,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
             file.Insert("BusinessEvent", new
             {
                 RecordId = id, Type = (int)BusinessEventOfType.PurchaseBill, CardId = cardId, DateOccurred = "2026-07-0" + id + " 00:00:00", Description = number,
-                CachedAmount = amount, AppliedAmount = applied
+                CachedAmount = amount, AppliedAmount = applied, ReferenceForCard = id == 1 ? "7" : null
             });
             file.Insert("BusinessEventLine", new { BusinessEventId = id, ItemId = itemId, UnitCount = units, Amount = amount, LocationId = locationId });
         }
@@ -77,7 +77,7 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 var rows = GetDetail(file, new RfItemPurchasesFilterProperties());
 
                 Assert.Equal(new[] { "BILL1", "BILL2", "BILL3", "PO1", "PQ1" }, rows.Select(r => r.Number));
-                Assert.Equal(new[] { PurchaseReportStatus.Paid, PurchaseReportStatus.Unpaid, PurchaseReportStatus.Unpaid, PurchaseReportStatus.Ordered, PurchaseReportStatus.New },
+                Assert.Equal(new[] { PurchaseReportStatus.Paid, PurchaseReportStatus.Partial, PurchaseReportStatus.Unpaid, PurchaseReportStatus.Ordered, PurchaseReportStatus.New },
                     rows.Select(r => r.Status));
                 Assert.Equal((200m, 150m), (rows[1].TotalAmount, rows[1].BalanceDue));
             }
@@ -89,7 +89,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
             using (var file = CreateFile())
             {
                 Assert.Equal(new[] { "BILL1" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Paid }).Select(r => r.Number));
-                Assert.Equal(new[] { "BILL2", "BILL3" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Unpaid }).Select(r => r.Number));
+                Assert.Equal(new[] { "BILL3" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Unpaid }).Select(r => r.Number));
+                Assert.Equal(new[] { "BILL2" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Partial }).Select(r => r.Number));
                 Assert.Equal(new[] { "BILL1", "BILL2", "BILL3" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Invoiced }).Select(r => r.Number));
                 Assert.Equal(new[] { "PO1" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Ordered }).Select(r => r.Number));
                 Assert.Equal(new[] { "PQ1" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Quoted }).Select(r => r.Number));
@@ -104,6 +105,17 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 Assert.Equal(new[] { "BILL1", "BILL3", "PO1" }, GetDetail(file, new RfItemPurchasesFilterProperties { ItemIds = new[] { 1 } }).Select(r => r.Number));
                 Assert.Equal(new[] { "BILL3", "PQ1" }, GetDetail(file, new RfItemPurchasesFilterProperties { PurchaseAmountFrom = 50m, PurchaseAmountTo = 95m }).Select(r => r.Number));
                 Assert.Equal(new[] { "BILL2", "PQ1" }, GetDetail(file, new RfItemPurchasesFilterProperties { ItemFilterGroup = new RfItemFilterGroup { CustomListDesc1 = "Blue" } }).Select(r => r.Number));
+            }
+        }
+
+        [Fact]
+        public void GetItemPurchasesDetail_SupplierInvoiceAndEventNumberBounds_KeepTheirBills()
+        {
+            using (var file = CreateFile())
+            {
+                Assert.Equal(new[] { "BILL2", "BILL3" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Invoiced, ItemSupplierInvoiceNumberTo = "5" }).Select(r => r.Number));
+                Assert.Equal(new[] { "BILL1" }, GetDetail(file, new RfItemPurchasesFilterProperties { Status = PurchaseReportStatus.Invoiced, ItemSupplierInvoiceNumberFrom = "5" }).Select(r => r.Number));
+                Assert.Empty(GetDetail(file, new RfItemPurchasesFilterProperties { EventIdTo = "12345678901" }));
             }
         }
     }

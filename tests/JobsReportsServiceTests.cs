@@ -169,5 +169,20 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 Assert.Equal((1700m, 500m, 1200m), (row.YearToDate, row.SelectedPeriod, row.BeginningBalance));
             }
         }
+
+        [Fact]
+        public void GetJobProfitAndLoss_OtherFinancialYear_StartsTheYearToDateAtTheToDatesFiscalYear()
+        {
+            using (var file = CreateFile())
+            {
+                file.Insert("JobAccountHistory", new { JobId = 2, AccountId = 1, Year = 2024, Month = 8, Balance = 70m, Balance13Period = 0m });
+
+                var row = new JobsReportsService(file.CompanyFile)
+                    .GetJobProfitAndLoss(new DateTime(2025, 3, 1), new DateTime(2025, 3, 31), (int)FinancialYearModifiers.OutOfRange, new[] { 2 }, false, Period13Options.Standard)
+                    .Cast<RptJobProfitAndLoss>().Single();
+
+                Assert.Equal((70m, 0m, 70m), (row.YearToDate, row.SelectedPeriod, row.BeginningBalance));
+            }
+        }
     }
 }

@@ -121,11 +121,10 @@ namespace VALNEVIK.Huxley.Report.Services.Entities
                     case SaleEventType.Order:
                         return SaleReportStatus.Order;
                     default:
-                        // A missing total becomes MinValue and a missing applied amount becomes
-                        // MaxValue, so either missing side makes total < applied and reports
-                        // OverAppliedApplication.
+                        // A missing total becomes MinValue, which reports OverAppliedApplication;
+                        // a missing applied amount counts as zero, as in BalanceDue.
                         decimal total = TotalAmount == null ? decimal.MinValue : TotalAmount.Value;
-                        decimal applied = AppliedAmount == null ? decimal.MaxValue : AppliedAmount.Value;
+                        decimal applied = AppliedAmount == null ? decimal.Zero : AppliedAmount.Value;
 
                         if (total > applied)
                         {

@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.Domain.LLBLGen.HelperClasses;
 using VALNEVIK.Huxley.Utilities;
 using System.Collections.Generic;
 using System.Collections;
+using VALNEVIK.Huxley.Utilities.Collections;
 using SD.LLBLGen.Pro.QuerySpec;
 
 namespace VALNEVIK.Huxley.Report.Services.FilterProperties
@@ -26,17 +27,22 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties
         public static int MaxInParameterLength = 1000;
 
         /// <summary>
-        /// Returns null for null, empty or oversized lists, so more than 1000 values adds no filter
-        /// at all instead of failing. Values are enumerated twice.
+        /// Returns null for null or empty lists. More than MaxInParameterLength values are split
+        /// into IN clauses of at most that many, joined with OR. Values are enumerated twice.
         /// </summary>
         public static IPredicate BuildInPredicate<T>(this EntityField2 field, IEnumerable<T> values)
         {
             if (values != null)
             {
                 var arrayLength = values.Count();
-                if (arrayLength > 0 && arrayLength <= MaxInParameterLength)
+                if (arrayLength > 0)
                 {
-                    return new PredicateExpression(field.In(values));
+                    var predicate = new PredicateExpression();
+                    foreach (var batch in values.Split(MaxInParameterLength))
+                    {
+                        predicate.AddWithOr(field.In(batch.ToList()));
+                    }
+                    return predicate;
                 }
             }
 

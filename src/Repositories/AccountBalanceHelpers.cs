@@ -72,7 +72,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// </summary>
         private readonly Dictionary<AccountType, bool> _isCreditAccounts = new Dictionary<AccountType, bool>()
         {
-            {AccountType.Equity, false},
+            {AccountType.Equity, true},
             {AccountType.Asset, false},
             {AccountType.Liability, true},
             {AccountType.Income, true},

@@ -76,9 +76,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 }
 
                 // Luxury car tax is left out of the combined rate because it is charged only on
-                // the part above its threshold.
+                // the part above its threshold; a withholding member's rate is taken off.
                 var taxRate = _consolidatedTaxCodes[taxCodeId]
-                    .Sum(t => _taxCodes.ContainsKey(t) && _taxCodes[t].Type != TaxCodeType.LuxuryCarTax ? _taxCodes[t].Rate : 0);
+                    .Sum(t => _taxCodes.ContainsKey(t) && _taxCodes[t].Type != TaxCodeType.LuxuryCarTax ? (IsWithholding(_taxCodes[t].Type) ? -_taxCodes[t].Rate : _taxCodes[t].Rate) : 0);
 
                 var taxExclusiveAmount = taxInclusiveAmount / (decimal)(1 + taxRate / 100);
 

@@ -62,9 +62,8 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Sales
                     if (!Properties.IncludeZeroBalance)
                     {
                         // Rows with no sales value and no units sold are dropped unless zero
-                        // balances are asked for; a row with TotalSales 5 and UnitSold -5 also
-                        // sums to zero and is dropped.
-                        predicate = predicate.And(a => (a.TotalSales + a.UnitSold) != 0);
+                        // balances are asked for.
+                        predicate = predicate.And(a => a.TotalSales != 0 || a.UnitSold != 0);
                     }
 
                     if (Properties.ItemFilterGroup != null)

@@ -107,13 +107,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
             fiscalStartDate = fiscalFinYearStart;
             fiscalEndDate = CurrentFinancialYearEndDate;
 
-            // The start and end dates move by whole years from the current financial year;
-            // fiscalYear is not changed here. A date a year or more ahead always gets next year's
-            // dates.
+            // The start and end dates move by whole years from the current financial year, as
+            // many as the date's fiscal year is from it; fiscalYear is not changed here.
             if (date >= fiscalFinYearStart.AddYears(1))
             {
-                fiscalStartDate = fiscalStartDate.AddYears(1);
-                fiscalEndDate = fiscalEndDate.AddYears(1);
+                fiscalStartDate = fiscalStartDate.AddYears(fiscalYear - CurrentFinancialYear);
+                fiscalEndDate = fiscalEndDate.AddYears(fiscalYear - CurrentFinancialYear);
                 return;
             }
             if (date < fiscalFinYearStart && date >= fiscalFinYearStart.AddYears(-1))
@@ -123,10 +122,10 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
                 return;
             }
             // For dates more than a year before the current start, the shift is the difference in
-            // calendar years.
+            // fiscal years.
             if (date < fiscalFinYearStart.AddYears(-1))
             {
-                var yearOffset = date.Year - fiscalStartDate.Year;
+                var yearOffset = fiscalYear - CurrentFinancialYear;
                 fiscalStartDate = fiscalStartDate.AddYears(yearOffset);
                 fiscalEndDate = fiscalEndDate.AddYears(yearOffset);
             }

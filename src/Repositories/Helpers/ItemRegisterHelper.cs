@@ -24,8 +24,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
 
 			var predicate = new PredicateExpression();
 			// If both dates fall in the same calendar year, a single month range is used.
-			// Otherwise the filter matches months from fromDate onward in its year, or months up
-			// to endDate in its year.
+			// Otherwise the filter matches months from fromDate onward in its year, the years
+			// between, or months up to endDate in its year.
 			if (endDate.Year == fromDate.Year)
 			{
 				predicate.Add(ItemRegisterFields.Year == endDate.Year);
@@ -40,6 +40,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
 				startDatePredicate.AddWithAnd(ItemRegisterFields.Month >= fromDate.Month);
 
 				predicate.Add(startDatePredicate);
+				predicate.AddWithOr(ItemRegisterFields.Year > fromDate.Year & ItemRegisterFields.Year < endDate.Year);
 				predicate.AddWithOr(endDatePredicate);
 			}
 

@@ -32,10 +32,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 
 		public static ulong CreateItemByLineIdAndOrderType(int lineId, int itemId, int ordertype)
 		{
-			// Here the line id and order type are both added into the low half, so two different
-			// pairs with the same sum, such as line 1 with type 2 and line 2 with type 1, give the
-			// same key for one item.
-			return (ulong)lineId + (((ulong)itemId << 32) + (ulong)ordertype);
+			// The line id, shifted past the order type's two bits, and the order type share the low
+			// half, so line 1 with type 2 and line 2 with type 1 give different keys for one item.
+			return ((ulong)lineId << 2) + (((ulong)itemId << 32) + (ulong)ordertype);
 		}
 
 		#region Internal Methods

@@ -45,14 +45,15 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
     }
 
     /// <summary>
-    /// Computes the status in SQL from the total and the paid amount. Total greater than paid gives
-    /// Unpaid, total equal to paid gives Paid, and anything else gives Partial. For example, total
-    /// 100 and paid 100 gives Paid, while total 100 and paid 120 gives Partial. A null paid amount
-    /// makes both comparisons unknown, so the result falls to Partial.
+    /// Computes the status in SQL from the total and the paid amount. Nothing paid on a total
+    /// greater than zero gives Unpaid, total equal to paid gives Paid, and anything else gives
+    /// Partial. For example, total 100 and paid 100 gives Paid, while total 100 and paid 50 or 120
+    /// gives Partial. A null paid amount makes both comparisons unknown, so the result falls to
+    /// Partial.
     /// </summary>
     protected IExpression CreateBillStatusProjection()
     {
-      return Functions.IIF( CreateTotalAmountProjection().GreaterThan( CreatePaidAmountProjection() ),
+      return Functions.IIF( CreateTotalAmountProjection().GreaterThan( CreatePaidAmountProjection() ) & CreatePaidAmountProjection().Equal( 0 ),
                             PurchaseReportStatus.Unpaid,
                             Functions.IIF( CreateTotalAmountProjection().Equal( CreatePaidAmountProjection() ),
                                            PurchaseReportStatus.Paid, PurchaseReportStatus.Partial ) );

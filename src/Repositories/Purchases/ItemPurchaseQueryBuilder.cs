@@ -83,9 +83,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
         IPredicate voucherReferenceForCardIsNull =
           CreatePaddingProjection( VoucherReferenceForCardField, "0", SupplierInvoiceNumberPaddingWidth ).LesserEqual( properties.ItemSupplierInvoiceNumberTo.PadLeft( SupplierInvoiceNumberPaddingWidth, '0' ) );
 
-        // When a lower bound is also given, vouchers with a null or empty reference are also
-        // accepted by the upper-bound test. The lower bound still applies to them through the AND.
-        if( !string.IsNullOrWhiteSpace( properties.ItemSupplierInvoiceNumberFrom ) )
+        // When no lower bound is given, vouchers with a null or empty reference are also
+        // accepted by the upper-bound test.
+        if( string.IsNullOrWhiteSpace( properties.ItemSupplierInvoiceNumberFrom ) )
           voucherReferenceForCardIsNull = voucherReferenceForCardIsNull.Or( VoucherReferenceForCardField.IsNullOrEmpty() );
 
         wherePredicate.AddWithAnd( voucherReferenceForCardIsNull );
@@ -330,14 +330,13 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
     }
 
     /// <summary>
-    /// All-digit ids are zero-padded to at least eight digits, so "42" becomes "00000042". Ids with
-    /// any non-digit are passed through unchanged. int.Parse throws on digit strings beyond the int
-    /// range.
+    /// All-digit ids are zero-padded to at least eight digits, so "42" becomes "00000042"; a
+    /// longer number keeps all its digits. Ids with any non-digit are passed through unchanged.
     /// </summary>
     private string FormatEventId( string eventId )
     {
       return StringUtility.IsDigit(eventId)
-               ? int.Parse(eventId).ToString( "0000000#" )
+               ? System.Numerics.BigInteger.Parse(eventId).ToString( "0000000#" )
                  : eventId;
     }
 

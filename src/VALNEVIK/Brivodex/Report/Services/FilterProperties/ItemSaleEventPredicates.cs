@@ -82,8 +82,7 @@ namespace VALNEVIK.Brivodex.Report.Services.FilterProperties
 		/// <summary>
 		/// This puts a range bound into the same form as stored descriptions. It upper-cases the
 		/// text and, when StringUtility.IsDigit accepts it, pads the number to at least eight
-		/// digits, so "7" becomes "00000007". A longer number keeps all its digits. Text that
-		/// passes IsDigit but exceeds int range makes int.Parse throw OverflowException.
+		/// digits, so "7" becomes "00000007". A longer number keeps all its digits.
 		/// </summary>
 		public string GetAppendedUpperCaseId(string id)
 		{
@@ -91,7 +90,7 @@ namespace VALNEVIK.Brivodex.Report.Services.FilterProperties
 
 			if (VALNEVIK.Brivodex.Utilities.StringUtility.IsDigit(upperCaseId))
 			{
-				upperCaseId = int.Parse(upperCaseId).ToString("0000000#");
+				upperCaseId = System.Numerics.BigInteger.Parse(upperCaseId).ToString("0000000#");
 			}
 
 			return upperCaseId;
