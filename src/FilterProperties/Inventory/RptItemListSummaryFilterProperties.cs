@@ -107,9 +107,9 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
                         }
                     }
 
-                    // These ID checks run in memory only when a list is too long for one database
-                    // IN clause, which has at most MaxInParameterLength values; shorter lists are
-                    // filtered by the query predicates above.
+                    // These ID checks run in memory only when a list is longer than
+                    // MaxInParameterLength, the most values of one database IN clause; the query
+                    // predicates above filter every list, a long one in batches of IN clauses.
                     if (Properties.ItemsFilters != null && Properties.ItemsFilters.Any() && Properties.ItemsFilters.Count() > MaxInParameterLength)
                     {
                         predicate = predicate.And(t => Properties.ItemsFilters.Contains(t.Id));

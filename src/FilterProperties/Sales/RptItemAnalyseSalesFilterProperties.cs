@@ -99,8 +99,8 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Sales
                     }
 
                     // The in-memory ID check applies only when the list is longer than
-                    // MaxInParameterLength, so that lists too long for one database IN clause are
-                    // still filtered here; shorter lists leave every row through.
+                    // MaxInParameterLength; the query's IN clauses, split into batches of that
+                    // size, already keep the same items. Shorter lists leave every row through.
                     if (Properties.ItemFilters != null && Properties.ItemFilters.Any() && Properties.ItemFilters.Count() > MaxInParameterLength)
                     {
                         predicate = predicate.And(t => Properties.ItemFilters.Contains(t.Id));

@@ -109,10 +109,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
 
             // The start and end dates move by whole years from the current financial year, as
             // many as the date's fiscal year is from it; fiscalYear is not changed here.
+            var yearOffset = fiscalYear - CurrentFinancialYear;
             if (date >= fiscalFinYearStart.AddYears(1))
             {
-                fiscalStartDate = fiscalStartDate.AddYears(fiscalYear - CurrentFinancialYear);
-                fiscalEndDate = fiscalEndDate.AddYears(fiscalYear - CurrentFinancialYear);
+                fiscalStartDate = fiscalStartDate.AddYears(yearOffset);
+                fiscalEndDate = fiscalEndDate.AddYears(yearOffset);
                 return;
             }
             if (date < fiscalFinYearStart && date >= fiscalFinYearStart.AddYears(-1))
@@ -121,11 +122,10 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
                 fiscalEndDate = fiscalEndDate.AddYears(-1);
                 return;
             }
-            // For dates more than a year before the current start, the shift is the difference in
-            // fiscal years.
+            // For dates more than a year before the current start, the shift is the same
+            // difference in fiscal years.
             if (date < fiscalFinYearStart.AddYears(-1))
             {
-                var yearOffset = fiscalYear - CurrentFinancialYear;
                 fiscalStartDate = fiscalStartDate.AddYears(yearOffset);
                 fiscalEndDate = fiscalEndDate.AddYears(yearOffset);
             }
