@@ -95,11 +95,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             {
                 // Rows with a null PostingAmount are left out, so a category whose rows are all
                 // null gets no entry at all.
-                var dictPost = CategoryBalanceDict.Values.Where(x => x.PostingAmount.HasValue).GroupBy(e => new { e.CategoryId });
+                var postingsByCategory = CategoryBalanceDict.Values.Where(x => x.PostingAmount.HasValue).GroupBy(e => new { e.CategoryId });
 
                 // Description, name and number are taken from the first row of each group. The
                 // amounts of all of its accounts are added together.
-                result.AddRange(dictPost.Select(cat => new CategoryPostingBalance()
+                result.AddRange(postingsByCategory.Select(cat => new CategoryPostingBalance()
                 {
                     CategoryId = cat.Key.CategoryId,
                     CategoryDescription = cat.First().CategoryDescription,

@@ -51,7 +51,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 predicate.Add(InPredicateProducers.In(ItemFields.RecordId, itemIdQuery));
             }
 
-            var card = factory.Item.Where(predicate)
+            var itemQuery = factory.Item.Where(predicate)
                 .Select(ItemFields.RecordId, ItemFields.ItemName, ItemFields.ItemDescription, ItemFields.ItemNumber)
                 .WithProjector(f =>
                 {
@@ -76,7 +76,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                 });
 
             // ToDictionary throws if the query returns the same RecordId twice.
-            return adapter.FetchQuery(card).ToDictionary(k => k.Id, k => (IRptItemSummary) k);
+            return adapter.FetchQuery(itemQuery).ToDictionary(k => k.Id, k => (IRptItemSummary) k);
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                     customFields = GetItemCustomFieldsByIds(adapter, factory, itemIdBatch);
                 }
 
-                var card = factory.Item.Where(InPredicateProducers.In(ItemFields.RecordId, itemIdBatch))
+                var itemQuery = factory.Item.Where(InPredicateProducers.In(ItemFields.RecordId, itemIdBatch))
                      .Select(ItemFields.RecordId, ItemFields.ItemName, ItemFields.ItemDescription, ItemFields.ItemNumber)
                      .WithProjector(f =>
                      {
@@ -139,7 +139,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
 
                 // An empty itemIds gives no batches and so an empty dictionary. Ids with no
                 // matching item are simply missing from the result.
-                var results = adapter.FetchQuery(card);
+                var results = adapter.FetchQuery(itemQuery);
 
                 foreach (var result in results)
                 {

@@ -106,8 +106,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
             /// For each account and job of the rows, the journal amounts of the from date's month
             /// before the from date and of the to date's month after the to date.
             /// </summary>
-            public IEnumerable<JobPnLJournalInfo> ReadPrePeriodAmount_JobProfitAndLoss(IEnumerable<IDictionary<string, object>> query) {
-                var keys = new HashSet<string>(query.Select(T => $"{(int) T["His_AccountId"]}_{(int) T["His_JobId"]}"));
+            public IEnumerable<JobPnLJournalInfo> ReadPrePeriodAmount_JobProfitAndLoss(IEnumerable<IDictionary<string, object>> rows) {
+                var keys = new HashSet<string>(rows.Select(row => $"{(int) row["His_AccountId"]}_{(int) row["His_JobId"]}"));
                 var firstDayOfFromMonth = new DateTime(_fromDate.Year, _fromDate.Month, 1);
                 var firstDayAfterToMonth = new DateTime(_toDate.Year, _toDate.Month, 1).AddMonths(1);
                 var cutDays = new PredicateExpression(JournalTransactionFields.DateOccurred >= firstDayOfFromMonth & JournalTransactionFields.DateOccurred < _fromDate)
@@ -198,44 +198,44 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
         /// One row per account and job of the job filter list.
         /// </summary>
         private static IList<RptJobProfitAndLoss> GetJobRows(JobProfitAndLossSource repository, IPredicate reportFilter, List<int> jobFilterList) {
-            var query = repository.ReadProfitAndLoss(reportFilter);
-            var previousPeriodAmountList = repository.ReadPrePeriodAmount_JobProfitAndLoss(query);
+            var rows = repository.ReadProfitAndLoss(reportFilter);
+            var previousPeriodAmountList = repository.ReadPrePeriodAmount_JobProfitAndLoss(rows);
             // Pairs with both amounts zero are dropped, so a missing key later means no
             // correction. Keys must be unique or ToDictionary throws.
             var journalDic = previousPeriodAmountList.Where(x => x.PostToDateAmount != decimal.Zero || x.PreFromDateAmount != decimal.Zero).ToDictionary(x => x.Key, x => new JobPnLJournalInfo {PreFromDateAmount = x.PreFromDateAmount, PostToDateAmount = x.PostToDateAmount });
             // These account types carry credit balances, so their journal amounts are negated
             // before being subtracted below.
             var incomeType = new[] {(int) AcctType.Income, (int) AcctType.ExpIncome, (int) AcctType.Other};
-            IList<RptJobProfitAndLoss> resultList = query.Select(T => {
-                var value = incomeType.Contains((short) T["AcctType"]) ? -1 : 1;
+            IList<RptJobProfitAndLoss> resultList = rows.Select(row => {
+                var sign = incomeType.Contains((short) row["AcctType"]) ? -1 : 1;
                 var postToDateAmount = decimal.Zero;
                 var preFromDateAmount = decimal.Zero;
                 // The key is "accountId_jobId", e.g. account 12 and job 7 give "12_7"; it must
                 // match the Key built by ReadPrePeriodAmount_JobProfitAndLoss.
-                var jobPnLJournalInfo = journalDic.GetValueElseDefault($"{(int) T["His_AccountId"]}_{(int) T["His_JobId"]}");
+                var jobPnLJournalInfo = journalDic.GetValueElseDefault($"{(int) row["His_AccountId"]}_{(int) row["His_JobId"]}");
                 if (jobPnLJournalInfo != null) {
-                    postToDateAmount = value * jobPnLJournalInfo.PostToDateAmount;
-                    preFromDateAmount = value * jobPnLJournalInfo.PreFromDateAmount;
+                    postToDateAmount = sign * jobPnLJournalInfo.PostToDateAmount;
+                    preFromDateAmount = sign * jobPnLJournalInfo.PreFromDateAmount;
                 }
                 // Year to date drops later journals; the selected period drops both earlier and
                 // later ones. Earlier journals move into the beginning balance, e.g. period 500
                 // with pre 100 and post 50 gives 350, and the balance rises by 100.
                 return new RptJobProfitAndLoss {
                     Account = new RptAccountSummary {
-                        Id = (int) T["His_AccountId"],
-                        Identifier = (string) T["AccountIdentifier"],
-                        AccountName = (string) T["AccountName"],
-                        AccountType = (AccountType) (short) T["AcctType"]
+                        Id = (int) row["His_AccountId"],
+                        Identifier = (string) row["AccountIdentifier"],
+                        AccountName = (string) row["AccountName"],
+                        AccountType = (AccountType) (short) row["AcctType"]
                     },
                     Job = new RptJob {
-                        Id = (int) T["His_JobId"],
-                        Name = (string) T["Name"],
-                        Identifier = (string) T["Identifier"],
-                        Description = (string) T["Description"]
+                        Id = (int) row["His_JobId"],
+                        Name = (string) row["Name"],
+                        Identifier = (string) row["Identifier"],
+                        Description = (string) row["Description"]
                     },
-                    YearToDate = (decimal) T["YearToDate"] - postToDateAmount,
-                    SelectedPeriod = (decimal) T["SelectedPeriod"] - preFromDateAmount - postToDateAmount,
-                    BeginningBalance = (decimal) T["OpenningBalance"] + (decimal) T["BeginBalance"] + preFromDateAmount
+                    YearToDate = (decimal) row["YearToDate"] - postToDateAmount,
+                    SelectedPeriod = (decimal) row["SelectedPeriod"] - preFromDateAmount - postToDateAmount,
+                    BeginningBalance = (decimal) row["OpenningBalance"] + (decimal) row["BeginBalance"] + preFromDateAmount
                 };
             }).Where(x => jobFilterList.Contains(x.Job.Id)).ToList();
             return resultList;

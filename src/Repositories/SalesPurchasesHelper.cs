@@ -36,48 +36,48 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         /// </summary>
         public static IDictionary<int, Payments> GetFutureReceivePaymentAsOfDate(IDataAccessAdapter adapter, QueryFactory factory, DateTime asOfDate)
         {
-            var date = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
+            var datePredicate = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
 
-            return GetEventTotalsBySaleEventId(adapter, factory, date, BusinessEventOfType.ReceivePayment, BusinessEventOfType.SettleSaleReturn, BusinessEventOfType.SettleSaleInvoice);
+            return GetEventTotalsBySaleEventId(adapter, factory, datePredicate, BusinessEventOfType.ReceivePayment, BusinessEventOfType.SettleSaleReturn, BusinessEventOfType.SettleSaleInvoice);
         }
 
         public static IDictionary<int, Payments> GetFuturePaymentAsOfDate(IDataAccessAdapter adapter, QueryFactory factory, DateTime asOfDate)
         {
-            var date = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
+            var datePredicate = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
 
-            return GetEventTotalsByPurchaseEventId(adapter, factory, date, BusinessEventOfType.MakePayment, BusinessEventOfType.SettlePurchaseReturn, BusinessEventOfType.SettlePurchaseInvoice);
+            return GetEventTotalsByPurchaseEventId(adapter, factory, datePredicate, BusinessEventOfType.MakePayment, BusinessEventOfType.SettlePurchaseReturn, BusinessEventOfType.SettlePurchaseInvoice);
         }
 
         public static IDictionary<int, Payments> GetFutureSettleSalesAsOfDate(IDataAccessAdapter adapter, QueryFactory factory, DateTime asOfDate)
         {
-            var date = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
+            var datePredicate = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
 
 
-            return GetSettleSaleReturnByEventId(adapter, factory, date, BusinessEventOfType.SettleSaleReturn);
+            return GetSettleSaleReturnByEventId(adapter, factory, datePredicate, BusinessEventOfType.SettleSaleReturn);
         }
 
         public static IDictionary<int, Payments> GetFutureSettlePurchaseAsOfDate(IDataAccessAdapter adapter, QueryFactory factory, DateTime asOfDate)
         {
-            var date = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
+            var datePredicate = new PredicateExpression { BusinessEventFields.DateOccurred > asOfDate };
 
 
-            return GetSettlePurchaseReturnByEventId(adapter, factory, date, BusinessEventOfType.SettlePurchaseReturn);
+            return GetSettlePurchaseReturnByEventId(adapter, factory, datePredicate, BusinessEventOfType.SettlePurchaseReturn);
         }
         #endregion
 
         #region Misc method
         /// <summary>
-        /// iValue counts months back from stmtDate, and the result is the three-letter month name.
+        /// monthsBack counts months back from stmtDate, and the result is the three-letter month name.
         /// A null date converts to DateTime.MinValue, where going back any months throws.
         /// </summary>
-        public static string GetMonthName(DateTime? stmtDate, int iValue)
+        public static string GetMonthName(DateTime? stmtDate, int monthsBack)
         {
             var cTimeInfo = new System.Globalization.DateTimeFormatInfo();
             // Convert.ToDateTime on a null nullable date gives DateTime.MinValue.
             var valdate = Convert.ToDateTime(stmtDate);
 
-            valdate  = valdate.AddMonths(-iValue);
-            return (Convert.ToString(cTimeInfo.GetMonthName(valdate.Month)).Substring(0, 3));
+            valdate  = valdate.AddMonths(-monthsBack);
+            return cTimeInfo.GetMonthName(valdate.Month).Substring(0, 3);
         }
 
         /// <summary>
@@ -90,10 +90,10 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                                             IDictionary<int, Payments> futurePayment, IDictionary<int, Payments> futureSettle,
                                             int? curId)
         {
-            var btValue = GetBalanceDue(cacheAmount, cacheTaxAmount, appliedAmount, allocatedAmount, eventId, futurePayment, futureSettle);
-            var btValueForeign = GetBalanceDueForeign(cacheAmountForeign, cacheTaxAmountForeign, appliedAmountForeign, allocatedAmountForeign, eventId, futurePayment, futureSettle);
+            var balanceDue = GetBalanceDue(cacheAmount, cacheTaxAmount, appliedAmount, allocatedAmount, eventId, futurePayment, futureSettle);
+            var balanceDueForeign = GetBalanceDueForeign(cacheAmountForeign, cacheTaxAmountForeign, appliedAmountForeign, allocatedAmountForeign, eventId, futurePayment, futureSettle);
 
-            return new AmountValue(btValue, btValueForeign, curId);
+            return new AmountValue(balanceDue, balanceDueForeign, curId);
         }
 
         public static decimal GetBalanceDue(decimal cacheAmount, decimal cacheTaxAmount, decimal appliedAmount, decimal allocatedAmount, int eventId,

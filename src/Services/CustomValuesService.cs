@@ -33,11 +33,11 @@ namespace VALNEVIK.Huxley.Report.Services.Services
 			{
 			    // Field types are derived from the same list types so that lists and fields
 			    // describe the same record kinds.
-			    var customFiledTypes = ToCustomFieldTypes(listTypes);
+			    var customFieldTypes = ToCustomFieldTypes(listTypes);
                 // The three queries share one context and run in order before it is disposed.
                 var customLists = CustomValuesRepository.GetCustomLists(context, listTypes);
                 var customListValues = CustomValuesRepository.GetCustomListValues(context, listTypes);
-                var customFields = CustomValuesRepository.GetCustomFields(context, customFiledTypes);
+                var customFields = CustomValuesRepository.GetCustomFields(context, customFieldTypes);
 
 				var customValues = new RptCustomValues
 				{

@@ -19,18 +19,18 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
     internal static class RptAnalyseInventorySummaryFilterPropertyExtensions
     {
         public static IPredicateExpression GetItemIdsQueryPredicate(
-            this RfAnalyseInventorySummaryFilterProperties _this, IEnumerable<int> itemBlocks)
+            this RfAnalyseInventorySummaryFilterProperties _this, IEnumerable<int> itemIds)
         {
             var predicate = new PredicateExpression();
 
-            // A null block adds no ID condition, so every item can match on the custom list
+            // A null list adds no ID condition, so every item can match on the custom list
             // conditions alone.
-            if (itemBlocks != null)
+            if (itemIds != null)
             {
-                predicate.AddWithAnd(LLBLGenPredicateBuilder.BuildInPredicate(ItemFields.RecordId,itemBlocks));
+                predicate.AddWithAnd(LLBLGenPredicateBuilder.BuildInPredicate(ItemFields.RecordId,itemIds));
             }
 
-            // The custom list conditions are ANDed after the ID block; with null properties the
+            // The custom list conditions are ANDed after the ID condition; with null properties the
             // fallback is null rather than an expression.
             predicate.AddWithAnd(_this.Maybe(a => a.GetQueryPredicate(), null));
 

@@ -22,7 +22,7 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
             // Function to create Custom List value filter join
             Func<IJoinOperand, int, IJoinOperand> joinFilter = (IJoinOperand join, int listIndex) =>
             {
-                var invListovAlias = InventoryCustomListAlias(listIndex);
+                var inventoryListValueAlias = InventoryCustomListAlias(listIndex);
                 var listValueAlias = CustomListValueAlias(listIndex);
                 var listAlias = CustomListAlias(listIndex);
 
@@ -36,10 +36,10 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
                 // Inner joins drop every item that has no value in a filtered list, before any
                 // value condition is applied.
                 return join
-                       .InnerJoin(qf.InventoryCustomListValue.As(invListovAlias))
-                       .On(itemIdField == InventoryCustomListValueFields.ItemId.SetObjectAlias(invListovAlias))
+                       .InnerJoin(qf.InventoryCustomListValue.As(inventoryListValueAlias))
+                       .On(itemIdField == InventoryCustomListValueFields.ItemId.SetObjectAlias(inventoryListValueAlias))
                        .InnerJoin(qf.CustomListValue.As(listValueAlias))
-                       .On(InventoryCustomListValueFields.CustomListValueId.SetObjectAlias(invListovAlias)
+                       .On(InventoryCustomListValueFields.CustomListValueId.SetObjectAlias(inventoryListValueAlias)
                            == CustomListValueFields.RecordId.SetObjectAlias(listValueAlias))
                        .InnerJoin(qf.CustomList.As(listAlias))
                        .On(predicate);

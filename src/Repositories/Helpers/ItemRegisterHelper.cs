@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
 
 				// There are always twelve slots, with index 0 as the fiscal start month. A month
 				// with no row, or with a null value, stays 0.
-				var registerYears = new decimal[12];
+				var monthValues = new decimal[12];
 
 				var currentFiscalDate = fiscalStartDate.Value;
 				for (var i = 0; i < 12; i++)
@@ -72,10 +72,10 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
 					if (!itemRegisters.ContainsKey(registerKey)) { continue; }
 					var itemRegister = itemRegisters[registerKey];
 
-					registerYears[i] = getRegisterValue(itemRegister) ?? 0;
+					monthValues[i] = getRegisterValue(itemRegister) ?? 0;
 				}
 
-				return registerYears;
+				return monthValues;
 			};
 		}
 	}

@@ -221,7 +221,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
             // This grouping leaves JobId and Job out of the key, so two lines of the same order,
             // item and location with different jobs collapse into one row; the Job shown is the
             // first line's, and the other jobs are dropped from the output.
-            var combinedOrders1 =
+            var groupedOrders =
                 combinedOrdersWithoutJobId.GroupBy(
                     analyseInventoryDetail =>
                         new
@@ -294,7 +294,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                                 CustomList3 = groupedAnalyseInventoryDetail.Key.CustomList3,
                             });
 
-            return combinedOrders1.ToList();
+            return groupedOrders.ToList();
         }
 
         /// <summary>
@@ -358,16 +358,16 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         {
             // Contacts are keyed by CardId, so a duplicate CardId in the source makes ToDictionary
             // throw before any line is processed.
-            var onHands = adapter.GetItemCardContactByCardId().ToDictionary(k => k.CardId, v => v);
+            var contacts = adapter.GetItemCardContactByCardId().ToDictionary(k => k.CardId, v => v);
 
             Func<ulong, RptAnalyseInventoryDetail, RptAnalyseInventoryDetail> populate = (_key, _value) =>
             {
                 try
                 {
-                    var itemOnhand = onHands[_value.CardId];
-                    _value.Contact = itemOnhand.Name;
-                    _value.Phone = itemOnhand.Phone;
-                    _value.Fax = itemOnhand.Fax;
+                    var contact = contacts[_value.CardId];
+                    _value.Contact = contact.Name;
+                    _value.Phone = contact.Phone;
+                    _value.Fax = contact.Fax;
                 }
                 catch (KeyNotFoundException)
                 {

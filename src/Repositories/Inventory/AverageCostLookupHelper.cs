@@ -118,14 +118,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                 ItemAverageCostValues values;
                 if (averageCostValues.TryGetValue(idSelector(row), out values))
                 {
-                    var row1 = (IHaveAverageCost) row;
-
                     var averageCost = !averageCostInSellingUnit
                                           ? values.AverageCost
                                           : values.AverageCost != null
                                                 ? values.AverageCost.Value * values.ItemsPerSellingUnit
                                                 : (decimal?) null;
-                    row1.AverageCost = averageCost;
+                    row.AverageCost = averageCost;
                     row.OnHand = values.OnHand;
                 }
                 yield return row;

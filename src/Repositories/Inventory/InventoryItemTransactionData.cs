@@ -35,9 +35,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                 .Select(CardFields.RecordId, CardFields.Name, CardFields.Name2, CardFields.CompanyName, CardFields.IsIndividual)
                 .WithProjector(f => new CardProjection { Id = f.Get<int>(0), Name = f.Get<string>(1), Name2 = f.Get<string>(2), CompanyName = f.Get<string>(3), IsIndividual = f.Get<bool>(4) }))
                 .ToList();
-            var journals = GetBetweenDateTime(filterProperties.DateFrom, filterProperties.DateTo).AddWithAnd(GetPeriod13Filter(filterProperties.Period13Option));
+            var journalFilter = GetBetweenDateTime(filterProperties.DateFrom, filterProperties.DateTo).AddWithAnd(GetPeriod13Filter(filterProperties.Period13Option));
             var unitDuties = ItemsRegisterDetailRepository.GetUnitImportDuties(adapter,
-                BusinessEventFields.RecordId.In(qf.Create().Where(journals).Select(JournalTransactionFields.BusinessEventId)), filterProperties.ItemIds);
+                BusinessEventFields.RecordId.In(qf.Create().Where(journalFilter).Select(JournalTransactionFields.BusinessEventId)), filterProperties.ItemIds);
 
             var query = qf.Create()
                 .From(qf.BusinessEventLine
@@ -47,7 +47,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     .InnerJoin(qf.Item).On(ItemFields.RecordId == BusinessEventLineFields.ItemId)
                     .LeftJoin(qf.Location).On(LocationFields.RecordId == BusinessEventLineFields.LocationId)
                     .LeftJoin(qf.Account).On(AccountFields.RecordId == ItemFields.AssetAccountId))
-                .Where(new PredicateExpression(journals).AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(filterProperties.ItemIds)))
+                .Where(new PredicateExpression(journalFilter).AddWithAnd(BusinessEventLineFields.ItemId.BuildInPredicate(filterProperties.ItemIds)))
                 .OrderBy(ItemFields.ItemNumber.Ascending(), JournalTransactionFields.DateOccurred.Ascending(), BusinessEventLineFields.RecordId.Ascending())
                 .Select(BusinessEventLineFields.ItemId, ItemFields.ItemNumber, ItemFields.ItemName, JournalTransactionFields.DateOccurred, JournalTransactionFields.JournalType,
                     BusinessEventFields.RecordId, BusinessEventFields.Description, BusinessEventFields.Memo, BusinessEventLineFields.UnitCount, BusinessEventLineFields.Amount,

@@ -11,12 +11,12 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
         /// Assigns 1-based sequence numbers in enumeration order; an empty list assigns nothing,
         /// and each call restarts at 1.
         /// </summary>
-        public static void Autonumber<TReport, TProp>(this IEnumerable<TReport> list, Func<TReport, int, TProp> itemIdSetter) where TReport : ILookupKey
+        public static void Autonumber<TReport, TProp>(this IEnumerable<TReport> list, Func<TReport, int, TProp> idSetter) where TReport : ILookupKey
         {
             var index = 1;
             foreach (var r in list)
             {
-                itemIdSetter(r, index);
+                idSetter(r, index);
                 index++;
             }
         }

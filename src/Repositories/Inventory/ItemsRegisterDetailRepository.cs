@@ -29,8 +29,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                 var getImportTaxAmount = GetImportTaxAmount(adapter, filter.DateFrom, filter.ItemFilters);
                 // Opening figures are taken as of the day before the range starts, so movements on
                 // DateFrom itself are not counted twice.
-                var getCurrentValueAsOf = filter.DateFrom.AddDays(-1);
-                var stockAsOfDate = ItemsRegisterSummaryRepository.GetInventoryStocksAsOf(adapter, getCurrentValueAsOf, filter.ItemFilters);
+                var openingDate = filter.DateFrom.AddDays(-1);
+                var stockAsOfDate = ItemsRegisterSummaryRepository.GetInventoryStocksAsOf(adapter, openingDate, filter.ItemFilters);
                 var getOnHandQuantityAsOfDate = stockAsOfDate.Item1;
                 var getCurrentValueAsOfDate = stockAsOfDate.Item2;
                 var getItem = ItemsRegisterDetailMapper.GetItemRegisterHeader(adapter);

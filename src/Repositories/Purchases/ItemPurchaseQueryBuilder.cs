@@ -80,15 +80,15 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
       if ( !string.IsNullOrWhiteSpace( properties.ItemSupplierInvoiceNumberTo ) )
       {
         // Upper bound on the padded invoice number.
-        IPredicate voucherReferenceForCardIsNull =
+        IPredicate supplierInvoiceNumberToPredicate =
           CreatePaddingProjection( VoucherReferenceForCardField, "0", SupplierInvoiceNumberPaddingWidth ).LesserEqual( properties.ItemSupplierInvoiceNumberTo.PadLeft( SupplierInvoiceNumberPaddingWidth, '0' ) );
 
         // When no lower bound is given, vouchers with a null or empty reference are also
         // accepted by the upper-bound test.
         if( string.IsNullOrWhiteSpace( properties.ItemSupplierInvoiceNumberFrom ) )
-          voucherReferenceForCardIsNull = voucherReferenceForCardIsNull.Or( VoucherReferenceForCardField.IsNullOrEmpty() );
+          supplierInvoiceNumberToPredicate = supplierInvoiceNumberToPredicate.Or( VoucherReferenceForCardField.IsNullOrEmpty() );
 
-        wherePredicate.AddWithAnd( voucherReferenceForCardIsNull );
+        wherePredicate.AddWithAnd( supplierInvoiceNumberToPredicate );
       }
 
       if( properties.CategoryIds != null && properties.CategoryIds.Any() )

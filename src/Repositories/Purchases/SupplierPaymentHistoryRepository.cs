@@ -184,8 +184,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
             {
                 // Credits keep their sign and all other rows are negated; for example, a
                 // non-credit row of 50 becomes -50.
-                var newAmount = (i.IsCredit ? 1 : -1);
-                i.AmountAppliedValue = new AmountValue(i.AmountAppliedValue.ValueInLocalCurrency * newAmount, ((AmountValue)i.AmountAppliedValue).ValueInForeignCurrency * newAmount, i.ForeignCurrencyId);
+                var sign = (i.IsCredit ? 1 : -1);
+                i.AmountAppliedValue = new AmountValue(i.AmountAppliedValue.ValueInLocalCurrency * sign, ((AmountValue)i.AmountAppliedValue).ValueInForeignCurrency * sign, i.ForeignCurrencyId);
                 // -1 stands for a missing id, so the dictionary lookups below simply miss.
                 var eId = i.PurchaseEventId.HasValue ? i.PurchaseEventId.Value : -1;
                 var poId = i.PurchaseOrderId.HasValue ? i.PurchaseOrderId.Value : -1;

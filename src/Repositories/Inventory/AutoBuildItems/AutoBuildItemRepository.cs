@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory.AutoBuildItems
             return requiredQuantity * lastUnitCostExTax;
         }
 
-        public static decimal? CalculateAverageCostFromBilledAndUnbilledInventory(decimal requiredQuantity, decimal billedQuantity, decimal billedValue, decimal? averageUnitCost)
+        public static decimal? CalculateAverageCostFromBilledAndUnbilledInventory(decimal requiredQuantity, decimal billedQuantity, decimal billedValue, decimal? lastUnitCost)
         {
             // A zero or negative billed value or quantity yields null.
             if (billedValue <= 0) return default;
@@ -145,7 +145,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory.AutoBuildItems
             if (billedQuantity <= 0) return default;
 
             var unbilledQuantity = requiredQuantity - billedQuantity;
-            return billedValue + (unbilledQuantity * averageUnitCost);
+            return billedValue + (unbilledQuantity * lastUnitCost);
         }
 
         public static decimal? CalculateAverageCostFromBilledInventory(decimal requiredQuantity, decimal billedQuantity, decimal billedValue)

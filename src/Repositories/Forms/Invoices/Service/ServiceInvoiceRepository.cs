@@ -105,7 +105,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Service
 		/// Fills every loaded document in place and returns the same list, so callers see the
 		/// changes on those objects.
 		/// </summary>
-		private static IEnumerable<FrmServiceInvoiceHeader> Fixups(this IList<FrmServiceInvoiceHeader> invoices, ICompany company, IList<FrmInvoiceTaxLine> taxLines, IList<FrmServiceInvoiceLine> serviceLines, short BASGSTFreq)
+		private static IEnumerable<FrmServiceInvoiceHeader> Fixups(this IList<FrmServiceInvoiceHeader> invoices, ICompany company, IList<FrmInvoiceTaxLine> taxLines, IList<FrmServiceInvoiceLine> serviceLines, short basGstFreq)
 		{
 			foreach (var i in invoices)
 			{
@@ -125,18 +125,18 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Service
 					i.CompanyPhone = company.PhoneNumber;
 					i.Customerreference = company.PayeeNumber;
 					i.SalesTaxNumber = company.SalesTaxNO;
-					i.BASGSTFreq = BASGSTFreq;
+					i.BASGSTFreq = basGstFreq;
 				}
 
 				if (taxLines != null)
 				{
 					// Tax lines for this document only, highest rate first.
-					i.InvoiceTaxLines = taxLines.Where(i1 => i1.Id == eventId).OrderByDescending(l => l.TaxRate).ToList();
+					i.InvoiceTaxLines = taxLines.Where(t => t.Id == eventId).OrderByDescending(l => l.TaxRate).ToList();
 				}
 
 				if (serviceLines != null)
 				{
-					var lines = serviceLines.Where(i1 => i1.Id == eventId).ToList();
+					var lines = serviceLines.Where(l => l.Id == eventId).ToList();
 					i.ServiceInvoiceLines = lines.Fixups();
 					// Only Charge lines count toward the subtotals, so Subtotal lines filled by
 					// the running totals are never added twice.
