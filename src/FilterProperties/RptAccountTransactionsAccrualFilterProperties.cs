@@ -88,10 +88,10 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties
                     // amount falls outside the bounds. How a null amount or a null bound is
                     // treated is left to AmountComparer.
                     predicate = predicate.And<IRptAccountTransactionsAccrual>(a =>
-                        AmountComparer.Instance.IsInRange(a.Debit == null ? (decimal?)null : a.Debit.Value, Properties.GroupFilter.AmountFromFilter, Properties.GroupFilter.AmountToFilter));
+                        AmountComparer.Instance.IsInRange(a.Debit, Properties.GroupFilter.AmountFromFilter, Properties.GroupFilter.AmountToFilter));
 
                     predicate = predicate.And<IRptAccountTransactionsAccrual>(a =>
-                        AmountComparer.Instance.IsInRange(a.Credit == null ? (decimal?)null : a.Credit.Value, Properties.GroupFilter.AmountFromFilter, Properties.GroupFilter.AmountToFilter));
+                        AmountComparer.Instance.IsInRange(a.Credit, Properties.GroupFilter.AmountFromFilter, Properties.GroupFilter.AmountToFilter));
 
                     // Case-insensitive substring match on payee only; rows with no payee are
                     // excluded while this filter is set.

@@ -28,10 +28,8 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties
 				if (this.Properties == null)
 					return null;
 
-				IPredicateExpression bindingPredicate = new PredicateExpression()
+				return new PredicateExpression()
 					.AddWithAnd(BusinessEventPredicates.GetCardIdPredicate(this.Properties.SupplierFilters));
-
-				return bindingPredicate;
 			}
 		}
 

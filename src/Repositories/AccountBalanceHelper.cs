@@ -68,9 +68,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             predicateAccount.Add(AccountFields.RecordId == accountId);
 
             // Period 13 is handled with the normal option for a single account.
-            var results = GetAccountBalanceAsOf(adapter, factory, asOfDate, Period13Options.Normal, predicateAccount);
-
-            return results;
+            return GetAccountBalanceAsOf(adapter, factory, asOfDate, Period13Options.Normal, predicateAccount);
         }
     }
 }

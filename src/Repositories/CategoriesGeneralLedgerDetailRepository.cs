@@ -225,9 +225,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
                            ^ obj.Date.GetHashCode()
                            ^ obj.CategoryID.GetHashCode();
 
-                var result = hash ^ obj.EventAccountId?.GetHashCode() ??
-                             0 ^ obj.Amount.GetHashCode();
-                return result;
+                return hash ^ obj.EventAccountId?.GetHashCode() ??
+                       0 ^ obj.Amount.GetHashCode();
             }
 
             #endregion

@@ -182,7 +182,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
             // Rows with zero year to date and zero period are dropped before grouping, even when
             // their beginning balance is non-zero. The rest are totalled per account, with Job
             // left null.
-            resultList = resultList.Where(x => (x.YearToDate != decimal.Zero || x.SelectedPeriod != decimal.Zero))
+            return resultList.Where(x => (x.YearToDate != decimal.Zero || x.SelectedPeriod != decimal.Zero))
                 .GroupBy(e => e.Account.Id).Select(x => new RptJobProfitAndLoss {
                     Account = x.First().Account,
                     Job = null,
@@ -191,7 +191,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
                     BeginningBalance = x.Sum(l => l.BeginningBalance)
                 })
                 .ToList();
-            return resultList;
         }
 
         /// <summary>
@@ -206,7 +205,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
             // These account types carry credit balances, so their journal amounts are negated
             // before being subtracted below.
             var incomeType = new[] {(int) AcctType.Income, (int) AcctType.ExpIncome, (int) AcctType.Other};
-            IList<RptJobProfitAndLoss> resultList = rows.Select(row => {
+            return rows.Select(row => {
                 var sign = incomeType.Contains((short) row["AcctType"]) ? -1 : 1;
                 var postToDateAmount = decimal.Zero;
                 var preFromDateAmount = decimal.Zero;
@@ -238,7 +237,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
                     BeginningBalance = (decimal) row["OpenningBalance"] + (decimal) row["BeginBalance"] + preFromDateAmount
                 };
             }).Where(x => jobFilterList.Contains(x.Job.Id)).ToList();
-            return resultList;
         }
 
         #endregion

@@ -177,8 +177,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories {
             var beginBalances = repository.ReadBalanceForJobOrder(true).ToDictionary(x => x.JobId, x => x.Balance);
             rptResults.ForEach(x => {
                 x.BeginningBalance =
-                    (currentBalances.ContainsKey(((IRptJob) x.Job).Id) ? currentBalances[((IRptJob) x.Job).Id] : decimal.Zero) -
-                    (beginBalances.ContainsKey(((IRptJob) x.Job).Id) ? beginBalances[((IRptJob) x.Job).Id] : decimal.Zero);
+                    (currentBalances.ContainsKey(x.Job.Id) ? currentBalances[x.Job.Id] : decimal.Zero) -
+                    (beginBalances.ContainsKey(x.Job.Id) ? beginBalances[x.Job.Id] : decimal.Zero);
             });
         }
 

@@ -76,7 +76,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
             {
                 // OnlyLastPeriod keeps period-13 journals only; the other non-standard option
                 // keeps only non-period-13 journals, matching the balance chosen by the caller.
-                filter.AddWithAnd(JournalTransactionFields.Is13Period == (option == Period13Options.OnlyLastPeriod ? true : false));
+                filter.AddWithAnd(JournalTransactionFields.Is13Period == (option == Period13Options.OnlyLastPeriod));
             }
 
             var datesExpression = new PredicateExpression();

@@ -99,8 +99,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
                 fiscalMonth = fiscalMonth - 12;
                 fiscalYear = fiscalYear + 1;
             }
-            fiscalYear = fiscalYear - (CurrentFinancialYear - 1);
-            fiscalYear = fiscalYear + CurrentFinancialYear - 1;
 
             DateTime fiscalFinYearStart = _startOfFinancialYear;
 

@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			// The item id fills the high 32 bits and the location id the low 32 bits, so item 5 at
 			// location 3 gives 5 * 2^32 + 3. A negative int sign-extends when cast to ulong, so
 			// ids are expected to be non-negative.
-			return (ulong)((ulong)itemId << 32) + (ulong)locationId;
+			return ((ulong)itemId << 32) + (ulong)locationId;
 		}
 
 		public static ulong CreateItemByLineIdAndOrderType(int lineId, int itemId, int ordertype)

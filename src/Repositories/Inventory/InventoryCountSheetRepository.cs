@@ -58,11 +58,10 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
             if (filterProperties.ItemIds == null || !filterProperties.ItemIds.Any())
                 return queryFactory(null).ToList();
 
-             var list = filterProperties.ItemIds
+            return filterProperties.ItemIds
                 .Split(adapter.ParameterBlockSize)
-                .SelectMany(itemIdsPage => queryFactory(itemIdsPage), (itemIdsPage, row) => row);
-             
-             return list.ToList();
+                .SelectMany(itemIdsPage => queryFactory(itemIdsPage), (itemIdsPage, row) => row)
+                .ToList();
         }
 
         /// <summary>
@@ -127,15 +126,13 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
             // Null pool quantities count as 0, so a location with no pools sums to 0 rather than
             // null.
             IExpression fieldProjection = Functions.Coalesce(InventoryPoolFields.Quantity, Functions.Constant(0));
-            IEntityFieldCore fieldProjectionAggregateWithQuantityOnHandAlias = fieldProjection.Sum().As("QuantityOnHand");
-            return fieldProjectionAggregateWithQuantityOnHandAlias;
+            return fieldProjection.Sum().As("QuantityOnHand");
         }
 
         private IEntityFieldCore CreateLocationOnHandProjection()
         {
             IExpression fieldProjection = Functions.Coalesce(InventoryPoolFields.Quantity, Functions.Constant(0));
-            IEntityFieldCore fieldProjectionAggregateWithLocationOnHandAlias = fieldProjection.Sum().As("LocationOnHand");
-            return fieldProjectionAggregateWithLocationOnHandAlias;
+            return fieldProjection.Sum().As("LocationOnHand");
         }
 
         private IEntityFieldCore CreateUnitsProjection()
@@ -150,8 +147,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
              * or else it will not work.
              */
             IEntityField2 fieldProjection = Functions.Coalesce(PurchasedItemFields.BuyingUnitOfMeasure, Functions.Coalesce(SoldItemFields.SellingUnitOfMeasure, String.Empty));
-            IEntityFieldCore fieldProjectionWithBuySellUnitsAlias = fieldProjection.As("Units");
-            return fieldProjectionWithBuySellUnitsAlias;
+            return fieldProjection.As("Units");
         }
 
         #endregion

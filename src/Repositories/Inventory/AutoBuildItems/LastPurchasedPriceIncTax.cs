@@ -34,10 +34,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory.AutoBuildItems
 			if (TaxInclusiveAmount == 0.0M)
 				return null;
 
-			var result = ExTax(complianceRegion, taxCodes, BuyTaxCodeId, TaxInclusiveAmount);
 			return new LastPurchasedPriceExTax
 			{
-				TaxExclusiveAmount = result,
+				TaxExclusiveAmount = ExTax(complianceRegion, taxCodes, BuyTaxCodeId, TaxInclusiveAmount),
 				ItemsPerBuyingUnit = ItemsPerBuyingUnit
 			};
 		}

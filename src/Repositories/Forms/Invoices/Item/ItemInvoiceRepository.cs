@@ -38,7 +38,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Item
             {
                 var factory = new QueryFactory();
                 var headerList = new List<IFrmItemInvoiceHeader>();
-                var invoiceTax = new List<IFrmInvoiceTaxLine>();
                 var cards = CardHelper.GetCardSummary(adapter, factory, null, new CardHelper.CardSummaryOptions
                 {
                     IncludeCardTag = false,
