@@ -1,6 +1,7 @@
 #region
 
 using System;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Cards;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
 using VALNEVIK.Huxley.Report.API.Entities;
@@ -66,17 +67,17 @@ namespace VALNEVIK.Huxley.Report.Services.Entities
             {
                 switch (JournalType)
                 {
-                    case 0:
+                    case (int)SourceJournalTypes.General:
                         return "GJ";
-                    case 1:
+                    case (int)SourceJournalTypes.Sales:
                         return "SJ";
-                    case 2:
+                    case (int)SourceJournalTypes.Purchases:
                         return "PJ";
-                    case 3:
+                    case (int)SourceJournalTypes.Disbursements:
                         return "CD";
-                    case 4:
+                    case (int)SourceJournalTypes.Receipts:
                         return "CR";
-                    case 5:
+                    case (int)SourceJournalTypes.Inventory:
                         return "IJ";
                     default:
                         return string.Empty;

@@ -160,9 +160,9 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         {
             switch (type)
             {
-                // Only type 14 can show the address in place of the memo, and only when
+                // Only an EFT payment can show the address in place of the memo, and only when
                 // displayPayee is set. Every other type returns the memo.
-                case 14:
+                case (int)BusinessEventOfType.EFTPayment:
                     if (displayPayee)
                         return address;
                     return memo;

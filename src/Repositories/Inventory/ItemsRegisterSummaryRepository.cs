@@ -32,11 +32,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     return null;
                 }
 
-                // Location 0 is turned into location 1 before the lookup, so those rows show
-                // location 1's identifier and name.
+                // Location 0 is turned into the primary location before the lookup, so those rows
+                // show the primary location's identifier and name.
                 if (summary.LocationId == 0)
                 {
-                    summary.LocationId = 1;
+                    summary.LocationId = AnalyseInventorySummaryRepository.PrimarylocationId;
                 }
 
                 // An id not in the dictionary leaves the identifier and name unset instead of

@@ -172,15 +172,15 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices
 
 		private static readonly int[] FreightLineComponentType =
 		{
-			2,
-			3,
-			4
+			(int)TaxTransactionComponentType.Addition,
+			(int)TaxTransactionComponentType.Deduction,
+			(int)TaxTransactionComponentType.Freight
 		};
 
 		private static readonly int[] TaxLineComponentType =
 		{
-			2,
-			3
+			(int)TaxTransactionComponentType.Addition,
+			(int)TaxTransactionComponentType.Deduction
 		};
 
 	}

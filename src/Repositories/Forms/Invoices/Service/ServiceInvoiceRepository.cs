@@ -21,8 +21,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Forms.Invoices.Service
 	{
 		private static readonly int[] TaxLineComponentType = 
 		{
-			 2,
-			 3
+			 (int)TaxTransactionComponentType.Addition,
+			 (int)TaxTransactionComponentType.Deduction
 		};
 
 		public static IEnumerable<IFrmServiceInvoiceHeader> GetServiceInvoice(IAdapterContext context, IFormFilterParameters parameters, ICompany company)
