@@ -21,8 +21,8 @@ namespace VALNEVIK.Huxley.Report.Services.Entities
         public string ShipToAddress { get; set; }
 
         /// <summary>
-        /// Repeats the Status comparison: fully applied or over-applied sales get no due date, and
-        /// missing amounts count as applied through the same MinValue and MaxValue sentinels.
+        /// Fully applied or over-applied sales get no due date; a missing total or applied amount
+        /// gives none either (MinValue and MaxValue).
         /// </summary>
         public DateTime? DueDate
         {

@@ -51,7 +51,7 @@ namespace VALNEVIK.Huxley.Report.Services.Entities
 
         /// <summary>
         /// Total minus applied, computed separately in local and foreign currency and each rounded
-        /// to 2 places, for example 100.00 minus 40.005 gives 59.99 after banker's rounding. A
+        /// to 2 places, for example 100.00 minus 40.005 gives 60.00 after banker's rounding. A
         /// missing amount counts as zero. The currency comes from TotalAmount only.
         /// </summary>
         public IAmount BalanceDue

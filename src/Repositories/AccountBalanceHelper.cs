@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories
         }
 
         /// <summary>
-        /// Get General Ledgers Account Balance As Of specified date
+        /// Get the Account Balance of one account As Of specified date
         /// </summary>
         public static Dictionary<int, decimal> GetAccountBalanceAsOfByAccountId(
             IDataAccessAdapter adapter,

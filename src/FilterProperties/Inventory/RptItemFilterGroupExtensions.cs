@@ -86,7 +86,7 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
         }
 
         /// <summary>
-        /// Alias names are built from the list index, for example index 1 gives "CustomListValue1".
+        /// Alias names are built from the list index, for example index 1 gives "InventoryCustomListValue1".
         /// </summary>
         private static readonly Func<int, string> InventoryCustomListAlias = (listIndex) => string.Format("InventoryCustomListValue{0}", listIndex);
 

@@ -61,8 +61,7 @@ namespace VALNEVIK.Huxley.Report.Services.FilterProperties.Inventory
             predicate.AddWithAnd(BusinessEventFields.DateOccurred >= filter.DateFrom);
             predicate.AddWithAnd(BusinessEventFields.DateOccurred <= filter.DateTo);
             predicate.AddWithAnd(filter.GetItemIdsQueryPredicate());
-            // ItemFilterGroup is dereferenced here without a check, so it must be set once the
-            // filter itself is non-null.
+            // A null ItemFilterGroup adds no condition.
             predicate.AddWithAnd(filter.ItemFilterGroup.GetQueryPredicate());
             return predicate;
         }

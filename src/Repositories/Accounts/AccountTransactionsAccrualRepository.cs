@@ -18,7 +18,7 @@ using SD.LLBLGen.Pro.QuerySpec.Adapter;
 namespace VALNEVIK.Huxley.Report.Services.Repositories.Accounts
 {
     /// <summary>
-    /// Holds no members or state; constructing it does nothing.
+    /// Reads the rows of the accrual account transactions report.
     /// </summary>
     class AccountTransactionsAccrualRepository
     {

@@ -146,7 +146,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Helpers
         }
 
         /// <summary>
-        ///     Gets the fiscal year modifier for a given date.
+        ///     Gets the fiscal year modifier for a given fiscal year.
         /// </summary>
         /// <param name="fiscalYear">The fiscal year.</param>
         /// <returns>The fiscal year modifier</returns>

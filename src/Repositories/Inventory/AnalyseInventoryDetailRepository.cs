@@ -448,8 +448,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
                     // value.
                     if (_value.JobId == null)
                         return _value;
-                    // JobId is cast to int for the lookup; a JobId that does not fit in an int is
-                    // not caught here, because only KeyNotFoundException is handled.
                     var job = jobs[(int)(_value.JobId)];
                     // A fresh RptJob is built for each line, even when lines share a job, which
                     // affects how the job-aware grouping compares them.

@@ -135,11 +135,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 		#region Public Methods
 
 		/// <summary>
-		/// Returns a dictionary of items with their on order quantities set to zero
-		/// </summary>
-		/// <param name="_this">An enumeration of items</param>
-		/// <param name="adapter">Adapter for the data source</param>
-		/// <summary>
 		/// The quantities ordered on open purchase orders, in items.
 		/// </summary>
 		public static IDictionary<ulong, RptAnalyseInventorySummary> WithOnOrderQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
@@ -175,6 +170,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			return _this.Map((_key, _item) => UpdateOnOrderQuantityByBuyingUnits(_item, onOrder.GetValueElseDefault(_key)));
 		}
 
+		/// <summary>
+		/// Returns a dictionary of items with their on order quantities set to zero
+		/// </summary>
+		/// <param name="_this">An enumeration of items</param>
+		/// <param name="adapter">Adapter for the data source</param>
 		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithOnOrderQuantityForSalesOrder(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
 		{
 			// Detail lines always get zero on order; the adapter is not used.
@@ -221,11 +221,6 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 	{
 		#region Public Methods
 		/// <summary>
-		/// Return a dictionary of items with their committed quantities set to zero
-		/// </summary>
-		/// <param name="_this">An enumeration of items</param>
-		/// <param name="adapter">Adapter for the data source</param>
-		/// <summary>
 		/// The quantities ordered by customers on sale orders, in items.
 		/// </summary>
 		public static IDictionary<ulong, RptAnalyseInventorySummary> WithCommittedQuantity(this IDictionary<ulong, RptAnalyseInventorySummary> _this, HuxleyAdapter adapter)
@@ -253,6 +248,11 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Inventory
 			return _this.Map((_key, _item) => UpdateCommittedQuantityBySellingUnits(_item, committed.GetValueElseDefault(_key)));
 		}
 
+		/// <summary>
+		/// Return a dictionary of items with their committed quantities set to zero
+		/// </summary>
+		/// <param name="_this">An enumeration of items</param>
+		/// <param name="adapter">Adapter for the data source</param>
 		public static IDictionary<ulong, RptAnalyseInventoryDetail> WithCommittedQuantityForPurchaseOrders(this IDictionary<ulong, RptAnalyseInventoryDetail> _this, HuxleyAdapter adapter)
 		{
 			// Detail lines always get zero committed; the adapter is not used.

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases;
 public class
     ItemPurchaseOrderQueryBuilder : ItemPurchaseQueryBuilder {
     /// <summary>
-    /// Detail rows are grouped by location as well, so the location id, identifier and name must
+    /// Summary rows are grouped by location as well, so the location id, identifier and name must
     /// all appear here to be selected without being aggregated.
     /// </summary>
     private readonly IEnumerable<EntityField2> _voucherTypeSpecificSummaryGroupingFields = [

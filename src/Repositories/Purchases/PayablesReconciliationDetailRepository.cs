@@ -16,8 +16,8 @@ namespace VALNEVIK.Huxley.Report.Services.Repositories.Purchases
     using SD.LLBLGen.Pro.QuerySpec.Adapter;
 
     /// <summary>
-    /// Extension helpers that fill in or spread figures on reconciliation rows already loaded by
-    /// the caller; each returns or alters the rows it is given.
+    /// Reads the payables reconciliation detail rows, with the helpers that fill in their
+    /// figures.
     /// </summary>
     internal static class PayablesReconciliationDetailRepository
     {

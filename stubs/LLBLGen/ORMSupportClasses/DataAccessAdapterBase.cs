@@ -22,13 +22,13 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
         }
 
         /// <summary>
-        /// The names of the result's columns go into columns when it is given.
-        /// </summary>
-        /// <summary>
         /// How many values a query may send, which SQLite bounds.
         /// </summary>
         public int ParameterBlockSize { get; set; } = 900;
 
+        /// <summary>
+        /// The names of the result's columns go into columns when it is given.
+        /// </summary>
         internal List<object[]> FetchRows(ISqlFragment query, List<string> columns = null)
         {
             var writer = new QueryWriter();

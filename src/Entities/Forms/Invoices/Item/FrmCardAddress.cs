@@ -59,7 +59,7 @@ namespace VALNEVIK.Huxley.Report.Services.Entities.Forms.Invoices.Item
         public string Address
         {
             // Street, then "City State PostalCode", then Country, on separate lines. The outer
-            // Trim only removes blanks and line breaks at the ends, so an empty street still
+            // Trim only removes blanks and line breaks at the ends, so an empty middle line still
             // leaves an inner gap; for example "1 Main St\r\nTown NSW 2000\r\n" trims to two
             // lines.
             get { return (Street + "\r\n" + City + " " + State + " " + PostalCode + "\r\n" + Country).Trim(); }

@@ -1,4 +1,4 @@
--- The company file's tables that the report jobs read: one table per entity, one column per field.
+-- The company file's tables that the reports read: one table per entity, one column per field.
 -- Enums are INTEGER, dates TEXT as 'yyyy-MM-dd HH:mm:ss', money NUMERIC.
 
 CREATE TABLE CustomList (
