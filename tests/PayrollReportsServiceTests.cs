@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Cards;
 using VALNEVIK.Huxley.Report.Services.Services;
 using Xunit;
 
@@ -51,8 +50,8 @@ namespace VALNEVIK.Huxley.Report.Services.Tests
                 Assert.Equal(new[] { 1, 2 }, result.Select(r => r.Id));
                 Assert.Equal((3000m, 100m, 600m, 2300m), (result[0].Wages, result[0].Deductions, result[0].Taxes, result[0].NetPay));
                 Assert.Equal((1000m, 300m, 700m), (result[1].Wages, result[1].Taxes, result[1].NetPay));
-                var individual = (RptCardSummary)result[0].Employee;
-                var company = (RptCardSummary)result[1].Employee;
+                var individual = result[0].Employee;
+                var company = result[1].Employee;
                 Assert.Equal(("EMP001", "Brown, Tom", "W"), (individual.CardIdentifier, individual.CardName, individual.Identifier));
                 Assert.Equal(("Labour Co", "Contract"), (company.CardName, company.CustomField2));
             }
